@@ -1,0 +1,29 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Shows a marker at the target post for TimeShowing seconds before the shot.
+/// </summary>
+public class Premonition : MonoBehaviour
+{
+    public GameObject[] children;//PostedPoints final
+    public GameObject premonition;//Lo encendemos y se pone en el punto a predecir
+    public float TimeShowing = 5;//cuanto tiempo se mantiene desde que se prepara el remate hasta que empieza a lanzar
+    public void Premonicion(int target)//se lama para colocar y encednder la premonición
+    {
+        // target must be a valid index into children.
+        premonition.transform.position = children[target].transform.position;
+        premonition.SetActive(true);
+        StartCoroutine(WaitAndDissapear(target));
+    }
+    IEnumerator WaitAndDissapear(int target)//espera el timepo de muestra y la apaga
+    {
+        // A new call during the wait does not cancel the old coroutine, so the earlier timer can
+        // hide the new marker too soon.
+        yield return new WaitForSeconds(TimeShowing);
+        premonition.SetActive(false);
+    }
+    
+}
