@@ -566,9 +566,9 @@ public class DailyManager : MonoBehaviour {
 
         GameManager.Instance.SaveData();
 
-        if(onDailyRewardGiven!=null)
+        if(onMissionRewardGiven!=null)
         {
-            onDailyRewardGiven();
+            onMissionRewardGiven();
         }
     }
 
@@ -589,7 +589,7 @@ public class DailyManager : MonoBehaviour {
 
         particulaDailyReward.Play();
 
-        DateTime auxTime = TestNtp.GetNetworkTimeH();
+        DateTime auxTime = GlobalDateTime.GetOnlineDateTime();
         TimeSpan diff = auxTime.Subtract(GameManager.Instance.player.GetLastDate());
 
         // Here the countdown uses the list's Capacity minus Count instead of a slot counter, and
@@ -715,7 +715,7 @@ public class DailyManager : MonoBehaviour {
             dailyMissionsPanel.GetChild(index).GetChild(0).GetChild(5).GetChild(0).GetComponent<TextMeshProUGUI>().text = aux.GetCantidad().ToString();
             dailyMissionsPanel.GetChild(index).GetChild(0).GetChild(5).GetChild(1).GetComponent<Image>().sprite = recompensaSprites[(int)aux.GetTipoRecompensa()];
 
-            DateTime auxTime = TestNtp.GetNetworkTimeH();
+            DateTime auxTime = GlobalDateTime.GetOnlineDateTime();
             TimeSpan diff = auxTime.Subtract(GameManager.Instance.player.GetLastDate());
 
             // Both countdown labels are rewritten because the number of empty slots has changed.

@@ -640,7 +640,7 @@ public class LevelUIController : MonoBehaviour
             }
             else
             {
-                SceneLoader.Instance.LoadScene("Meltedor");
+                SceneLoader.Instance.LoadScene("Intenneh");
             }
         }
         else

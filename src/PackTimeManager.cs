@@ -39,7 +39,7 @@ public class PackTimeManager
     {
         // Network time is fetched once; later reads add elapsed realtimeSinceStartup to it, so
         // changes to the device clock have no effect.
-        currentTime = TestNtp.GetNetworkTimeH();
+        currentTime = GlobalDateTime.GetOnlineDateTime();
         currentTimeLastUpdate = Time.realtimeSinceStartup;
 
         referenceDate = new DateTime(2018, 1, 1, 0, 0, 0, 0);
@@ -141,7 +141,8 @@ public class PackTimeManager
             }
         }
 
-        else if (currentTime.DayOfWeek <= dailyOfferDay1)
+        // Sunday, an offer day, falls to the last branch: 0 days, its own 17:00.
+        else if (currentTime.DayOfWeek > dailyOfferDay2 && currentTime.DayOfWeek <= dailyOfferDay1)
         {
             diasDif = ((int)dailyOfferDay1 - (int)currentTime.DayOfWeek);
         }
@@ -152,9 +153,8 @@ public class PackTimeManager
 
         if (diasDif < 0)
         {
-            // Wrapping adds 6 rather than 7. Example: Friday (5) to Sunday (0) gives -5 + 6 = 1
-            // day.
-            diasDif += 6;
+            // Wraps to next week. Example: Friday (5) to Sunday (0) gives -5 + 7 = 2 days.
+            diasDif += 7;
         }
 
         if (!restar)

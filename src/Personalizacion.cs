@@ -10,7 +10,7 @@ public class Personalizacion : MonoBehaviour
     public EquiparPortero portero;
     
     private int EquipacionSeleccionada = 0;
-    private string[] nombreEquipacionesPreview = { "crimson", "kodak", "dolphin", "quake", "sailor" };
+    private string[] nombreEquipacionesPreview = { "crimson", "dolphin", "kodak", "quake", "sailor" };
 
     private IEnumerator Start()
     {

@@ -122,7 +122,7 @@ public PlayerData()
             coins = diamonds = actualReward = equipacionEquipo = tries = 0;
             InitializeStructs();
             // The fresh profile's last date comes from network time rather than the device clock.
-            lastDate = TestNtp.GetNetworkTime();
+            lastDate = GlobalDateTime.GetOnlineDateTime();
             dailyMissions = new DailyMissions();
             inventory = new Inventory();
             gotDailyReward = 0;

@@ -429,7 +429,7 @@ public class RellenarScrollView : MonoBehaviour
         InicializarTicks();
         ApplyFilters();
         // Set again by OpenCustomization right after this call.
-        equiposDropdown.value = (int)GameManager.Instance.player.GetEquipacionEquipo();
+        equiposDropdown.value = (int)GameManager.Instance.player.GetEquipacionEquipo() + (SceneManager.GetActiveScene().buildIndex == 1 ? 1 : 0);
         _uiFilled = true;
     }
 
@@ -575,7 +575,7 @@ public class RellenarScrollView : MonoBehaviour
             actualEquipation = GameManager.Instance.player.GetCurrentEquipation();
 
             rellenarTiers();
-            equiposDropdown.value = (int)GameManager.Instance.player.GetEquipacionEquipo();
+            equiposDropdown.value = (int)GameManager.Instance.player.GetEquipacionEquipo() + (SceneManager.GetActiveScene().buildIndex == 1 ? 1 : 0);
         }
         else
         {
@@ -697,7 +697,7 @@ public class RellenarScrollView : MonoBehaviour
     public void ChangeEquipo(int v)
     {
         // In build index 1 the dropdown has an extra first entry, so the value is shifted down by
-        // one to match the team list.
+        // one to match the team list (the reads of the stored team shift it back up).
         if (SceneManager.GetActiveScene().buildIndex == 1)
             v--;
         GameManager.Instance.player.SetEquipacionEquipo((ProtectedInt)v);

@@ -320,7 +320,7 @@ public class TopBarControl : MonoBehaviour
         nObjetivoBilletes = objetivo;
         nActualBilletes = int.Parse(Billetes.text.Replace(",", System.String.Empty));
 
-        lerpMonedas = 0;
+        lerpBilletes = 0;
 
         //Reproducimos sonido
         menuSFX.PlaySFX(3);

@@ -47,4 +47,10 @@ public class TrainingShooter : MonoBehaviour
     {
         animator.SetTrigger("Shoot");
     }
+
+    // Animation event of the "Shoot" clip at the kick: launches the ball.
+    public void BeginShoot()
+    {
+        FindObjectOfType<LevelManager>().BeginShoot();
+    }
 }

@@ -1,0 +1,126 @@
+// The start: a console program that stands in for the Unity player (scenes, frames, clicks).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using TMPro;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public static class HostProgram
+{
+    public static void Main(string[] args)
+    {
+        Start();
+        string line;
+        while ((line = Console.ReadLine()) != null && Execute(line))
+        {
+        }
+    }
+
+    /// <summary>Registers the scenes and loads the first one, as the player does at launch.</summary>
+    public static void Start()
+    {
+        GameScenes.Register();
+        SceneManager.LoadScene(0);
+        Engine.RunFrames(2);
+    }
+
+    /// <summary>Runs one command line; false once the run should end.</summary>
+    public static bool Execute(string line)
+    {
+        string[] parts = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+        if (parts.Length == 0 || parts[0].StartsWith("#"))
+            return true;
+        try
+        {
+            switch (parts[0])
+            {
+                case "quit":
+                    return false;
+                case "wait":
+                    Engine.RunSeconds(float.Parse(parts[1], CultureInfo.InvariantCulture));
+                    break;
+                case "frames":
+                    Engine.RunFrames(int.Parse(parts[1]));
+                    break;
+                case "tap":
+                    Input.SimulateTap(new Vector3(Screen.width / 2f, Screen.height / 2f, 0));
+                    Engine.RunFrames(2);
+                    break;
+                case "show":
+                    Console.Write(Show());
+                    break;
+                case "click":
+                    Click(parts[1], parts.Length > 2 ? parts[2] : null);
+                    Engine.Step();
+                    break;
+                default:
+                    Console.WriteLine("unknown command: " + parts[0]);
+                    break;
+            }
+        }
+        catch (Exception e)
+        {
+            Console.WriteLine("error: " + (e is TargetInvocationException && e.InnerException != null ? e.InnerException : e));
+        }
+        return true;
+    }
+
+    /// <summary>Calls a public method of the active component of that type, as a UI button does.</summary>
+    public static void Click(string target, string arg)
+    {
+        int dot = target.LastIndexOf('.');
+        string typeName = target.Substring(0, dot), methodName = target.Substring(dot + 1);
+        MonoBehaviour component = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>()
+            .FirstOrDefault(c => c.GetType().Name == typeName && c.isActiveAndEnabled)
+            ?? UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().FirstOrDefault(c => c.GetType().Name == typeName);
+        if (component == null)
+            throw new InvalidOperationException("no " + typeName + " in scene " + SceneManager.GetActiveScene().name);
+        MethodInfo method = component.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
+            .First(m => m.Name == methodName && m.GetParameters().Length == (arg == null ? 0 : 1));
+        object[] args = arg == null ? new object[0] : new[] { Convert(arg, method.GetParameters()[0].ParameterType) };
+        Console.WriteLine("click " + target + (arg == null ? "" : " " + arg));
+        method.Invoke(component, args);
+    }
+
+    /// <summary>Active in the hierarchy and under no disabled Canvas.</summary>
+    private static bool Visible(Transform t)
+    {
+        if (!t.gameObject.activeInHierarchy)
+            return false;
+        for (; t != null; t = t.parent)
+        {
+            Canvas canvas = t.GetComponent<Canvas>();
+            if (canvas != null && !canvas.enabled)
+                return false;
+        }
+        return true;
+    }
+
+    private static object Convert(string value, Type type)
+    {
+        if (type.IsEnum)
+            return Enum.Parse(type, value, true);
+        return System.Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+    }
+
+    /// <summary>The active scene, its active panels and every active text, as the screen would show them.</summary>
+    public static string Show()
+    {
+        StringWriter w = new StringWriter();
+        w.WriteLine("scene: " + SceneManager.GetActiveScene().name);
+        foreach (GameObject panel in SceneKit.Panels.Where(p => p != null && Visible(p.transform)))
+            w.WriteLine("panel: " + panel.name);
+        foreach (TMP_Text t in UnityEngine.Object.FindObjectsOfType<TMP_Text>())
+            if (t.enabled && Visible(t.transform) && !string.IsNullOrEmpty(t.text))
+                w.WriteLine("text: " + t.name + ": " + t.text);
+        foreach (Text t in UnityEngine.Object.FindObjectsOfType<Text>())
+            if (t.enabled && Visible(t.transform) && !string.IsNullOrEmpty(t.text))
+                w.WriteLine("text: " + t.name + ": " + t.text);
+        return w.ToString();
+    }
+}

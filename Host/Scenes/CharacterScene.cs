@@ -1,0 +1,7 @@
+// Scene CreacionPersonaje (build index 1): character creation.
+public static class CharacterScene
+{
+    public static void Build()
+    {
+    }
+}

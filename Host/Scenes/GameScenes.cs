@@ -1,0 +1,86 @@
+// The scenes of the game, built as their scene files would build them (the Host's part of Unity).
+using System;
+using System.Collections.Generic;
+using TMPro;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using static SceneKit;
+
+public static class GameScenes
+{
+    /// <summary>The build settings: scene names by build index, as MusicSource and RellenarScrollView read them.</summary>
+    public static void Register()
+    {
+        SceneManager.Register("GameInit", 0, BuildGameInit);
+        SceneManager.Register("CreacionPersonaje", 1, CharacterScene.Build);
+        SceneManager.Register("Home", 2, HomeScene.Build);
+        SceneManager.Register("Intenneh", 3, BuildIntenneh);
+        SceneManager.Register("GameplayDayTraining", 4, GameplayScenes.BuildTraining);
+        SceneManager.Register("GameplayDayMatch", 5, GameplayScenes.BuildDayMatch);
+        SceneManager.Register("GameplayNightMatch", 6, GameplayScenes.BuildNightMatch);
+        SceneManager.Register("ULTIMATEDEBUG", 7, GameplayScenes.BuildDebug);
+    }
+
+    private static void BuildGameInit()
+    {
+        GameManager gm = Make<GameManager>("GameManager");
+        gm.levelData = GameAssets.LoadLevels();
+        gm.precios = GameAssets.Load<TiendaSettings>("Data/TiendaSettings");
+
+        SceneLoader loader = Make<SceneLoader>("SceneLoader");
+        loader.loadingCanvas = loader.gameObject.AddComponent<Canvas>();
+        loader.loadingCanvas.enabled = false;
+        loader.canvasGroup = loader.gameObject.AddComponent<CanvasGroup>();
+        loader.loadingScene = Panel("LoadingScene", loader.transform);
+        loader.english = Go("LogoEnglish", loader.loadingScene.transform);
+        loader.spanish = Go("LogoSpanish", loader.loadingScene.transform);
+        loader.tipText = Make<TextMeshProUGUI>("Tip", loader.loadingScene.transform);
+        loader.gearToShow = Make<Image>("Gear", loader.loadingScene.transform);
+        loader.loadingBar = Make<Image>("LoadingBar", loader.loadingScene.transform);
+        loader.legendaryGear = new[] { Asset<Sprite>("LegendaryGear") };
+        loader.loadingScreen = Panel("LoadingScreen", loader.transform);
+        loader.loadingCircle = Go("LoadingCircle", loader.loadingScreen.transform).transform;
+        loader.notificationPanel = Panel("NotificationPanel", loader.transform);
+        loader.notificationText = Make<TextMeshProUGUI>("NotificationText", loader.notificationPanel.transform);
+
+        Make<MacroAdsManager>("MacroAdsManager");
+        Make<FacebookManager>("FacebookManager");
+        Make<FirebaseManager>("FirebaseManager");
+        Make<PlayFabCrossPromotionManager>("PlayFabCrossPromotionManager");
+        Make<MusicSource>("MusicSource");
+        Make<DebugHelper>("DebugHelper");
+
+        PlayFabLoginHandler login = Make<PlayFabLoginHandler>("PlayFabHandler");
+        login.titleId = "GK01";
+
+        GameObject canvas = Go("Canvas");
+        AccountConflict conflict = Make<AccountConflict>("AccountConflict", canvas.transform);
+        conflict.conflictPanel = Panel("ConflictPanel", conflict.transform);
+        conflict.localProgress = Make<PlayerProgressUI>("LocalProgress", conflict.conflictPanel.transform);
+        conflict.cloudProgress = Make<PlayerProgressUI>("CloudProgress", conflict.conflictPanel.transform);
+        conflict.models = Panel("Models", conflict.transform);
+        EquiparPortero local = Make<EquiparPortero>("LocalModel", conflict.models.transform);
+        EquiparPortero cloud = Make<EquiparPortero>("CloudModel", conflict.models.transform);
+        cloud.isCloudModel = true;
+
+        GameInitializer init = Make<GameInitializer>("GameInitializer", canvas.transform);
+        init.playFabLogin = login;
+        init.conflict = conflict;
+        init.localEquip = local;
+        init.gdpr = Panel("GDPR", canvas.transform);
+        init.loginOptions = Panel("LoginOptions", canvas.transform);
+        init.facebookLoginPanel = Panel("FacebookLoginPanel", canvas.transform);
+
+        Wire(SceneManager.GetActiveScene().GetRootGameObjects());
+    }
+
+    private static void BuildIntenneh()
+    {
+        GameObject canvas = Go("Canvas");
+        HallController hall = Make<HallController>("HallController", canvas.transform);
+        hall.warningWindow = Make<UISimpleWindowAnimator>("WarningWindow", canvas.transform, false);
+        Panels.Add(hall.warningWindow.gameObject);
+        Wire(new[] { canvas });
+    }
+}

@@ -1,0 +1,8 @@
+// What TutorialManager asks of a step it builds.
+public interface ITutorialStep
+{
+    void SubscribeToEvents();
+    void ResetActivations();
+    TutorialType GetStepType();
+    bool IsActive();
+}
