@@ -1,0 +1,62 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts the game through the Host as a new run of the program would, on its own data folder,
+/// and runs Host commands, returning what they printed.
+/// </summary>
+public static class GameRun
+{
+    public static string DataPath { get; private set; }
+
+    /// <summary>A fresh start on a new data folder, or on the given one (a second run of the same device).</summary>
+    public static string Start(string dataPath = null, string store = null)
+    {
+        DataPath = dataPath ?? Directory.CreateTempSubdirectory("gk-data").FullName;
+        Environment.SetEnvironmentVariable("GAME_DATA_PATH", DataPath);
+        Environment.SetEnvironmentVariable("PLAYFAB_STORE", store ?? Path.Combine(DataPath, "cloud.json"));
+        Engine.Reset();
+        SceneKit.Panels.Clear();
+        PlayerPrefs.Reload();
+        // A new process starts with no listeners on the game's static events and no signed-in player.
+        foreach (Assembly a in new[] { typeof(GameManager).Assembly, typeof(Engine).Assembly })
+            foreach (Type t in a.GetTypes())
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                    if (!f.IsInitOnly && !f.IsLiteral && !t.ContainsGenericParameters
+                        && (typeof(Delegate).IsAssignableFrom(f.FieldType) || typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType)
+                            || (t.Name == "PlayFabClientAPI" && f.FieldType == typeof(string))))
+                        f.SetValue(null, null);
+        return Capture(HostProgram.Start);
+    }
+
+    /// <summary>Runs Host command lines, as typed at the Host's standard input.</summary>
+    public static string Do(params string[] lines)
+    {
+        return Capture(() =>
+        {
+            foreach (string line in lines)
+                HostProgram.Execute(line);
+        });
+    }
+
+    private static string Capture(Action action)
+    {
+        TextWriter old = Console.Out;
+        StringWriter w = new StringWriter();
+        Console.SetOut(w);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Console.SetOut(old);
+        }
+        return w.ToString();
+    }
+}
