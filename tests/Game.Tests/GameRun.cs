@@ -17,6 +17,8 @@ public static class GameRun
     /// <summary>A fresh start on a new data folder, or on the given one (a second run of the same device).</summary>
     public static string Start(string dataPath = null, string store = null)
     {
+        if (Environment.GetEnvironmentVariable("GAME_NET_REDIRECT") == null)
+            Offline();
         DataPath = dataPath ?? Directory.CreateTempSubdirectory("gk-data").FullName;
         Environment.SetEnvironmentVariable("GAME_DATA_PATH", DataPath);
         Environment.SetEnvironmentVariable("PLAYFAB_STORE", store ?? Path.Combine(DataPath, "cloud.json"));
@@ -32,6 +34,47 @@ public static class GameRun
                             || (t.Name == "PlayFabClientAPI" && f.FieldType == typeof(string))))
                         f.SetValue(null, null);
         return Capture(HostProgram.Start);
+    }
+
+    /// <summary>A fresh start that then goes straight to the given scene, the profile as loaded at the start.</summary>
+    public static string StartIn(string scene, string dataPath = null)
+    {
+        string output = Start(dataPath);
+        return output + Capture(() =>
+        {
+            UnityEngine.SceneManagement.SceneManager.LoadScene(scene);
+            Engine.RunFrames(3);
+        });
+    }
+
+    private static System.Net.HttpListener _server;
+
+    /// <summary>Serves a page on this machine and points the game's network redirect at it (online play).</summary>
+    public static void Online()
+    {
+        if (_server == null)
+        {
+            int port = 20000 + Environment.ProcessId % 20000;
+            _server = new System.Net.HttpListener();
+            _server.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            _server.Start();
+            new System.Threading.Thread(() =>
+            {
+                while (_server.IsListening)
+                {
+                    System.Net.HttpListenerContext c = _server.GetContext();
+                    c.Response.StatusCode = 200;
+                    c.Response.Close();
+                }
+            }) { IsBackground = true }.Start();
+            Environment.SetEnvironmentVariable("GAME_NET_REDIRECT", "127.0.0.1:" + port);
+        }
+    }
+
+    /// <summary>Points the network redirect at a port where nothing listens (offline play).</summary>
+    public static void Offline()
+    {
+        Environment.SetEnvironmentVariable("GAME_NET_REDIRECT", "127.0.0.1:9");
     }
 
     /// <summary>Runs Host command lines, as typed at the Host's standard input.</summary>
