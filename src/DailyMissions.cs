@@ -40,7 +40,7 @@ public class DailyMissions
 
     private static void Advance(MISSIONS_TYPE tipo, int quantity)
     {
-        if (GameManager.Instance == null || GameManager.Instance.player == null)
+        if (GameManager.Instance == null || GameManager.Instance.player is null)
             return;
         foreach (Missions m in GameManager.Instance.player.GetDailyMissions()._missions)
             m.Advance(tipo, quantity);

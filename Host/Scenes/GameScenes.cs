@@ -57,12 +57,14 @@ public static class GameScenes
         GameObject canvas = Go("Canvas");
         AccountConflict conflict = Make<AccountConflict>("AccountConflict", canvas.transform);
         conflict.conflictPanel = Panel("ConflictPanel", conflict.transform);
-        conflict.localProgress = Make<PlayerProgressUI>("LocalProgress", conflict.conflictPanel.transform);
-        conflict.cloudProgress = Make<PlayerProgressUI>("CloudProgress", conflict.conflictPanel.transform);
+        conflict.localProgress = Progress("Local", conflict.conflictPanel.transform);
+        conflict.cloudProgress = Progress("Cloud", conflict.conflictPanel.transform);
+        conflict.localBackground = Make<Image>("LocalBackground", conflict.conflictPanel.transform);
+        conflict.cloudBackground = Make<Image>("CloudBackground", conflict.conflictPanel.transform);
+        conflict.warningPanel = Panel("ConflictWarning", conflict.transform);
         conflict.models = Panel("Models", conflict.transform);
-        EquiparPortero local = Make<EquiparPortero>("LocalModel", conflict.models.transform);
-        EquiparPortero cloud = Make<EquiparPortero>("CloudModel", conflict.models.transform);
-        cloud.isCloudModel = true;
+        EquiparPortero local = Model("LocalModel", conflict.models.transform);
+        Model("CloudModel", conflict.models.transform).isCloudModel = true;
 
         GameInitializer init = Make<GameInitializer>("GameInitializer", canvas.transform);
         init.playFabLogin = login;
@@ -73,6 +75,26 @@ public static class GameScenes
         init.facebookLoginPanel = Panel("FacebookLoginPanel", canvas.transform);
 
         Wire(SceneManager.GetActiveScene().GetRootGameObjects());
+    }
+
+    /// <summary>One side of the conflict panel: a text per field, named after its side ("Local.coins").</summary>
+    private static PlayerProgressUI Progress(string side, Transform parent)
+    {
+        PlayerProgressUI ui = Make<PlayerProgressUI>(side + "Progress", parent);
+        foreach (System.Reflection.FieldInfo f in typeof(PlayerProgressUI).GetFields())
+            f.SetValue(ui, Go(side + "." + f.Name, ui.transform).AddComponent(f.FieldType));
+        return ui;
+    }
+
+    /// <summary>A goalkeeper model with its own name and number texts and a ball with a renderer.</summary>
+    private static EquiparPortero Model(string name, Transform parent)
+    {
+        EquiparPortero m = Make<EquiparPortero>(name, parent);
+        m.nombreText = Make<Text>(name + ".name", m.transform);
+        m.numeroText = Make<Text>(name + ".number", m.transform);
+        m.hexagonalBall = Make<MeshRenderer>("HexagonalBall", m.transform).gameObject;
+        m.sphericalBall = Make<MeshRenderer>("SphericalBall", m.transform, false).gameObject;
+        return m;
     }
 
     private static void BuildIntenneh()

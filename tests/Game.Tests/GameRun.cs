@@ -25,14 +25,23 @@ public static class GameRun
         Engine.Reset();
         SceneKit.Panels.Clear();
         PlayerPrefs.Reload();
-        // A new process starts with no listeners on the game's static events and no signed-in player.
+        // A new process starts with no signed-in player and no listeners left by the objects of the last run.
         foreach (Assembly a in new[] { typeof(GameManager).Assembly, typeof(Engine).Assembly })
             foreach (Type t in a.GetTypes())
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-                    if (!f.IsInitOnly && !f.IsLiteral && !t.ContainsGenericParameters
-                        && (typeof(Delegate).IsAssignableFrom(f.FieldType) || typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType)
-                            || (t.Name == "PlayFabClientAPI" && f.FieldType == typeof(string))))
+                {
+                    if (f.IsInitOnly || f.IsLiteral || t.ContainsGenericParameters)
+                        continue;
+                    if (typeof(Delegate).IsAssignableFrom(f.FieldType) && f.GetValue(null) is Delegate d)
+                    {
+                        foreach (Delegate h in d.GetInvocationList())
+                            if (h.Target is UnityEngine.Object o && o == null)
+                                d = Delegate.Remove(d, h);
+                        f.SetValue(null, d);
+                    }
+                    else if (t.Name == "PlayFabClientAPI" && f.FieldType == typeof(string))
                         f.SetValue(null, null);
+                }
         return Capture(HostProgram.Start);
     }
 

@@ -1,0 +1,114 @@
+using UnityEngine;
+using Xunit;
+
+public class PlayerTests
+{
+    [Fact]
+    public void SavedPlayerIsLoadedBackOnANewStart()
+    {
+        GameRun.Start();
+        GameManager gm = GameManager.Instance;
+        PlayerData p = gm.player;
+        p.SetName("Iker");
+        p.SetNumber(13);
+        p.AddCoins(250);
+        p.AddDiamonds(7);
+        p.SetLevelStar(0, 1, 3);
+        p.GetInventory().AddPowerUp(2, 3);
+        p.GetInventory().AddBag(1, 2);
+        p.GetEnergy().WasteEnergyPoint(2);
+        p.GetDailyMissions().AddMissionsUntilFull();
+        gm.settings.SetLanguage("Spanish");
+        gm.settings.SetMusicVolume(30);
+        gm.SaveData();
+        string described = p.ToString();
+        string kit = JsonUtility.ToJson(new SerializablePlayerData(p).currentEquipation);
+        string missions = p.GetDailyMissions().ToString();
+
+        GameRun.Start(GameRun.DataPath);
+        PlayerData q = GameManager.Instance.player;
+        Assert.True(q == p);
+        Assert.Equal("Iker", q.GetName());
+        Assert.Equal(257, (int)q.GetCoins() + (int)q.GetDiamonds());
+        Assert.Equal(3, q.GetStarsInLevel(0, 1));
+        Assert.Equal(3, (int)q.GetInventory().GetPowerUp(2));
+        Assert.Equal(3, q.GetEnergy().GetEnergy());
+        Assert.Equal(missions, q.GetDailyMissions().ToString());
+        Assert.Equal(p.GetLastDate(), q.GetLastDate());
+        Assert.Equal("Spanish", GameManager.Instance.settings.GetLanguage());
+        Assert.Equal(30, GameManager.Instance.settings.GetMusicVolume());
+        Assert.Equal(described, q.ToString());
+        Assert.Equal(kit, JsonUtility.ToJson(new SerializablePlayerData(q).currentEquipation));
+    }
+
+    [Fact]
+    public void EnergyRechargesPointByPointUpToTheMaximumAndPurchasesPassIt()
+    {
+        GameRun.Start();
+        EnergyManager energy = GameManager.Instance.player.GetEnergy();
+        int max = energy.GetMaxEnergy();
+        Assert.False(energy.IsRecharging());
+
+        energy.WasteEnergyPoint(2);
+        Assert.True(energy.IsRecharging());
+        Assert.Equal(max - 2, energy.GetEnergy());
+
+        GameRun.Do("wait 1201");
+        Assert.Equal(max - 1, energy.GetEnergy());
+        GameRun.Do("wait 3600");
+        Assert.Equal(max, energy.GetEnergy());
+        Assert.False(energy.IsRecharging());
+
+        energy.RechargeEnergyAboveLimits(3);
+        Assert.Equal(max + 3, energy.GetEnergy());
+        Assert.False(energy.IsRecharging());
+    }
+
+    [Fact]
+    public void EnergyCannotBeSpentBelowZero()
+    {
+        GameRun.Start();
+        EnergyManager energy = GameManager.Instance.player.GetEnergy();
+        energy.WasteEnergyPoint(energy.GetMaxEnergy() + 1);
+        Assert.Equal(0, energy.GetEnergy());
+    }
+
+    [Fact]
+    public void ACompletedMissionPaysOnceAndFreesItsSlot()
+    {
+        GameRun.Start();
+        PlayerData p = GameManager.Instance.player;
+        DailyMissions missions = p.GetDailyMissions();
+        Missions m = missions.AddMission();
+        Assert.Single(missions.GetMissions());
+        Assert.False(missions.IsFull());
+
+        // What the game raises while playing: saves, stars at the end of a level, bags opened.
+        for (int i = 0; i < 30 && !m.IsCompleted(); i++)
+        {
+            PointsManager.onParada(PARADA.PERFECT);
+            LevelManager.onCalculateStars(1);
+            AbrirBolsa.onOpenBag();
+        }
+        Assert.True(m.IsCompleted());
+
+        string before = p.ToString() + p.GetEnergy().GetEnergy() + p.GetInventory();
+        missions.CompleteMission(0, Vector3.zero);
+        string after = p.ToString() + p.GetEnergy().GetEnergy() + p.GetInventory();
+        Assert.NotEqual(before, after);
+        Assert.Empty(missions.GetMissions());
+
+        missions.CompleteMission(0, Vector3.zero);
+        Assert.Equal(after, p.ToString() + p.GetEnergy().GetEnergy() + p.GetInventory());
+    }
+
+    [Fact]
+    public void AnUnfinishedMissionIsNotPaid()
+    {
+        GameRun.Start();
+        DailyMissions missions = GameManager.Instance.player.GetDailyMissions();
+        missions.AddMission();
+        missions.CompleteMission(0, Vector3.zero);
+        Assert.Single(missions.GetMissions());
+    }
+}
