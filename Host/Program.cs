@@ -77,12 +77,15 @@ public static class HostProgram
         string typeName = target.Substring(0, dot), methodName = target.Substring(dot + 1);
         MonoBehaviour component = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>()
             .FirstOrDefault(c => c.GetType().Name == typeName && c.isActiveAndEnabled)
-            ?? UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().FirstOrDefault(c => c.GetType().Name == typeName);
+            ?? SceneManager.GetActiveScene().GetRootGameObjects().SelectMany(g => g.GetComponentsInChildren<MonoBehaviour>(true))
+                .FirstOrDefault(c => c.GetType().Name == typeName);
         if (component == null)
             throw new InvalidOperationException("no " + typeName + " in scene " + SceneManager.GetActiveScene().name);
+        object[] args = null;
         MethodInfo method = component.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
-            .First(m => m.Name == methodName && m.GetParameters().Length == (arg == null ? 0 : 1));
-        object[] args = arg == null ? new object[0] : new[] { Convert(arg, method.GetParameters()[0].ParameterType) };
+            .First(m => m.Name == methodName && m.GetParameters().Length == (arg == null ? 0 : 1)
+                && (arg == null || TryConvert(arg, m.GetParameters()[0].ParameterType, out args)));
+        args = args ?? new object[0];
         Console.WriteLine("click " + target + (arg == null ? "" : " " + arg));
         method.Invoke(component, args);
     }
@@ -101,11 +104,18 @@ public static class HostProgram
         return true;
     }
 
-    private static object Convert(string value, Type type)
+    private static bool TryConvert(string value, Type type, out object[] args)
     {
-        if (type.IsEnum)
-            return Enum.Parse(type, value, true);
-        return System.Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+        args = null;
+        try
+        {
+            object v = type.IsEnum ? Enum.Parse(type, value, true) : System.Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+            args = new[] { v };
+        }
+        catch (Exception e) when (e is FormatException || e is ArgumentException || e is InvalidCastException || e is OverflowException)
+        {
+        }
+        return args != null;
     }
 
     /// <summary>The active scene, its active panels and every active text, as the screen would show them.</summary>

@@ -44,6 +44,8 @@ public static class SceneKit
         UnityEngine.Object asset;
         if (typeof(ScriptableObject).IsAssignableFrom(type))
             asset = ScriptableObject.CreateInstance(type);
+        else if (type == typeof(Material))
+            asset = new Material((Shader)null);
         else if (type.GetConstructor(Type.EmptyTypes) != null)
             asset = (UnityEngine.Object)Activator.CreateInstance(type);
         else
@@ -110,7 +112,9 @@ public static class SceneKit
                     if (type.IsInstanceOfType(c) && c != owner)
                         return c;
             }
-            if (type == typeof(Transform) || type == typeof(RectTransform))
+            if (type == typeof(RectTransform))
+                return Go(name, owner.transform).AddComponent<RectTransform>();
+            if (type == typeof(Transform))
                 return Go(name, owner.transform).transform;
             if (type.IsAbstract)
                 return null;

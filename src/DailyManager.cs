@@ -566,6 +566,8 @@ public class DailyManager : MonoBehaviour {
 
         GameManager.Instance.SaveData();
 
+        // Mended: this raised onDailyRewardGiven, so the mission sound (CanvasGeneralController)
+        // never played and a claimed mission counted as the daily gift.
         if(onMissionRewardGiven!=null)
         {
             onMissionRewardGiven();

@@ -320,6 +320,7 @@ public class TopBarControl : MonoBehaviour
         nObjetivoBilletes = objetivo;
         nActualBilletes = int.Parse(Billetes.text.Replace(",", System.String.Empty));
 
+        // Mended: this reset lerpMonedas, restarting the coin count instead of this one.
         lerpBilletes = 0;
 
         //Reproducimos sonido

@@ -12,6 +12,7 @@ public static class GameScenes
     /// <summary>The build settings: scene names by build index, as MusicSource and RellenarScrollView read them.</summary>
     public static void Register()
     {
+        GameAssets.Resolve = (type, name) => name == "TutorialConversationPanel" ? GameplayScenes.TutorialPanel : null;
         SceneManager.Register("GameInit", 0, BuildGameInit);
         SceneManager.Register("CreacionPersonaje", 1, CharacterScene.Build);
         SceneManager.Register("Home", 2, HomeScene.Build);
@@ -49,7 +50,9 @@ public static class GameScenes
         Make<FirebaseManager>("FirebaseManager");
         Make<PlayFabCrossPromotionManager>("PlayFabCrossPromotionManager");
         Make<MusicSource>("MusicSource");
-        Make<DebugHelper>("DebugHelper");
+        DebugHelper debug = Make<DebugHelper>("DebugHelper");
+        debug.testMaterials = new[] { new Material(Shader.Find("Standard")), new Material(Shader.Find("Mobile/Diffuse")) };
+        debug.shaderName = Make<Text>("ShaderName", debug.transform);
 
         PlayFabLoginHandler login = Make<PlayFabLoginHandler>("PlayFabHandler");
         login.titleId = "GK01";
@@ -63,8 +66,8 @@ public static class GameScenes
         conflict.cloudBackground = Make<Image>("CloudBackground", conflict.conflictPanel.transform);
         conflict.warningPanel = Panel("ConflictWarning", conflict.transform);
         conflict.models = Panel("Models", conflict.transform);
-        EquiparPortero local = Model("LocalModel", conflict.models.transform);
-        Model("CloudModel", conflict.models.transform).isCloudModel = true;
+        EquiparPortero local = HomeLocker.Keeper("LocalModel", conflict.models.transform, true);
+        HomeLocker.Keeper("CloudModel", conflict.models.transform, true).isCloudModel = true;
 
         GameInitializer init = Make<GameInitializer>("GameInitializer", canvas.transform);
         init.playFabLogin = login;
@@ -81,20 +84,9 @@ public static class GameScenes
     private static PlayerProgressUI Progress(string side, Transform parent)
     {
         PlayerProgressUI ui = Make<PlayerProgressUI>(side + "Progress", parent);
-        foreach (System.Reflection.FieldInfo f in typeof(PlayerProgressUI).GetFields())
+        foreach (System.Reflection.FieldInfo f in typeof(PlayerProgressUI).GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.DeclaredOnly))
             f.SetValue(ui, Go(side + "." + f.Name, ui.transform).AddComponent(f.FieldType));
         return ui;
-    }
-
-    /// <summary>A goalkeeper model with its own name and number texts and a ball with a renderer.</summary>
-    private static EquiparPortero Model(string name, Transform parent)
-    {
-        EquiparPortero m = Make<EquiparPortero>(name, parent);
-        m.nombreText = Make<Text>(name + ".name", m.transform);
-        m.numeroText = Make<Text>(name + ".number", m.transform);
-        m.hexagonalBall = Make<MeshRenderer>("HexagonalBall", m.transform).gameObject;
-        m.sphericalBall = Make<MeshRenderer>("SphericalBall", m.transform, false).gameObject;
-        return m;
     }
 
     private static void BuildIntenneh()

@@ -20,11 +20,6 @@ public static class HomeLocker
         cgc.modeloPlayer = keeper.gameObject;
         RellenarScrollView rsv = Wardrobe(v, keeper, 0);
         keeper.rellenarScrollView = rsv;
-        keeper.bonifParada = Make<Text>("BonifParada", v);
-        keeper.bonifOro = Make<Text>("BonifOro", v);
-        keeper.compareParada = Make<Text>("CompareParada", v);
-        keeper.compareOro = Make<Text>("CompareOro", v);
-        keeper.backgroundVestuario = Make<Image>("BackgroundVestuario", v);
         keeper.backgroundLegendarios = Sprites("BackgroundLegendario", 10);
         keeper.canvasReference = Go("ReferenciaModelo", v).transform;
         keeper.canvasReference.position = new Vector3(0, 0, 10);
@@ -72,6 +67,18 @@ public static class HomeLocker
         keeper.materialesPorteroNormal = new Material[6];
         for (int i = 0; i < 6; i++)
             keeper.materialesPorteroNormal[i] = Mat("PorteroNormal" + i);
+        // Scene-wide lookups would hand these Text/Image/Animation fields some other object, so each gets its own.
+        keeper.nombreText = Make<Text>("NombreCamiseta", t);
+        keeper.numeroText = Make<Text>("NumeroCamiseta", t);
+        keeper.bonifParada = Make<Text>("BonifParada", t);
+        keeper.bonifOro = Make<Text>("BonifOro", t);
+        keeper.compareParada = Make<Text>("CompareParada", t);
+        keeper.compareOro = Make<Text>("CompareOro", t);
+        keeper.compareParadaFlecha = Make<Image>("CompareParadaFlecha", t);
+        keeper.compareOroFlecha = Make<Image>("CompareOroFlecha", t);
+        keeper.backgroundVestuario = Make<Image>("BackgroundVestuario", t);
+        keeper.saveTextAnim = Make<Animation>("GuardadoText", t);
+        keeper.particulasEquiparseLegendario = Make<ParticleSystem>("ParticulasEquiparseLegendario", t);
         keeper.rtt = Make<RenderToTexture>("NombreDorsalRT", t);
         keeper.rtt.fontMaterial = Skinned("NombreDorsal", keeper.rtt.transform);
         keeper.rtt.rt = new RenderTexture(256, 64, 24);
@@ -87,6 +94,8 @@ public static class HomeLocker
         RellenarScrollView rsv = Make<RellenarScrollView>("RellenarScrollView", parent);
         Transform r = rsv.transform;
         rsv.equip = keeper;
+        rsv.sfxCartas = Make<SFX>("SFXCartas", r);
+        rsv.sfxCartas.sfxList = new[] { Asset<AudioClip>("Carta") };
         rsv.scrollCartas = Panel("ScrollCartas", r, true);
         rsv.scrollPieles = Panel("ScrollPieles", r);
         rsv.zonaEquipaciones = Make<RectTransform>("ZonaEquipaciones", rsv.scrollCartas.transform);
@@ -109,6 +118,7 @@ public static class HomeLocker
         foreach (var f in typeof(RellenarScrollView).GetFields())
             if (f.FieldType == typeof(Sprite[]) && f.Name.StartsWith("iconos"))
                 f.SetValue(rsv, Sprites(f.Name, sizes[Array.FindIndex(tiers, f.Name.EndsWith)]));
+        rsv.mostrarAdquiridas = Make<Image>("MostrarAdquiridas", r);
         rsv.nombreText = Make<InputField>("NombreInput", r);
         rsv.dorsalText = Make<InputField>("DorsalInput", r);
         rsv.equiposDropdown = Make<Dropdown>("EquiposDropdown", r);
@@ -117,6 +127,7 @@ public static class HomeLocker
             rsv.equiposDropdown.options.Add(new Dropdown.OptionData("-"));
         for (int i = 0; i < 8; i++)
             rsv.equiposDropdown.options.Add(new Dropdown.OptionData("Team " + i));
+        rsv.equiposDropdown.RefreshShownValue();
         rsv.equiposDropdown.onValueChanged.AddListener(rsv.ChangeEquipo);
         return rsv;
     }

@@ -23,10 +23,11 @@ namespace Facebook.Unity
             get { return AccessToken.CurrentAccessToken != null; }
         }
 
-        /// Nothing to reach here, so the SDK is ready at once.
+        /// Nothing to reach here, so the SDK is ready at once; a new run starts signed out (no session is kept).
         public static void Init(InitDelegate onInitComplete, HideUnityDelegate onHideUnity)
         {
             IsInitialized = true;
+            AccessToken.CurrentAccessToken = null;
             if (onInitComplete != null) onInitComplete();
         }
 

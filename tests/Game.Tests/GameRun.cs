@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -76,8 +77,8 @@ public static class GameRun
                     c.Response.Close();
                 }
             }) { IsBackground = true }.Start();
-            Environment.SetEnvironmentVariable("GAME_NET_REDIRECT", "127.0.0.1:" + port);
         }
+        Environment.SetEnvironmentVariable("GAME_NET_REDIRECT", _server.Prefixes.First().Substring(7).TrimEnd('/'));
     }
 
     /// <summary>Points the network redirect at a port where nothing listens (offline play).</summary>

@@ -27,9 +27,10 @@ namespace UnityEngine.Purchasing
             _nextPurchasePaid = true;
         }
 
+        /// The store's payment sheet is up for a frame; then the store answers.
         public void InitiatePurchase(Product product)
         {
-            Engine.Post(() =>
+            Engine.Post(() => Engine.Post(() =>
             {
                 if (!_nextPurchasePaid)
                 {
@@ -44,7 +45,7 @@ namespace UnityEngine.Purchasing
                     { "Store", "StandInStore" }, { "TransactionID", product.transactionID }, { "Payload", product.definition.id }
                 });
                 _listener.ProcessPurchase(new PurchaseEventArgs(product));
-            });
+            }));
         }
     }
 }

@@ -17,7 +17,9 @@ namespace UnityEngine
 
         public WWW(string url)
         {
+            // Answered before the next frame, so the simulated clock's time-outs do not race the loopback server.
             _request = Get(url);
+            _request.Wait();
         }
 
         public bool isDone { get { return _request.IsCompleted; } }
