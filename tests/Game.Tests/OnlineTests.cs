@@ -83,7 +83,7 @@ public class OnlineTests : IDisposable
         string output = GameRun.Start(dataPath, store);
         if (!PlayerPrefs.HasKey("GDPR"))
             output += GameRun.Do("click GameInitializer.AcceptGDPR");
-        return output + Paced(2);
+        return output + Paced(10, () => UnityEngine.Object.FindObjectOfType<GameInitializer>().loginOptions.activeSelf);
     }
 
     private static string Scene => SceneManager.GetActiveScene().name;
@@ -104,7 +104,7 @@ public class OnlineTests : IDisposable
         Assert.Contains("https://www.company.example/single.php", GameRun.Do("click GameInitializer.OpenPolicyURL"));
         GameRun.Do("click GameInitializer.AcceptGDPR");
         Assert.True(PlayerPrefs.HasKey("GDPR"));
-        string screen = Paced(2) + GameRun.Do("show");
+        string screen = Paced(10, () => UnityEngine.Object.FindObjectOfType<GameInitializer>().loginOptions.activeSelf) + GameRun.Do("show");
         Assert.Contains("panel: LoginOptions", screen);
         Assert.DoesNotContain("panel: GDPR", screen);
         Assert.DoesNotContain("panel: LoadingScreen", screen);

@@ -14,15 +14,17 @@ namespace UnityEngine
         private readonly Task _request;
         private byte[] _bytes = new byte[0];
         private string _error;
+        private readonly int _frame;
 
         public WWW(string url)
         {
-            // Answered before the next frame, so the simulated clock's time-outs do not race the loopback server.
+            // Answered on the next frame, so the simulated clock's time-outs do not race the loopback server.
             _request = Get(url);
             _request.Wait();
+            _frame = Time.frameCount;
         }
 
-        public bool isDone { get { return _request.IsCompleted; } }
+        public bool isDone { get { return Time.frameCount > _frame; } }
         public override bool keepWaiting { get { return !isDone; } }
         public string error { get { return isDone ? _error : null; } }
         public byte[] bytes { get { return isDone ? _bytes : new byte[0]; } }
