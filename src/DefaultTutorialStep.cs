@@ -24,7 +24,7 @@ public class DefaultTutorialStep : ITutorialStep
     public virtual void SubscribeToEvents()
     {
         TutorialManager.onContinueTutorial += ContinueTutorial;
-        TutorialManager.onUserTappedScreen += ContinueTutorial;
+        TutorialManager.onUserTappedScreen += OnTap;
         TutorialManager.onTutorialDisabled += EndStep;
     }
 
@@ -84,10 +84,16 @@ public class DefaultTutorialStep : ITutorialStep
         ShowStep();
     }
 
-    // The tap or event that opened the panel in this frame does not close it too.
     protected bool CanContinue()
     {
-        return _activated && Time.frameCount != _shownFrame;
+        return _activated;
+    }
+
+    // A tap in the frame that opened the panel does not close it too.
+    private void OnTap()
+    {
+        if (Time.frameCount != _shownFrame)
+            ContinueTutorial();
     }
 
     // Subclasses drop their own event here as well.
@@ -96,7 +102,7 @@ public class DefaultTutorialStep : ITutorialStep
         _activated = false;
         _completed = true;
         TutorialManager.onContinueTutorial -= ContinueTutorial;
-        TutorialManager.onUserTappedScreen -= ContinueTutorial;
+        TutorialManager.onUserTappedScreen -= OnTap;
         TutorialManager.onTutorialDisabled -= EndStep;
     }
 }

@@ -127,7 +127,7 @@ public static class HomeScene
         cross.crossPromoPanel = P("CrossPromo", g);
         cross.img = UI<Image>("CrossPromoImage", cross.crossPromoPanel.transform);
 
-        HomeTutorialManager tut = Make<HomeTutorialManager>("HomeTutorial", g);
+        HomeTutorialManager tut = Make<HomeTutorialManager>("HomeTutorial", canvas.transform);
         tut.dailyRewardsPanel = daily.dailyRewardsPanel;
         tut.mundosPanel = worlds.transform;
         tut.nivelesPanel = lv.transform;
@@ -372,7 +372,7 @@ public static class HomeScene
             GameObject go = R("Tutorial" + step, null);
             TutorialHomeStepSubscriber s = go.AddComponent<TutorialHomeStepSubscriber>();
             s.tutorialStep = step;
-            s.fadeOutAnims = new[] { Anim(go, "ClickEnEstadio", 0.2f) };
+            s.fadeOutAnims = step == TutorialHomeStep.OPEN_BRONZE_BAG || step == TutorialHomeStep.OPEN_LOCKER_ROOM ? new Animation[0] : new[] { Anim(go, "ClickEnEstadio", 0.2f) };
             return go;
         });
     }

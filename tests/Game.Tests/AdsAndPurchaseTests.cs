@@ -41,7 +41,7 @@ public class AdsAndPurchaseTests : IDisposable
     {
         typeof(SceneLoader).GetMethod("AddLevelPlayed", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(SceneLoader.Instance, null);
         SceneLoader.Instance.LoadScene("Home");
-        OnlineTests.Paced(10, () => !SceneLoader.Instance.IsChangingScene());
+        OnlineTests.Run(10, () => !SceneLoader.Instance.IsChangingScene());
     }
 
     [Fact]
@@ -105,7 +105,7 @@ public class AdsAndPurchaseTests : IDisposable
         GameRun.Do("click WorldUIController.OnWorldButton 0", "wait 1", "click LevelSelectUIController.LoadLevelInfo 2",
             "click LevelSelectUIController.PlayRewardedLevelAd", "wait 0.2");
         Assert.Equal(0, p.GetEnergy().GetEnergy());
-        OnlineTests.Paced(10, () => SceneManager.GetActiveScene().name != "Home");
+        OnlineTests.Run(10, () => SceneManager.GetActiveScene().name != "Home");
         Assert.Equal("GameplayDayTraining", SceneManager.GetActiveScene().name);
     }
 

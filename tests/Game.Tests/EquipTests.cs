@@ -57,23 +57,15 @@ public class EquipTests : System.IDisposable
     private static void GoOnline()
     {
         GameRun.Online();
-        // GameRun.Online points the redirect at its server only when it first starts it (GameRun.cs:79),
-        // so after an earlier test's Offline() the redirect is set again from the server's address.
-        var server = (System.Net.HttpListener)typeof(GameRun).GetField("_server", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-        System.Environment.SetEnvironmentVariable("GAME_NET_REDIRECT", new System.Uri(server.Prefixes.First()).Authority);
-        // The first request of a process is slow to set up; made here, the game's check answers in time.
-        for (WWW warm = new WWW("http://warm.up/"); !warm.isDone;)
-            System.Threading.Thread.Sleep(1);
     }
 
-    /// <summary>Frames paced in real time while the network check answers, until Home is on (at most 8 s of game time).</summary>
+    /// <summary>Frames until Home is on (at most 8 s of game time).</summary>
     private static string ToHome()
     {
         string output = "";
         for (int i = 0; i < 240 && SceneManager.GetActiveScene().name != "Home"; i++)
         {
             output += GameRun.Do("frames 1");
-            System.Threading.Thread.Sleep(5);
         }
         return output + GameRun.Do("wait 1");
     }

@@ -27,22 +27,15 @@ public class HomeTests
         return p;
     }
 
-    // GameRun.Online starts its loopback server once, so after a GameRun.Offline the redirect is
-    // pointed at that server again here.
     private static void Online()
     {
         GameRun.Online();
-        Environment.SetEnvironmentVariable("GAME_NET_REDIRECT", "127.0.0.1:" + (20000 + Environment.ProcessId % 20000));
     }
 
-    // Game frames paced in real time, so the loopback's answers arrive as on a device.
     private static void Paced(int frames, Func<bool> until)
     {
         for (int i = 0; i < frames && !until(); i++)
-        {
             GameRun.Do("frames 1");
-            System.Threading.Thread.Sleep(10);
-        }
     }
 
     // Opens the weeks of season 1, where the level tiles are.

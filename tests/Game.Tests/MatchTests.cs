@@ -25,22 +25,15 @@ public static class Gameplay
         return printed;
     }
 
-    /// <summary>GameRun.Online, pointing the redirect at its server again after an earlier Offline (GameRun.cs:79 sets it only once).</summary>
     public static void Online()
     {
         GameRun.Online();
-        var server = (System.Net.HttpListener)typeof(GameRun).GetField("_server", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-        Environment.SetEnvironmentVariable("GAME_NET_REDIRECT", new Uri(server.Prefixes.First()).Authority);
     }
 
-    /// <summary>Ten seconds of frames at a pace that lets the loopback network check answer before the loader's timeout.</summary>
+    /// <summary>Ten seconds of frames, for the loader's network check and fades.</summary>
     public static void SceneChange()
     {
-        for (int i = 0; i < 300; i++)
-        {
-            Engine.Step();
-            System.Threading.Thread.Sleep(2);
-        }
+        Engine.RunFrames(300);
     }
 
     public static LevelManager Level => UnityEngine.Object.FindObjectOfType<LevelManager>();

@@ -25,15 +25,12 @@ public class OnlineTests : IDisposable
         Png = null;
     }
 
-    /// <summary>Game time (or until the condition holds) with the frames paced in real time, so the loopback's answers arrive as they would on a device.</summary>
-    internal static string Paced(double seconds, Func<bool> until = null)
+    /// <summary>Runs frames for that much game time, or until the condition holds; returns what they printed.</summary>
+    internal static string Run(double seconds, Func<bool> until = null)
     {
         StringBuilder output = new StringBuilder();
         for (int i = 0; i < seconds * 30 && (until == null || !until()); i++)
-        {
             output.Append(GameRun.Do("frames 1"));
-            Thread.Sleep(5);
-        }
         return output.ToString();
     }
 
@@ -71,9 +68,6 @@ public class OnlineTests : IDisposable
         }
         Silent = false;
         Environment.SetEnvironmentVariable("GAME_NET_REDIRECT", _address);
-        // The first request of a run is slow to set up; made here, it leaves the game's requests their usual speed.
-        for (WWW warm = new WWW("http://warm.up/"); !warm.isDone;)
-            Thread.Sleep(1);
     }
 
     /// <summary>An online start on the login options, after consent.</summary>
@@ -83,7 +77,7 @@ public class OnlineTests : IDisposable
         string output = GameRun.Start(dataPath, store);
         if (!PlayerPrefs.HasKey("GDPR"))
             output += GameRun.Do("click GameInitializer.AcceptGDPR");
-        return output + Paced(10, () => UnityEngine.Object.FindObjectOfType<GameInitializer>().loginOptions.activeSelf);
+        return output + Run(10, () => UnityEngine.Object.FindObjectOfType<GameInitializer>().loginOptions.activeSelf);
     }
 
     private static string Scene => SceneManager.GetActiveScene().name;
@@ -91,7 +85,7 @@ public class OnlineTests : IDisposable
     /// <summary>Clicks a GameInitializer button and runs until GameInit has been left for the next scene (at most ten seconds).</summary>
     internal static string ToCampaign(string method)
     {
-        return GameRun.Do("click GameInitializer." + method) + Paced(10, () => Scene != "GameInit" && !SceneLoader.Instance.IsChangingScene());
+        return GameRun.Do("click GameInitializer." + method) + Run(10, () => Scene != "GameInit" && !SceneLoader.Instance.IsChangingScene());
     }
 
     [Fact]
@@ -104,7 +98,7 @@ public class OnlineTests : IDisposable
         Assert.Contains("https://www.company.example/single.php", GameRun.Do("click GameInitializer.OpenPolicyURL"));
         GameRun.Do("click GameInitializer.AcceptGDPR");
         Assert.True(PlayerPrefs.HasKey("GDPR"));
-        string screen = Paced(10, () => UnityEngine.Object.FindObjectOfType<GameInitializer>().loginOptions.activeSelf) + GameRun.Do("show");
+        string screen = Run(10, () => UnityEngine.Object.FindObjectOfType<GameInitializer>().loginOptions.activeSelf) + GameRun.Do("show");
         Assert.Contains("panel: LoginOptions", screen);
         Assert.DoesNotContain("panel: GDPR", screen);
         Assert.DoesNotContain("panel: LoadingScreen", screen);
@@ -150,7 +144,7 @@ public class OnlineTests : IDisposable
         GameManager.Instance.player.SetName("ANA");
         GameManager.Instance.player.AddCoins(500);
         GameManager.Instance.SaveData();
-        Paced(0.2);
+        Run(0.2);
         return Path.Combine(GameRun.DataPath, "cloud.json");
     }
 
@@ -163,7 +157,7 @@ public class OnlineTests : IDisposable
         GameManager.Instance.SaveData();
         StartOnline(GameRun.DataPath, store);
         GameRun.Do("click GameInitializer.LogWithFacebook");
-        return Paced(10, () => UnityEngine.Object.FindObjectOfType<AccountConflict>().conflictPanel.activeSelf) + GameRun.Do("show");
+        return Run(10, () => UnityEngine.Object.FindObjectOfType<AccountConflict>().conflictPanel.activeSelf) + GameRun.Do("show");
     }
 
     [Fact]
@@ -214,7 +208,7 @@ public class OnlineTests : IDisposable
         GameManager.Instance.SaveData();
         Silent = true;
         GameRun.Start(GameRun.DataPath);
-        Paced(11.5);
+        Run(11.5);
         Assert.Equal("Intenneh", Scene);
         Assert.True(GameManager.Instance.IsArcadeMode());
         Assert.NotEqual("KEEP", GameManager.Instance.player.GetName());
@@ -240,7 +234,7 @@ public class OnlineTests : IDisposable
         GameRun.Start();
         GameManager.Instance.SaveData();
         StartOnline(GameRun.DataPath);
-        return ToCampaign("LogAsGuest") + Paced(1) + GameRun.Do("show");
+        return ToCampaign("LogAsGuest") + Run(1) + GameRun.Do("show");
     }
 
     [Fact]
