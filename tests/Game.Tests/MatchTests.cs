@@ -207,7 +207,7 @@ public class MatchTests
         string end = GameRun.Do("show");
         Assert.Contains("text: EndResult: 3 - 0", end);
         Assert.Contains("text: Rewards: +240", end);
-        Assert.Contains("LevelComplete_010", output);
+        Assert.Contains("NumGuantes=3, NumMonedas=", Firebase.Analytics.FirebaseAnalytics.LoggedEvents.Last(e => e.StartsWith("LevelComplete_010 ")));
         Assert.Equal(3, player.GetStarsInLevel(1, 5));
         Assert.Equal(0, player.GetStarsInLevel(2, 1));
         Assert.Equal(coins + 240 + 3 * 2, (int)player.GetCoins());
