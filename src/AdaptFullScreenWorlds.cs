@@ -12,12 +12,17 @@ public class AdaptFullScreenWorlds : MonoBehaviour
     RectTransform me;
     float bloqueSizeDelta;
 
-    void Start()
+    // Measured in Awake, as WorldUIController.Start may move the strip before this Start runs.
+    void Awake()
     {
         me = GetComponent<RectTransform>();
         // For example, a canvas width of 1080 plus a container delta of 0 gives 1080 per page, so
         // the strip is 5400 wide.
         bloqueSizeDelta = canvasTransform.sizeDelta.x + contenedor.sizeDelta.x;
+    }
+
+    void Start()
+    {
         me.sizeDelta = new Vector2(bloqueSizeDelta * 5, me.sizeDelta.y);
         StartCoroutine(GoToCurrentWorldCR());
 

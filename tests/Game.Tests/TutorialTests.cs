@@ -42,7 +42,7 @@ public class TutorialTests
         Assert.Contains("TutorialText: Perfect saves are worth more", GameRun.Do("tap", "show"));
         Assert.Equal(PARADA.PERFECT, PointsManager.GetLastParada());
         GameRun.Do("tap");
-        Gameplay.Until(() => Gameplay.Level.GetCurrentShoot() != null && Screen.Contains("Shots: 2/8"));
+        Gameplay.Until(() => Screen.Contains("Shots: 2/8"));
         Assert.False(InputOn);
 
         // Shown twice (maxActivations 2); from the third shot InputManager has the input again.
@@ -83,6 +83,9 @@ public class TutorialTests
         Assert.Contains("TutorialText: The bar is full: your team goes on the counter-attack!", NextPanel());
         GameRun.Do("tap");
         Assert.Contains("TutorialText: Half time!", NextPanel());
+        GameRun.Do("tap");
+        // The scripted goal against at 50'.
+        Assert.Contains("TutorialText: They scored. Keep calm", NextPanel());
         GameRun.Do("tap");
         Gameplay.Until(() => Screen.Contains("cinematic End_") || Screen.Contains("TutorialText"));
         Assert.DoesNotContain("TutorialText", Screen);
