@@ -33,6 +33,27 @@ public static class SceneKit
         return go;
     }
 
+    /// <summary>A GameObject with a RectTransform, as every UI object has.</summary>
+    public static GameObject UIObject(string name, Transform parent, bool active = true)
+    {
+        GameObject go = Go(name, parent, active);
+        go.AddComponent<RectTransform>();
+        return go;
+    }
+
+    public static T UI<T>(string name, Transform parent, bool active = true) where T : Component
+    {
+        GameObject go = UIObject(name, parent, active);
+        return go.GetComponent<T>() ?? go.AddComponent<T>();
+    }
+
+    public static GameObject UIPanel(string name, Transform parent, bool active = false)
+    {
+        GameObject go = UIObject(name, parent, active);
+        Panels.Add(go);
+        return go;
+    }
+
     public static T Asset<T>(string name) where T : UnityEngine.Object
     {
         return (T)Asset(typeof(T), name);

@@ -10,7 +10,7 @@ public static class HomeScene
 {
     public static void Build()
     {
-        GameObject canvas = R("Canvas", null);
+        GameObject canvas = UIObject("Canvas", null);
         canvas.AddComponent<Canvas>();
         CanvasGeneralController cgc = Make<CanvasGeneralController>("EventSystem");
         cgc.gameObject.AddComponent<EventSystem>();
@@ -22,12 +22,12 @@ public static class HomeScene
         for (int i = 0; i < 5; i++)
             sfx.sfxList[i] = new AudioClip("Sfx" + i, 0.5f);
         cgc.menuSFX = sfx;
-        cgc.floatingOffer = P("FloatingOffer", g);
-        R("Icon", cgc.floatingOffer.transform); R("Button", cgc.floatingOffer.transform);
+        cgc.floatingOffer = UIPanel("FloatingOffer", g);
+        UIObject("Icon", cgc.floatingOffer.transform); UIObject("Button", cgc.floatingOffer.transform);
         UI<TextMeshProUGUI>("AdsUsed", cgc.floatingOffer.transform);
-        cgc.backMundos = P("BackMundos", g);
-        cgc.rewardedForEnergy = P("RewardedForEnergy", g);
-        cgc.facebookGiftPanel = P("FacebookGift", g);
+        cgc.backMundos = UIPanel("BackMundos", g);
+        cgc.rewardedForEnergy = UIPanel("RewardedForEnergy", g);
+        cgc.facebookGiftPanel = UIPanel("FacebookGift", g);
 
         TopBarControl top = UI<TopBarControl>("TopBar", g);
         cgc.topBarAnimator = Bars(top.gameObject);
@@ -35,23 +35,23 @@ public static class HomeScene
         top.cantidadVidas = UI<TextMeshProUGUI>("Energy", top.transform);
         top.Monedas = UI<Text>("Coins", top.transform);
         top.Billetes = UI<Text>("Diamonds", top.transform);
-        top.ReferenciaMonedas = R("CoinsRef", top.transform);
-        top.ReferenciaBilletes = R("DiamondsRef", top.transform);
+        top.ReferenciaMonedas = UIObject("CoinsRef", top.transform);
+        top.ReferenciaBilletes = UIObject("DiamondsRef", top.transform);
         top.PrefabMoneda = Flier("Coin");
         top.PrefabBillete = Flier("Bill");
         top.rayoCharging = UI<Image>("EnergyCharging", top.transform);
-        top.fullEnergy = UI<RawImage>("Ray", P("FullEnergy", top.transform, true).transform);
-        top.panelInfoVidas = P("InfoVidas", top.transform);
+        top.fullEnergy = UI<RawImage>("Ray", UIPanel("FullEnergy", top.transform, true).transform);
+        top.panelInfoVidas = UIPanel("InfoVidas", top.transform);
         top.infoVidasText = UI<TextMeshProUGUI>("InfoVidasText", top.panelInfoVidas.transform);
         top.rayosEnergia = UI<ParticleSystem>("EnergyRays", top.transform);
 
         BotBarControl bot = UI<BotBarControl>("sidebar", g);
         cgc.sideBarAnimator = Bars(bot.gameObject);
-        bot.textoBolsasPorAbrir = UI<Text>("BagCount", P("BagBadge", bot.transform).transform);
+        bot.textoBolsasPorAbrir = UI<Text>("BagCount", UIPanel("BagBadge", bot.transform).transform);
         bot.bolsaAnimPrefab = Flier("FlyingBag", typeof(Image));
         bot.inventoryTransform = UI<RectTransform>("Inventory", bot.transform);
-        bot.avisoEquipaciones = P("NewGearMark", bot.transform);
-        bot.referenciaPowerUps = R("PowerUpsRef", bot.transform);
+        bot.avisoEquipaciones = UIPanel("NewGearMark", bot.transform);
+        bot.referenciaPowerUps = UIObject("PowerUpsRef", bot.transform);
         bot.powerUpPrefab = Flier("FlyingPowerUp", typeof(Image), typeof(TextMeshProUGUI));
 
         // Seasons screen: a strip of 5 pages, one stadium button per season.
@@ -76,13 +76,13 @@ public static class HomeScene
             worlds.StarsWorlds[i] = UI<Text>("Stars", UI<Image>("StarsFrame", b.transform).transform);
             worlds.seasonsText[i] = UI<TextMeshProUGUI>("SeasonName", b.transform);
         }
-        worlds.panelWinTemporada = P("PanelWinTemporada", worlds.transform);
+        worlds.panelWinTemporada = UIPanel("PanelWinTemporada", worlds.transform);
         Anim(worlds.panelWinTemporada, "panelWinTemporadaAnim", 0.5f, true);
-        worlds.panelVacaciones = P("PanelVacaciones", worlds.transform);
+        worlds.panelVacaciones = UIPanel("PanelVacaciones", worlds.transform);
         worlds.periodico = UI<Image>("Periodico", worlds.panelVacaciones.transform);
         worlds.periodicoSpain = Asset<Sprite>("PeriodicoSpain");
         worlds.periodicoEnglish = Asset<Sprite>("PeriodicoEnglish");
-        worlds.panelPackOffer = P("PanelPackOffer", worlds.transform);
+        worlds.panelPackOffer = UIPanel("PanelPackOffer", worlds.transform);
         PackUIController pack = worlds.pack = UI<PackUIController>("Pack", worlds.panelPackOffer.transform);
         pack.billetes = UI<TextMeshProUGUI>("PackDiamonds", pack.transform);
         pack.powerUps = UI<TextMeshProUGUI>("PackPowerUps", pack.transform);
@@ -100,7 +100,7 @@ public static class HomeScene
 
         SettingsManager settings = UI<SettingsManager>("Settings", g, false);
         Panels.Add(settings.gameObject);
-        Anim(R("Window", settings.transform), "ClickEnEstadio", 0.3f);
+        Anim(UIObject("Window", settings.transform), "ClickEnEstadio", 0.3f);
         settings.cgc = cgc;
         settings.musicSlider = Sld("MusicSlider", settings.transform);
         settings.soundSlider = Sld("SoundSlider", settings.transform);
@@ -109,11 +109,11 @@ public static class HomeScene
         settings.musicValue = UI<Text>("MusicValue", settings.transform);
         settings.soundValue = UI<Text>("SoundValue", settings.transform);
         settings.versionNumber = UI<Text>("Version", settings.transform);
-        settings.fb_on = P("FacebookOn", settings.transform);
-        settings.fb_off = P("FacebookOff", settings.transform);
-        settings.facebookLoginPanel = P("FacebookLoginPanel", settings.transform);
-        settings.conflictWindow = P("ConflictWindow", settings.transform);
-        settings.logOutWarning = P("LogOutWarning", settings.transform);
+        settings.fb_on = UIPanel("FacebookOn", settings.transform);
+        settings.fb_off = UIPanel("FacebookOff", settings.transform);
+        settings.facebookLoginPanel = UIPanel("FacebookLoginPanel", settings.transform);
+        settings.conflictWindow = UIPanel("ConflictWindow", settings.transform);
+        settings.logOutWarning = UIPanel("LogOutWarning", settings.transform);
         settings.dropdown = UI<TMP_Dropdown>("Language", settings.transform);
         settings.dropdown.captionText = UI<TextMeshProUGUI>("LanguageLabel", settings.dropdown.transform);
         settings.dropdown.options.Add(new TMP_Dropdown.OptionData("Español"));
@@ -122,9 +122,9 @@ public static class HomeScene
         settings.playFabLogin.titleId = "GK01";
 
         RateManager rate = cgc.rm = Make<RateManager>("RateManager", g);
-        rate.rateUs = P("RateUs", g);
+        rate.rateUs = UIPanel("RateUs", g);
         CrossPromotionPanel cross = Make<CrossPromotionPanel>("CrossPromotion", g);
-        cross.crossPromoPanel = P("CrossPromo", g);
+        cross.crossPromoPanel = UIPanel("CrossPromo", g);
         cross.img = UI<Image>("CrossPromoImage", cross.crossPromoPanel.transform);
 
         HomeTutorialManager tut = Make<HomeTutorialManager>("HomeTutorial", canvas.transform);
@@ -143,7 +143,7 @@ public static class HomeScene
         tut.saveGearPrefab = Step(TutorialHomeStep.SAVE_GEAR);
         tut.powerUpsTutorialPrefab = Step(TutorialHomeStep.ACTIVATE_POWERUP);
         tut.puntosParadaPrefab = Step(TutorialHomeStep.CLICK_STATS);
-        tut.tutorialVestuario = P("TutorialVestuario", g);
+        tut.tutorialVestuario = UIPanel("TutorialVestuario", g);
         tut.pasos = new Image[9];
         for (int i = 0; i < tut.pasos.Length; i++)
         {
@@ -176,13 +176,13 @@ public static class HomeScene
         lv.canvasGeneralController = cgc;
         lv.panelMundos = worlds.gameObject;
         // The week's tiles appear with this clip whenever the week view opens or changes.
-        GameObject week = R("Entrenamiento", lv.transform);
+        GameObject week = UIObject("Entrenamiento", lv.transform);
         lv.entrenamientoAppearAnim = Anim(week, "EntrenamientoAppear", 0.3f, true);
         lv.SemanaText = UI<Text>("Week", lv.transform);
         lv.forwardButton = UI<Button>("NextWeek", lv.transform);
         lv.backwardButton = UI<Button>("PreviousWeek", lv.transform);
         // One selection graphic moves between the tiles; the unlock lights fly inside its parent.
-        lv.graficoSeleccion = R("Seleccion", R("SeleccionLayer", week.transform).transform);
+        lv.graficoSeleccion = UIObject("Seleccion", UIObject("SeleccionLayer", week.transform).transform);
         Anim(lv.graficoSeleccion, "Seleccion", 0.2f);
         lv.lucecica = Flier("Lucecica");
         Material grey = Mat("Grey"), normal = Mat("Default");
@@ -193,12 +193,12 @@ public static class HomeScene
             LevelSelectorUI t = lv.weekLevels[i] = UI<LevelSelectorUI>("Day" + (i + 1), week.transform);
             t.gameObject.AddComponent<Button>();
             t.gameObject.AddComponent<Image>();
-            t.bolsa = R("Bag", t.transform);
+            t.bolsa = UIObject("Bag", t.transform);
             t.jornadaNumber = UI<Text>("DayNumber", t.transform);
             t.icono = UI<Image>("Icon", t.transform);
             t.starsReqMatch = UI<Text>("StarsRequired", t.transform);
             t.guante = UI<Image>("Glove", t.transform);
-            t.referenciaSeleccion = R("SeleccionRef", t.transform).transform;
+            t.referenciaSeleccion = UIObject("SeleccionRef", t.transform).transform;
             Anim(t.referenciaSeleccion.gameObject, "Pulse", 0.2f);
             t.greyMaterial = grey;
             t.defaultMat = normal;
@@ -207,8 +207,8 @@ public static class HomeScene
             t.aparicionWeekLevelsAnim = lv.entrenamientoAppearAnim;
         }
 
-        GameObject details = lv.levelDetailsPanel = P("LevelDetails", lv.transform);
-        Transform d = R("Content", details.transform).transform;
+        GameObject details = lv.levelDetailsPanel = UIPanel("LevelDetails", lv.transform);
+        Transform d = UIObject("Content", details.transform).transform;
         lv.levelDetailsCloseAnim = Anim(d.gameObject, "ClickEnEstadio", 0.3f);
         lv.level = UI<TextMeshProUGUI>("LevelTitle", d);
         lv.reward1 = UI<Text>("Gold1", d);
@@ -218,8 +218,8 @@ public static class HomeScene
         lv.cancelLevelDetails = UI<Button>("Cancel", d);
         lv.playButton = UI<RectTransform>("Play", d);
         lv.playButton.gameObject.AddComponent<Button>();
-        lv.panelPowerUps = P("PowerUps", d);
-        lv.panelInfoPartido = P("MatchInfo", d);
+        lv.panelPowerUps = UIPanel("PowerUps", d);
+        lv.panelInfoPartido = UIPanel("MatchInfo", d);
         lv.cantidadPowerUps = new Text[4];
         lv.botonesPowerUps = new Button[4];
         string[] powerUps = { "Premonicion", "Quesito", "PorDos", "Escarcha" };
@@ -228,19 +228,19 @@ public static class HomeScene
             lv.botonesPowerUps[i] = UI<Button>(powerUps[i], lv.panelPowerUps.transform);
             lv.cantidadPowerUps[i] = UI<Text>(powerUps[i] + "Count", lv.botonesPowerUps[i].transform);
         }
-        lv.quesitoIdle = Anim(R("QuesitoIdle", lv.panelPowerUps.transform), "Idle", 0.5f);
-        lv.porDosIdle = Anim(R("PorDosIdle", lv.panelPowerUps.transform), "Idle", 0.5f);
+        lv.quesitoIdle = Anim(UIObject("QuesitoIdle", lv.panelPowerUps.transform), "Idle", 0.5f);
+        lv.porDosIdle = Anim(UIObject("PorDosIdle", lv.panelPowerUps.transform), "Idle", 0.5f);
         lv.req1 = UI<Text>("Stars1", d);
         lv.req2 = UI<Text>("Stars2", d);
         lv.req3 = UI<Text>("Stars3", d);
-        lv.barraFill = UI<Image>("Fill", R("Bar", P("StarsBar", d).transform).transform);
+        lv.barraFill = UI<Image>("Fill", UIObject("Bar", UIPanel("StarsBar", d).transform).transform);
         lv.aguja = UI<RectTransform>("Needle", d);
         lv.aguja.gameObject.AddComponent<AnimacionAgujaVelMedia>();
         lv.iconoMiEquipacion = UI<Image>("OwnTeam", lv.panelInfoPartido.transform);
         lv.iconoEquipacionRival = UI<Image>("RivalTeam", lv.panelInfoPartido.transform);
         lv.materialContrincante = Mat("Rival");
         lv.materialEquipo = Mat("Team");
-        lv.sinEstrellasPanel = P("NoStars", lv.transform);
+        lv.sinEstrellasPanel = UIPanel("NoStars", lv.transform);
         UI<Text>("NoStarsText", lv.sinEstrellasPanel.transform);
         return lv;
     }
@@ -248,72 +248,51 @@ public static class HomeScene
     private static DailyManager BuildDaily(Transform g)
     {
         DailyManager daily = Make<DailyManager>("DailyManager", g);
-        Transform rewards = daily.dailyRewardsPanel = R("DailyRewards", P("DailyRewardsBg", g).transform).transform;
+        Transform rewards = daily.dailyRewardsPanel = UIObject("DailyRewards", UIPanel("DailyRewardsBg", g).transform).transform;
         Anim(rewards.gameObject, "Disappear", 0.3f);
-        Transform days = R("Days", rewards).transform;
+        Transform days = UIObject("Days", rewards).transform;
         UI<Text>("Title", rewards);
         UI<Button>("Close", rewards);
         daily.dailyRewardsButtons = new Button[7];
         for (int i = 0; i < 7; i++)
         {
             Button b = daily.dailyRewardsButtons[i] = UI<Button>("DailyDay" + (i + 1), days);
-            GameObject gift = R("Gift", b.transform);
+            GameObject gift = UIObject("Gift", b.transform);
             Anim(gift, "Idle", 0.5f);
-            R("Glow", gift.transform);
+            UIObject("Glow", gift.transform);
             UI<Image>("GiftIcon", gift.transform);
             UI<Text>("GiftAmount", gift.transform);
             UI<Text>("DayLabel", b.transform);
-            P("Claimed" + (i + 1), b.transform);
+            UIPanel("Claimed" + (i + 1), b.transform);
         }
         daily.particulaDailyReward = UI<ParticleSystem>("DailyParticles", rewards);
         daily.particulaDailyReward.loop = false;
         daily.particulaDailyReward.duration = 0.5f;
 
-        Transform missions = daily.dailyMissionsPanel = R("DailyMissions", P("DailyMissionsBg", g).transform).transform;
+        Transform missions = daily.dailyMissionsPanel = UIObject("DailyMissions", UIPanel("DailyMissionsBg", g).transform).transform;
         Anim(missions.gameObject, "Disappear", 0.3f);
         for (int i = 0; i < 2; i++)
         {
-            Transform slot = R("Slot" + i, missions).transform;
-            Transform face = R("Mission", slot).transform;
+            Transform slot = UIObject("Slot" + i, missions).transform;
+            Transform face = UIObject("Mission", slot).transform;
             UI<Text>("MissionTitle", face);
             UI<Text>("MissionProgress", face);
             Animation claim = Anim(UI<Button>("Claim", face).gameObject, "Idle", 0.5f);
             claim.AddClip(new AnimationClip("Botones_Click", 0.2f), "Botones_Click");
             UI<Image>("MissionIcon", face);
             UI<Button>("Swap", face);
-            Transform reward = R("Reward", face).transform;
+            Transform reward = UIObject("Reward", face).transform;
             UI<TextMeshProUGUI>("RewardAmount", reward);
             UI<Image>("RewardIcon", reward);
-            Transform wait = R("Countdown", slot, false).transform;
-            R("BuyMission", wait);
+            Transform wait = UIObject("Countdown", slot, false).transform;
+            UIObject("BuyMission", wait);
             UI<Text>("NextMission", wait);
         }
-        daily.missionWarning = P("MissionWarning", g);
-        daily.irTienda = P("IrTienda", g);
+        daily.missionWarning = UIPanel("MissionWarning", g);
+        daily.irTienda = UIPanel("IrTienda", g);
         daily.iconosMisiones = new[] { Asset<Sprite>("MissionSaves"), Asset<Sprite>("MissionStars"), Asset<Sprite>("MissionBags") };
         daily.recompensaSprites = new[] { Asset<Sprite>("RewardCoins"), Asset<Sprite>("RewardEnergy"), Asset<Sprite>("RewardPowerUp") };
         return daily;
-    }
-
-    // A GameObject with a RectTransform, as every UI object has.
-    private static GameObject R(string name, Transform parent, bool active = true)
-    {
-        GameObject go = Go(name, parent, active);
-        go.AddComponent<RectTransform>();
-        return go;
-    }
-
-    private static T UI<T>(string name, Transform parent, bool active = true) where T : Component
-    {
-        GameObject go = R(name, parent, active);
-        return go.GetComponent<T>() ?? go.AddComponent<T>();
-    }
-
-    private static GameObject P(string name, Transform parent, bool active = false)
-    {
-        GameObject go = R(name, parent, active);
-        Panels.Add(go);
-        return go;
     }
 
     private static Animation Anim(GameObject go, string clip, float length, bool auto = false)
@@ -356,10 +335,10 @@ public static class HomeScene
     {
         return Engine.Prefab(() =>
         {
-            GameObject go = R(name, null);
+            GameObject go = UIObject(name, null);
             go.AddComponent<MoveObjectTo>().speed = 2;
             if (root != null) go.AddComponent(root);
-            if (child != null) R("Amount", go.transform).AddComponent(child);
+            if (child != null) UIObject("Amount", go.transform).AddComponent(child);
             return go;
         });
     }
@@ -369,7 +348,7 @@ public static class HomeScene
     {
         return Engine.Prefab(() =>
         {
-            GameObject go = R("Tutorial" + step, null);
+            GameObject go = UIObject("Tutorial" + step, null);
             TutorialHomeStepSubscriber s = go.AddComponent<TutorialHomeStepSubscriber>();
             s.tutorialStep = step;
             s.fadeOutAnims = step == TutorialHomeStep.OPEN_BRONZE_BAG || step == TutorialHomeStep.OPEN_LOCKER_ROOM ? new Animation[0] : new[] { Anim(go, "ClickEnEstadio", 0.2f) };

@@ -11,11 +11,11 @@ public static class HomeShop
     {
         // The controller gives the network date to DailyManager and RateManager, so it is active from the start.
         TiendaController tc = cgc.tc = UI<TiendaController>("TiendaController", canvas);
-        GameObject tienda = cgc.tienda = P("Tienda", canvas);
+        GameObject tienda = cgc.tienda = UIPanel("Tienda", canvas);
         Animation salida = tienda.AddComponent<Animation>();
         salida.playAutomatically = false;
         salida.AddClip(new AnimationClip("PanelTienda_Salida", 0.3f), "PanelTienda_Salida");
-        cgc.backTiendaButton = P("BackTienda", canvas);
+        cgc.backTiendaButton = UIPanel("BackTienda", canvas);
         Transform t = tienda.transform;
 
         // Sections in OpenTienda's numbering (bags, energy, coins, power-ups), plus the diamond packs.
@@ -24,8 +24,8 @@ public static class HomeShop
         Rects(scroll.gameObject.AddComponent<ScrollViewManager>());
         cgc.seccionesTienda = tc.secciones = new GameObject[4];
         for (int i = 0; i < 4; i++)
-            tc.secciones[i] = P(names[i], scroll.transform, i == 0);
-        GameObject billetes = P("SeccionBilletes", scroll.transform);
+            tc.secciones[i] = UIPanel(names[i], scroll.transform, i == 0);
+        GameObject billetes = UIPanel("SeccionBilletes", scroll.transform);
         tc.botonesBolsas = Buttons("Bolsa", 4, tc.secciones[0].transform);
         tc.botonesEnergia = Buttons("Energia", 3, tc.secciones[1].transform);
         tc.botonesMonedas = Buttons("Monedas", 3, tc.secciones[2].transform);
@@ -42,7 +42,7 @@ public static class HomeShop
         tabs.BotonMonedas = tab[0]; tabs.BotonBilletes = tab[1]; tabs.BotonBolsas = tab[2]; tabs.BotonPowerUp = tab[3];
         tabs.TextMonedas = label[0]; tabs.TextBilletes = label[1]; tabs.TextBolsas = label[2]; tabs.TextPowerUp = label[3];
         tabs.PanelMonedas = tc.secciones[2]; tabs.PanelBilletes = billetes; tabs.PanelBolsas = tc.secciones[0]; tabs.PanelPowerUp = tc.secciones[3];
-        tabs.ScrollBar = P("ScrollBar", t);
+        tabs.ScrollBar = UIPanel("ScrollBar", t);
 
         ScrollMagnet magnet = UI<ScrollMagnet>("ScrollMagnet", t);
         magnet.shop = tienda;
@@ -102,11 +102,11 @@ public static class HomeShop
             glow.AddClip(new AnimationClip("Botones_Click", 0.2f), "Botones_Click");
         }
 
-        GameObject confirm = tc.purchaseConfirmationWindow = P("ConfirmarCompra", t);
+        GameObject confirm = tc.purchaseConfirmationWindow = UIPanel("ConfirmarCompra", t);
         tc.confirmationQuantity = UI<TextMeshProUGUI>("ConfirmQuantity", confirm.transform);
         tc.confirmationPrice = UI<TextMeshProUGUI>("ConfirmPrice", confirm.transform);
-        tc.confirmationCoinIcon = P("CoinIcon", confirm.transform);
-        tc.confirmationBillIcon = P("BillIcon", confirm.transform);
+        tc.confirmationCoinIcon = UIPanel("CoinIcon", confirm.transform);
+        tc.confirmationBillIcon = UIPanel("BillIcon", confirm.transform);
 
         BuildBags(cgc, canvas);
     }
@@ -115,7 +115,7 @@ public static class HomeShop
     private static void BuildBags(CanvasGeneralController cgc, Transform canvas)
     {
         // PanelAbrirBolsas shows and hides its parent.
-        PanelAbrirBolsas panel = UI<PanelAbrirBolsas>("PanelAbrirBolsas", P("BagPanel", canvas).transform);
+        PanelAbrirBolsas panel = UI<PanelAbrirBolsas>("PanelAbrirBolsas", UIPanel("BagPanel", canvas).transform);
         Animation close = panel.gameObject.AddComponent<Animation>();
         close.playAutomatically = false;
         close.clip = new AnimationClip("CerrarPanelBolsas", 0.2f);
@@ -123,11 +123,11 @@ public static class HomeShop
         for (int i = 0; i < 4; i++)
             panel.textosCantidadBolsas[i] = UI<Text>("BolsasTier" + i, panel.transform);
         panel.cancelButton = UI<Button>("Cancel", panel.transform);
-        panel.panelCompraBolsas = P("CompraBolsas", panel.transform);
+        panel.panelCompraBolsas = UIPanel("CompraBolsas", panel.transform);
 
         // The controller listens while active, so it is not under the bag menu it shows.
         OpenBagsController obc = UI<OpenBagsController>("OpenBagsController", canvas);
-        GameObject menu = obc.bagMenu = P("BagMenu", canvas);
+        GameObject menu = obc.bagMenu = UIPanel("BagMenu", canvas);
         AbrirBolsa bolsa = obc.bolsa = panel.bolsa = menu.AddComponent<AbrirBolsa>();
         bolsa.TopBar = Object.FindObjectOfType<TopBarControl>();
         obc.sfx = cgc.menuSFX;
@@ -176,7 +176,7 @@ public static class HomeShop
         card.quantity = UI<TextMeshProUGUI>("CartaCantidad", card.transform);
         card.bonusParadas = UI<TextMeshProUGUI>("BonusParadas", card.transform);
         card.bonusOro = UI<TextMeshProUGUI>("BonusOro", card.transform);
-        card.newLabel = P("Nuevo", card.transform);
+        card.newLabel = UIPanel("Nuevo", card.transform);
         card.layoutAppearScaleCurve = AnimationCurve.Linear(0, 0, 1, 1);
         return card.gameObject;
     }
@@ -199,7 +199,7 @@ public static class HomeShop
         GameObject[] offers = new GameObject[n];
         for (int i = 0; i < n; i++)
         {
-            offers[i] = P(name + i, page);
+            offers[i] = UIPanel(name + i, page);
             purchase[first + i] = offers[i].transform;
         }
         return offers;
@@ -221,19 +221,5 @@ public static class HomeShop
                 f.SetValue(c, UI<RectTransform>(f.Name, c.transform));
             else if (f.FieldType == typeof(RectTransform[]))
                 f.SetValue(c, new[] { UI<RectTransform>(f.Name + 0, c.transform), UI<RectTransform>(f.Name + 1, c.transform) });
-    }
-
-    private static T UI<T>(string name, Transform parent, bool active = true) where T : Component
-    {
-        GameObject go = Go(name, parent, active);
-        go.AddComponent<RectTransform>();
-        return go.GetComponent<T>() ?? go.AddComponent<T>();
-    }
-
-    private static GameObject P(string name, Transform parent, bool active = false)
-    {
-        GameObject go = UI<RectTransform>(name, parent, active).gameObject;
-        Panels.Add(go);
-        return go;
     }
 }

@@ -19,21 +19,6 @@ public class AdsAndPurchaseTests : IDisposable
         Environment.SetEnvironmentVariable("GAME_NET_REDIRECT", _redirect);
     }
 
-    /// <summary>Home after a start, with the first two levels won and today's gift taken; setup changes the profile first.</summary>
-    private static PlayerData Home(Action<PlayerData> setup = null)
-    {
-        GameRun.Start();
-        PlayerData p = GameManager.Instance.player;
-        p.SetLevelStar(0, 1, 3);
-        p.SetLevelStar(0, 2, 3);
-        p.SetLastDate(DateTime.UtcNow);
-        p.SetGotDailyReward(true);
-        setup?.Invoke(p);
-        SceneManager.LoadScene("Home");
-        Engine.RunFrames(3);
-        return p;
-    }
-
     private static int Interstitials => MobileAds.ShownAds.Count(a => a == "interstitial");
 
     /// <summary>What finishing a level tells the scene loader (MatchSimulation/TrainingSimulation.AddLevelPlayed), then a scene change.</summary>
@@ -48,7 +33,7 @@ public class AdsAndPurchaseTests : IDisposable
     public void AnInterstitialPlaysBeforeEverySecondLevelChange()
     {
         OnlineTests.Serve();
-        Home();
+        GameRun.StartInHome();
         int before = Interstitials;
         FinishLevelAndChangeScene();
         Assert.Equal(before, Interstitials);
@@ -75,7 +60,7 @@ public class AdsAndPurchaseTests : IDisposable
     [Fact]
     public void TheRewardedOfferGivesADiamondPerAdUntilThreeAds()
     {
-        PlayerData p = Home();
+        PlayerData p = GameRun.StartInHome();
         string screen = GameRun.Do("click CanvasGeneralController.RewardedOffer", "wait 1", "show");
         Assert.Equal(1, (int)p.GetDiamonds());
         Assert.Contains("text: AdsUsed: 1/6", screen);
@@ -91,7 +76,7 @@ public class AdsAndPurchaseTests : IDisposable
     [Fact]
     public void TheEnergyAdGivesOneEnergy()
     {
-        PlayerData p = Home(q => q.GetEnergy().WasteEnergyPoint(2));
+        PlayerData p = GameRun.StartInHome(q => q.GetEnergy().WasteEnergyPoint(2));
         GameRun.Do("click CanvasGeneralController.RewardedForEnergy", "wait 1");
         Assert.Equal(4, p.GetEnergy().GetEnergy());
         Assert.DoesNotContain("panel: LoadingScreen", GameRun.Do("show"));
@@ -101,7 +86,7 @@ public class AdsAndPurchaseTests : IDisposable
     public void AtZeroEnergyAnAdPlaysTheLevel()
     {
         OnlineTests.Serve();
-        PlayerData p = Home(q => q.GetEnergy().SetEnergy(0));
+        PlayerData p = GameRun.StartInHome(q => q.GetEnergy().SetEnergy(0));
         GameRun.Do("click WorldUIController.OnWorldButton 0", "wait 1", "click LevelSelectUIController.LoadLevelInfo 2",
             "click LevelSelectUIController.PlayRewardedLevelAd", "wait 0.2");
         Assert.Equal(0, p.GetEnergy().GetEnergy());
@@ -112,7 +97,7 @@ public class AdsAndPurchaseTests : IDisposable
     [Fact]
     public void AnAdClosedEarlyShowsTheNoticeAndGivesNothing()
     {
-        PlayerData p = Home();
+        PlayerData p = GameRun.StartInHome();
         RewardBasedVideoAd.SimulateIncomplete = true;
         string screen = GameRun.Do("click CanvasGeneralController.RewardedOffer", "wait 1", "show");
         Assert.Contains("text: NotificationText: Watch the whole video to get the reward.", screen);
@@ -141,7 +126,7 @@ public class AdsAndPurchaseTests : IDisposable
     [Fact]
     public void APaidPurchaseIsStillRefusedByTheReceiptCheck()
     {
-        PlayerData p = Home();
+        PlayerData p = GameRun.StartInHome();
         string before = p.ToString();
         StandInStore.MarkNextPurchasePaid();
         string output = GameRun.Do("click CanvasGeneralController.OpenTienda 0", "wait 1", "click TiendaController.BuyPack 0", "frames 2");

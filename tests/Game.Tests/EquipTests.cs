@@ -47,16 +47,11 @@ public class EquipTests : System.IDisposable
     /// <summary>Leaving creation checks the network (offline goes to the arcade hall), so these runs are online.</summary>
     private static string CreateCharacter()
     {
-        GoOnline();
+        GameRun.Online();
         GameRun.StartIn("CreacionPersonaje");
         return GameRun.Do("click Personalizacion.OnNextEquipacionButton", "click Personalizacion.OnNextEquipacionButton",
             "click Personalizacion.OnNextPielButton", "click Personalizacion.OnNombreChanged pepe", "click Personalizacion.OnNumeroChanged 7",
             "click Personalizacion.OnExitbutton") + ToHome() + GameRun.Do("show");
-    }
-
-    private static void GoOnline()
-    {
-        GameRun.Online();
     }
 
     /// <summary>Frames until Home is on (at most 8 s of game time).</summary>
@@ -258,7 +253,7 @@ public class EquipTests : System.IDisposable
     [Fact]
     public void SkinAndTeamChosenAtCreationAreSavedAndReadBackInHome()
     {
-        GoOnline();
+        GameRun.Online();
         GameRun.StartIn("CreacionPersonaje");
         // The creation dropdown has one entry before the teams: entry 4 is team 3.
         GameRun.Do("click RellenarScrollView.ChangeEquipo 4", "click Personalizacion.OnNextPielButton", "click Personalizacion.OnNextPielButton",
@@ -273,13 +268,8 @@ public class EquipTests : System.IDisposable
         Assert.Equal(3, (int)GameManager.Instance.player.GetEquipacionEquipo());
 
         // Home past its tutorials: the match details draw the chosen team's icon.
-        GameRun.Start(dataPath);
-        GameManager.Instance.player.SetLevelStar(0, 1, 3);
-        GameManager.Instance.player.SetLevelStar(0, 2, 3);
-        GameManager.Instance.player.SetLastDate(System.DateTime.UtcNow);
-        GameManager.Instance.player.SetGotDailyReward(true);
-        SceneManager.LoadScene("Home");
-        GameRun.Do("frames 3", "click WorldUIController.OnWorldButton 0", "wait 1", "click LevelSelectUIController.LoadLevelInfo 5");
+        GameRun.StartInHome(dataPath: dataPath);
+        GameRun.Do("click WorldUIController.OnWorldButton 0", "wait 1", "click LevelSelectUIController.LoadLevelInfo 5");
         LevelSelectUIController levels = Object.FindObjectOfType<LevelSelectUIController>();
         Assert.Same(levels.GetComponent<TeamIcons>().teamIcons[3], levels.iconoMiEquipacion.sprite);
 

@@ -57,6 +57,24 @@ public static class GameRun
         });
     }
 
+    /// <summary>
+    /// A fresh start that goes to Home with the first two levels won with 3 stars (no Home tutorial)
+    /// and today's gift taken; setup changes the profile before Home loads.
+    /// </summary>
+    public static PlayerData StartInHome(Action<PlayerData> setup = null, string dataPath = null)
+    {
+        Start(dataPath);
+        PlayerData p = GameManager.Instance.player;
+        p.SetLevelStar(0, 1, 3);
+        p.SetLevelStar(0, 2, 3);
+        p.SetLastDate(DateTime.UtcNow);
+        p.SetGotDailyReward(true);
+        setup?.Invoke(p);
+        UnityEngine.SceneManagement.SceneManager.LoadScene("Home");
+        Engine.RunFrames(3);
+        return p;
+    }
+
     private static System.Net.HttpListener _server;
 
     /// <summary>Serves a page on this machine and points the game's network redirect at it (online play).</summary>

@@ -6,32 +6,6 @@ using Xunit;
 
 public class HomeTests
 {
-    /// <summary>
-    /// Home as loaded after a start: by default the first two levels are won with 3 stars (no home
-    /// tutorial) and today's gift is taken; setup changes the profile before Home loads.
-    /// </summary>
-    private static PlayerData Home(Action<PlayerData> setup = null, bool tutorialsDone = true)
-    {
-        GameRun.Start();
-        PlayerData p = GameManager.Instance.player;
-        if (tutorialsDone)
-        {
-            p.SetLevelStar(0, 1, 3);
-            p.SetLevelStar(0, 2, 3);
-            p.SetLastDate(DateTime.UtcNow);
-            p.SetGotDailyReward(true);
-        }
-        setup?.Invoke(p);
-        SceneManager.LoadScene("Home");
-        Engine.RunFrames(3);
-        return p;
-    }
-
-    private static void Online()
-    {
-        GameRun.Online();
-    }
-
     private static void Paced(int frames, Func<bool> until)
     {
         for (int i = 0; i < frames && !until(); i++)
@@ -52,7 +26,7 @@ public class HomeTests
     [Fact]
     public void AGuestLoginOfAKnownPlayerReachesHomeWithTheSavedProgress()
     {
-        Online();
+        GameRun.Online();
         try
         {
             GameRun.Start();
@@ -76,7 +50,7 @@ public class HomeTests
     [Fact]
     public void SeasonsScreenShowsStarsAndOpensTheWeeksOfAnUnlockedSeason()
     {
-        Home(p => p.SetLevelStar(4, 1, 2));
+        GameRun.StartInHome(p => p.SetLevelStar(4, 1, 2));
         string screen = GameRun.Do("show");
         Assert.Contains("text: Stars: 6 / 60", screen);
         Assert.Contains("text: Stars: 2 / 60", screen);
@@ -96,7 +70,7 @@ public class HomeTests
     [Fact]
     public void WeekViewDrawsStarsHidesLockedDaysAndMovesBetweenWeeksAndSeasons()
     {
-        Home();
+        GameRun.StartInHome();
         OpenWeeks();
         LevelSelectUIController lv = Find<LevelSelectUIController>();
         Assert.True(lv.weekLevels[0].guante.gameObject.activeSelf);
@@ -121,7 +95,7 @@ public class HomeTests
     [Fact]
     public void LevelDetailsShowTheTrainingGaugeTheMatchKitsOrTheMissingStars()
     {
-        Home();
+        GameRun.StartInHome();
         OpenWeeks();
         LevelSelectUIController lv = Find<LevelSelectUIController>();
         string screen = GameRun.Do("click LevelSelectUIController.LoadLevelInfo 2", "show");
@@ -148,7 +122,7 @@ public class HomeTests
     [Fact]
     public void PowerUpsAreTakenFromTheInventoryAndGivenBackWhenTurnedOff()
     {
-        PlayerData p = Home(q => q.GetInventory().SetPowerUp(0, 2));
+        PlayerData p = GameRun.StartInHome(q => q.GetInventory().SetPowerUp(0, 2));
         OpenWeeks();
         GameRun.Do("click LevelSelectUIController.LoadLevelInfo 2");
         Assert.Contains("text: PremonicionCount: 1", GameRun.Do("click LevelSelectUIController.OnPremonicionClick", "show"));
@@ -166,10 +140,10 @@ public class HomeTests
     [Fact]
     public void PlaySpendsEnergyAndLoadsTheSceneOfTheLevelType()
     {
-        Online();
+        GameRun.Online();
         try
         {
-            PlayerData p = Home(q => q.GetInventory().SetPowerUp(3, 1));
+            PlayerData p = GameRun.StartInHome(q => q.GetInventory().SetPowerUp(3, 1));
             OpenWeeks();
             GameRun.Do("click LevelSelectUIController.LoadLevelInfo 2", "click LevelSelectUIController.OnEscarchaClick",
                 "click LevelSelectUIController.LoadSelectedLevel");
@@ -189,7 +163,7 @@ public class HomeTests
     [Fact]
     public void WithNoEnergyPlayOpensTheShopOnEnergyWithANotice()
     {
-        Home(p => p.GetEnergy().SetEnergy(0));
+        GameRun.StartInHome(p => p.GetEnergy().SetEnergy(0));
         OpenWeeks();
         LevelSelectUIController lv = Find<LevelSelectUIController>();
         string screen = GameRun.Do("click LevelSelectUIController.LoadLevelInfo 2", "click LevelSelectUIController.LoadSelectedLevel", "wait 2", "show");
@@ -206,7 +180,7 @@ public class HomeTests
     [Fact]
     public void TopBarShowsEnergyAndItsRechargeAndFollowsTheCurrency()
     {
-        Home(p => p.GetEnergy().SetEnergy(3));
+        GameRun.StartInHome(p => p.GetEnergy().SetEnergy(3));
         string screen = GameRun.Do("show");
         Assert.Contains("text: Energy: 3", screen);
         Assert.DoesNotContain("panel: FullEnergy", screen);
@@ -224,7 +198,7 @@ public class HomeTests
     [Fact]
     public void BottomBarShowsUnopenedBagsAndNewGear()
     {
-        PlayerData p = Home(q => { q.GetInventory().AddBag(1); q.GetNewEquipations().Add(new NewEquipation(0, 0, 0)); });
+        PlayerData p = GameRun.StartInHome(q => { q.GetInventory().AddBag(1); q.GetNewEquipations().Add(new NewEquipation(0, 0, 0)); });
         string screen = GameRun.Do("show");
         Assert.Contains("text: BagCount: 1", screen);
         Assert.Contains("panel: NewGearMark", screen);
@@ -238,7 +212,7 @@ public class HomeTests
     [Fact]
     public void ANewDayOpensTheDailyRewardWhichPaysOnceAndIsSaved()
     {
-        PlayerData p = Home(q => { q.SetLastDate(DateTime.UtcNow.AddHours(-30)); q.SetActualReward(2); });
+        PlayerData p = GameRun.StartInHome(q => { q.SetLastDate(DateTime.UtcNow.AddHours(-30)); q.SetActualReward(2); });
         Assert.Equal(3, (int)p.GetActualReward());
         Assert.Contains("panel: DailyRewardsBg", GameRun.Do("show"));
         DailyManager daily = Find<DailyManager>();
@@ -260,11 +234,11 @@ public class HomeTests
     [Fact]
     public void TheStreakRestartsAfterAGapAndTheSeventhDayGivesABag()
     {
-        PlayerData p = Home(q => { q.SetLastDate(DateTime.UtcNow.AddDays(-3)); q.SetActualReward(4); });
+        PlayerData p = GameRun.StartInHome(q => { q.SetLastDate(DateTime.UtcNow.AddDays(-3)); q.SetActualReward(4); });
         Assert.Equal(0, (int)p.GetActualReward());
         Assert.True(p.GetDailyMissions().IsFull());
 
-        p = Home(q => { q.SetLastDate(DateTime.UtcNow.AddDays(-1)); q.SetActualReward(5); });
+        p = GameRun.StartInHome(q => { q.SetLastDate(DateTime.UtcNow.AddDays(-1)); q.SetActualReward(5); });
         string screen = GameRun.Do("click DailyManager.GiveDailyReward 6", "wait 3", "show");
         Assert.Equal(1, (int)p.GetInventory().GetBags(0));
         Assert.Contains("text: BagCount: 1", screen);
@@ -274,7 +248,7 @@ public class HomeTests
     [Fact]
     public void DailyMissionsAreClaimedChangedOnceAndBoughtWithDiamonds()
     {
-        PlayerData p = Home(q =>
+        PlayerData p = GameRun.StartInHome(q =>
         {
             q.GetDailyMissions().AddMissionsUntilFull();
             q.AddDiamonds(7);
@@ -311,7 +285,7 @@ public class HomeTests
     [Fact]
     public void SettingsReachMusicAndSoundAndSwitchLanguageFacebookAndLinks()
     {
-        Home();
+        GameRun.StartInHome();
         SettingsManager settings = Find<CanvasGeneralController>().generalCanvas.GetComponentInChildren<SettingsManager>(true);
         settings.gameObject.SetActive(true);
         // After the music's fade in on entering Home.
@@ -355,7 +329,7 @@ public class HomeTests
     [InlineData(2, "", false)]
     public void RateUsOpensAfterTheBagMenuClosesAsTheRateTypeSays(int type, string last, bool opens)
     {
-        Home(p =>
+        GameRun.StartInHome(p =>
         {
             p.SetRateType((byte)type);
             p.SetLastVersion(last == "current" ? Application.version : last);
@@ -369,7 +343,7 @@ public class HomeTests
     [Fact]
     public void TheEndOfASeasonShowsTheWinPanelAndThenThePackOffer()
     {
-        Home(p =>
+        GameRun.StartInHome(p =>
         {
             GameManager.Instance.currentLevel = 40;
             GameManager.Instance.SetUserPassedLevel(true);
@@ -385,7 +359,7 @@ public class HomeTests
     [Fact]
     public void LevelHundredShowsTheHolidayNewspaper()
     {
-        Home(p =>
+        GameRun.StartInHome(p =>
         {
             GameManager.Instance.currentLevel = 100;
             GameManager.Instance.SetUserPassedLevel(true);
@@ -399,7 +373,7 @@ public class HomeTests
     [Fact]
     public void TheFirstSessionTutorialWaitsForTheDailyRewardThenTheSeason()
     {
-        Home(tutorialsDone: false);
+        GameRun.StartIn("Home");
         GameRun.Do("wait 1");
         Assert.Equal(1, HomeTutorialManager.GetCurrentTutorial());
         DailyManager daily = Find<DailyManager>();

@@ -25,11 +25,6 @@ public static class Gameplay
         return printed;
     }
 
-    public static void Online()
-    {
-        GameRun.Online();
-    }
-
     /// <summary>Ten seconds of frames, for the loader's network check and fades.</summary>
     public static void SceneChange()
     {
@@ -196,7 +191,7 @@ public class MatchTests
     [Fact]
     public void WinningPaysTheStarGoldAndBagSavesAndUnlocksTheNextLevel()
     {
-        Gameplay.Online();
+        GameRun.Online();
         Gameplay.Start(10, "GameplayNightMatch");
         PlayerData player = GameManager.Instance.player;
         player.SetLevelStar(1, 5, 0);
@@ -224,7 +219,7 @@ public class MatchTests
     [Fact]
     public void TheEndScreenButtonsRepeatReloadAndPause()
     {
-        Gameplay.Online();
+        GameRun.Online();
         Gameplay.Start(10, "GameplayNightMatch");
         string paused = GameRun.Do("click LevelUIController.PauseGame", "show");
         Assert.Contains("panel: PausePanel", paused);

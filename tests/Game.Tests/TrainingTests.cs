@@ -116,7 +116,7 @@ public class TrainingTests
     {
         ToHall();
         Assert.Contains("panel: WarningWindow", GameRun.Do("click HallController.TryToConnect", "wait 10", "show"));
-        Gameplay.Online();
+        GameRun.Online();
         GameRun.Do("click HallController.TryToConnect");
         Gameplay.SceneChange();
         Assert.Equal("GameInit", SceneManager.GetActiveScene().name);
