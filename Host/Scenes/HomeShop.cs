@@ -21,7 +21,7 @@ public static class HomeShop
         // Sections in OpenTienda's numbering (bags, energy, coins, power-ups), plus the diamond packs.
         string[] names = { "SeccionBolsas", "SeccionEnergia", "SeccionMonedas", "SeccionPowerUps" };
         ScrollRect scroll = UI<ScrollRect>("Scroll", t);
-        Rects(scroll.gameObject.AddComponent<ScrollViewManager>());
+        scroll.gameObject.AddComponent<ScrollViewManager>();
         cgc.seccionesTienda = tc.secciones = new GameObject[4];
         for (int i = 0; i < 4; i++)
             tc.secciones[i] = UIPanel(names[i], scroll.transform, i == 0);
@@ -46,10 +46,8 @@ public static class HomeShop
 
         ScrollMagnet magnet = UI<ScrollMagnet>("ScrollMagnet", t);
         magnet.shop = tienda;
-        Rects(magnet);
         ScrollCollider drag = UI<ScrollCollider>("ScrollCollider", t);
         drag.gameObject.AddComponent<Collider>();
-        Rects(drag);
 
         // Real-money products in IAP order: cash 0-3, permanent packs 4-7, then the offers.
         Transform[] purchase = new Transform[15];
@@ -211,15 +209,5 @@ public static class HomeShop
         ps.loop = loop;
         ps.duration = 0.5f;
         return ps;
-    }
-
-    // Wire gives a RectTransform field a plain Transform, so these get new children here.
-    private static void Rects(Component c)
-    {
-        foreach (System.Reflection.FieldInfo f in c.GetType().GetFields())
-            if (f.FieldType == typeof(RectTransform))
-                f.SetValue(c, UI<RectTransform>(f.Name, c.transform));
-            else if (f.FieldType == typeof(RectTransform[]))
-                f.SetValue(c, new[] { UI<RectTransform>(f.Name + 0, c.transform), UI<RectTransform>(f.Name + 1, c.transform) });
     }
 }
