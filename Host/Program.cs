@@ -48,8 +48,16 @@ public static class HostProgram
                     Engine.RunFrames(int.Parse(parts[1]));
                     break;
                 case "tap":
-                    Input.SimulateTap(new Vector3(Screen.width / 2f, Screen.height / 2f, 0));
+                    Vector3 centre = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
+                    if (parts.Length > 1)
+                        Input.SimulateTap(centre, Zone(parts[1]));
+                    else
+                        Input.SimulateTap(centre);
                     Engine.RunFrames(2);
+                    break;
+                case "pause":
+                case "resume":
+                    Engine.SetPaused(parts[0] == "pause");
                     break;
                 case "show":
                     Console.Write(Show());
@@ -88,6 +96,16 @@ public static class HostProgram
         args = args ?? new object[0];
         Console.WriteLine("click " + target + (arg == null ? "" : " " + arg));
         method.Invoke(component, args);
+    }
+
+    /// <summary>The collider of the goal zone's InputTarget (a GOAL_TARGET name), for a tap that lands on it.</summary>
+    private static Collider Zone(string name)
+    {
+        GOAL_TARGET zone = (GOAL_TARGET)Enum.Parse(typeof(GOAL_TARGET), name, true);
+        InputTarget target = UnityEngine.Object.FindObjectsOfType<InputTarget>().FirstOrDefault(t => t.target == zone);
+        if (target == null)
+            throw new InvalidOperationException("no goal zone " + name + " in scene " + SceneManager.GetActiveScene().name);
+        return target.GetComponent<Collider>();
     }
 
     /// <summary>Active in the hierarchy and under no disabled Canvas.</summary>

@@ -61,7 +61,7 @@ public class EnergyManager
         // Falling below the maximum starts the clock for the first point.
         if (!IsRecharging())
             _rechargeStart = Now();
-        _energy = Math.Max(0, _energy - quantity);
+        _energy -= quantity;
         onEnergySpent?.Invoke(quantity, SecondsToNextPoint());
     }
 

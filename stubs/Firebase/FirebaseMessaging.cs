@@ -1,4 +1,4 @@
-// Stand-in for Firebase.Messaging: the device gets a registration token; messages arrive only when sent with Deliver.
+// Stand-in for Firebase.Messaging: the device gets a registration token; no push message ever arrives.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -50,11 +50,5 @@ namespace Firebase.Messaging
         }
 
         public static event EventHandler<MessageReceivedEventArgs> MessageReceived;
-
-        /// Test hook: a push message from the given sender reaches the listeners.
-        public static void Deliver(string from)
-        {
-            if (MessageReceived != null) MessageReceived(null, new MessageReceivedEventArgs(new FirebaseMessage { From = from }));
-        }
     }
 }

@@ -56,7 +56,7 @@ public static class Gameplay
         Until(() => Window == window);
         int target = (int)Level.GetCurrentShoot().GetTarget();
         GOAL_TARGET zone = (GOAL_TARGET)(rightZone ? target : target % 9 + 1);
-        return GameRun.Do("click InputManager.EvaluateTarget " + zone, "wait 2", "show");
+        return GameRun.Do("tap " + zone, "wait 2", "show");
     }
 
     public static int Segments

@@ -221,10 +221,10 @@ public class OnlineTests : IDisposable
     {
         GameRun.Start();
         GameManager.Instance.player.GetEnergy().WasteEnergyPoint(1);
-        Engine.SetPaused(true);
+        GameRun.Do("pause");
         Assert.Equal(new[] { GameManager.Instance.player.GetEnergy().GetTimeToFullCharge(), TimeSpan.FromDays(1) },
             NotificationManager.Scheduled.Select(n => n.Delay));
-        Engine.SetPaused(false);
+        GameRun.Do("resume");
         Assert.Empty(NotificationManager.Scheduled);
     }
 

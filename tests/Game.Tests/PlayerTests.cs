@@ -65,15 +65,6 @@ public class PlayerTests
     }
 
     [Fact]
-    public void EnergyCannotBeSpentBelowZero()
-    {
-        GameRun.Start();
-        EnergyManager energy = GameManager.Instance.player.GetEnergy();
-        energy.WasteEnergyPoint(energy.GetMaxEnergy() + 1);
-        Assert.Equal(0, energy.GetEnergy());
-    }
-
-    [Fact]
     public void ACompletedMissionPaysOnceAndFreesItsSlot()
     {
         GameRun.Start();

@@ -24,6 +24,28 @@ public class ShopTests
         SceneKit.Panels.First(p => p != null && p.name == "BagPanel").GetComponentInChildren<PanelAbrirBolsas>(true).AbrirPanelAbrirBolsas();
     }
 
+    /// <summary>What the cards of the opened bag pay: coins (coin cards, gear already owned below legendary),
+    /// diamonds (diamond cards, legendary gear already owned) and new gear.</summary>
+    private static (int coins, int diamonds, int gear) Paid(LootBolsa[] lootz)
+    {
+        int coins = 0, diamonds = 0, gear = 0;
+        foreach (LootBolsa l in lootz)
+        {
+            TipoItem t = l.GetTipoItem();
+            bool kit = t >= TipoItem.EQUIPACION_BRONCE && t <= TipoItem.EQUIPACION_LEGENDARIO;
+            if (t <= TipoItem.MONEDAS_LEGENDARIO || kit && l.IsRepeated() && t != TipoItem.EQUIPACION_LEGENDARIO)
+                coins += l.GetCantidad();
+            else if (t == TipoItem.BILLETES_ORO || t == TipoItem.BILLETES_LEGENDARIO || kit && l.IsRepeated())
+                diamonds += l.GetCantidad();
+            else if (kit)
+                gear++;
+        }
+        return (coins, diamonds, gear);
+    }
+
+    private static LootBolsa[] Loot => (LootBolsa[])typeof(OpenBagsController).GetField("_lootz", BindingFlags.Instance | BindingFlags.NonPublic)
+        .GetValue(UnityEngine.Object.FindObjectOfType<OpenBagsController>());
+
     [Fact]
     public void ShopOpensOnTheAskedSectionAndTheTabsSwitchPanels()
     {
@@ -184,7 +206,6 @@ public class ShopTests
         PlayerData p = GameManager.Instance.player;
         p.GetInventory().AddBag(tier, 1);
         int coins = p.GetCoins(), diamonds = p.GetDiamonds();
-        DefinirLoot loot = new DefinirLoot();
 
         OpenBagPanel();
         string panel = GameRun.Do("frames 2", "show");
@@ -197,9 +218,10 @@ public class ShopTests
         Assert.Contains("text: BolsasTier" + tier + ": 0", cards);
 
         Assert.Equal(0, (int)p.GetInventory().GetBags(tier));
-        Assert.True(p.GetNewEquipations().Count >= 2);
-        Assert.True(p.GetCoins() >= coins + loot.GetMonedas(tier));
-        Assert.True(p.GetDiamonds() >= diamonds + new[] { 0, 0, loot.GetBilletesOro(), loot.GetBilletesLegendario() }[tier]);
+        var paid = Paid(Loot);
+        Assert.Equal(paid.gear, p.GetNewEquipations().Count);
+        Assert.Equal(coins + paid.coins, (int)p.GetCoins());
+        Assert.Equal(diamonds + paid.diamonds, (int)p.GetDiamonds());
         string closed = GameRun.Do("click OpenBagsController.NextCard", "wait 1", "show");
         Assert.DoesNotContain("panel: BagMenu", closed);
         Assert.DoesNotContain("panel: BagBadge", closed);
@@ -225,7 +247,8 @@ public class ShopTests
         GameRun.Do("click PanelAbrirBolsas.OpenBag 0", "wait 2", "click OpenBagsController.NextCard", "wait 0.5");
         Assert.Empty(p.GetNewEquipations());
         // Both gear slots repeat and pay the tier's coins, beside the coin slot.
-        Assert.True(p.GetCoins() >= coins + 2 * loot.GetMonedas(0) + loot.GetMonedasBronce());
+        Assert.All(Loot.Take(2), l => Assert.Equal((true, loot.GetMonedas(0)), (l.IsRepeated(), l.GetCantidad())));
+        Assert.Equal(coins + Paid(Loot).coins, (int)p.GetCoins());
         Assert.All(UnityEngine.Object.FindObjectsOfType<CartaItemTienda>(), c => Assert.False(c.newLabel.activeSelf));
     }
 

@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.Input: mouse and touch state, set by the Host one frame at a time.
+// Stand-in for UnityEngine.Input: mouse and touch state, set by the Host one frame at a time, with
+// the collider that lies under the finger (Physics stands in for the ray cast with it).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -33,6 +34,19 @@ namespace UnityEngine
             SimulateSwipe(position, position);
         }
 
+        /// A tap on a collider: it lies under the finger while the finger is down.
+        public static void SimulateTap(Vector3 position, Collider under)
+        {
+            lock (_queued)
+            {
+                _queued.Enqueue(new Touch { position = position, phase = TouchPhase.Began, _under = under });
+                _queued.Enqueue(new Touch { position = position, phase = TouchPhase.Ended, _under = under });
+            }
+        }
+
+        /// The collider under the finger in this frame, if the Host put one there.
+        internal static Collider UnderFinger { get { return _touch.HasValue ? _touch.Value._under : null; } }
+
         /// Presses at from in the next frame, moves to to in the frame after, then releases there.
         public static void SimulateSwipe(Vector3 from, Vector3 to)
         {
@@ -64,6 +78,7 @@ namespace UnityEngine
         public Vector2 position;
         public Vector2 deltaPosition;
         public TouchPhase phase;
+        internal Collider _under;
     }
 
     public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
