@@ -81,7 +81,7 @@ public class BotBarControl : MonoBehaviour
     yield return null;
     _instantiatedBolsa = Instantiate(bolsaAnimPrefab, GameObject.Find("Canvas").transform).GetComponent<RectTransform>();
     
-    int currWorld = GameManager.Instance.currentLevel / 5;
+    int currWorld = GameManager.Instance.GetCurrentLevelInfo().world;
 
     if (currWorld < 4)
     {

@@ -319,6 +319,8 @@ public class GameInitializer : MonoBehaviour
     {
         // Esperar a que el RT esté listo y pasar a cargar la escena
         yield return null;
+        // The local model takes the chosen profile's skin first, since Guardar writes the model's skin.
+        localEquip.ChangeSkin(GameManager.Instance.player.GetCurrentEquipation().GetSkin());
         localEquip.Guardar();
         yield return null;
 

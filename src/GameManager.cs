@@ -269,10 +269,10 @@ public class GameManager : MonoBehaviour
                                     Color.yellow,
                                     NotificationIcon.Icon);
 
-            // The delay is dailyR minus the last date, which is always exactly one day from now,
-            // whatever time the last date holds.
+            // The next daily reward is due one day after the last date; the delay runs from now,
+            // on the network clock that the daily check uses.
             DateTime dailyR = player.GetLastDate().AddDays(1);
-            NotificationManager.SendWithAppIcon(dailyR - player.GetLastDate(),
+            NotificationManager.SendWithAppIcon(dailyR - GlobalDateTime.GetOnlineDateTime(),
                                                 Localization.GetString(GameLanguage, "Notification.DailyRewardTitle"),
                                                 Localization.GetString(GameLanguage, "Notification.DailyRewardDesc"),
                                                 Color.green,

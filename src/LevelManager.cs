@@ -374,14 +374,13 @@ public class LevelManager : MonoBehaviour
             {
                 GameManager.Instance.SetUserGotBag(true);
 
-                // Bag tier for a match comes from the level number in groups of five. Levels below
-                // 20 give bag 0, levels 20 to 39 give bag 1, and later levels give bag 2. Training
-                // instead tiers by world.
-                if (GameManager.Instance.currentLevel / 5 < 4)
+                // Bag tier comes from the season of four worlds, as in training: worlds 0 to 3
+                // (levels 1 to 20) give bag 0, worlds 4 to 7 give bag 1, and later worlds bag 2.
+                if (currentLevelInfo.world < 4)
                 {
                     GameManager.Instance.player.GetInventory().AddBag(0);
                 }
-                else if (GameManager.Instance.currentLevel / 5 < 8)
+                else if (currentLevelInfo.world < 8)
                 {
                     GameManager.Instance.player.GetInventory().AddBag(1);
                 }

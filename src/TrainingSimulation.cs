@@ -136,7 +136,7 @@ public class TrainingSimulation : MonoBehaviour {
 
     private void UpdateBilletesText()
     {
-        currentBills.text = string.Format("{0:n0}", GameManager.Instance.player.GetDiamonds().ToString());
+        currentBills.text = string.Format("{0:n0}", GameManager.Instance.player.GetDiamonds());
     }
 
     private void OnSceneFaded()
@@ -200,9 +200,8 @@ public class TrainingSimulation : MonoBehaviour {
 
     public void OnSiAddClientesButton()
     {
-        // Strictly greater: a balance equal to the price is not enough. For example, 8 diamonds
-        // can't buy at a price of 8.
-        if (GameManager.Instance.player.GetDiamonds() > (costeAddTiros * offset))
+        // A balance equal to the price is enough: 8 diamonds buy at a price of 8.
+        if (GameManager.Instance.player.GetDiamonds() >= (costeAddTiros * offset))
         {
             GameManager.Instance.player.RemoveDiamonds(costeAddTiros * offset);
             AddTiros.SetActive(false);

@@ -217,6 +217,20 @@ public class MatchTests
     }
 
     [Fact]
+    public void WinningLevelTwentyTheLastMatchOfSeasonOneGivesTheSeasonOneBag()
+    {
+        Gameplay.Start(20, "GameplayNightMatch");
+        Inventory inventory = GameManager.Instance.player.GetInventory();
+        int bags = inventory.GetBags(0);
+        for (int shot = 0; shot < 3; shot++)
+            Gameplay.Tap(PARADA.GOOD);
+        Gameplay.Until(() => GameRun.Do("show").Contains("panel: EndLevelPanel"));
+        Assert.Contains("text: EndResult: 3 - 0", GameRun.Do("show"));
+        Assert.Equal(bags + 1, (int)inventory.GetBags(0));
+        Assert.Equal(0, (int)inventory.GetBags(1));
+    }
+
+    [Fact]
     public void TheEndScreenButtonsRepeatReloadAndPause()
     {
         GameRun.Online();

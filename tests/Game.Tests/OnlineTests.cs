@@ -189,6 +189,18 @@ public class OnlineTests : IDisposable
     }
 
     [Fact]
+    public void ChoosingTheCloudProgressKeepsItsSkin()
+    {
+        string store = CloudCopyFromDeviceA();
+        GameRun.Do("click Personalizacion.OnNextPielButton", "click Personalizacion.OnExitbutton");
+        Run(0.2);
+        ConflictOnDeviceB(store);
+        GameRun.Do("click GameInitializer.ChooseCloudData");
+        ToCampaign("ApplyChanges");
+        Assert.Equal(1, new SerializablePlayerData(GameManager.Instance.player).currentEquipation.currentSkin);
+    }
+
+    [Fact]
     public void ChoosingTheLocalProgressKeepsItAndUploadsIt()
     {
         string store = CloudCopyFromDeviceA();
@@ -221,8 +233,9 @@ public class OnlineTests : IDisposable
     {
         GameRun.Start();
         GameManager.Instance.player.GetEnergy().WasteEnergyPoint(1);
+        GameManager.Instance.player.SetLastDate(GlobalDateTime.GetOnlineDateTime().AddHours(-5));
         Engine.SetPaused(true);
-        Assert.Equal(new[] { GameManager.Instance.player.GetEnergy().GetTimeToFullCharge(), TimeSpan.FromDays(1) },
+        Assert.Equal(new[] { GameManager.Instance.player.GetEnergy().GetTimeToFullCharge(), TimeSpan.FromHours(19) },
             NotificationManager.Scheduled.Select(n => n.Delay));
         Engine.SetPaused(false);
         Assert.Empty(NotificationManager.Scheduled);

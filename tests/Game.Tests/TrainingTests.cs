@@ -59,6 +59,17 @@ public class TrainingTests
     }
 
     [Fact]
+    public void ABalanceEqualToThePriceBuysThreeMoreShots()
+    {
+        Gameplay.Start(2, "GameplayDayTraining");
+        MissAllShots();
+        GameManager.Instance.player.AddDiamonds(8);
+        string more = GameRun.Do("click TrainingSimulation.OnSiAddClientesButton", "wait 2", "show");
+        Assert.Equal(0, (int)GameManager.Instance.player.GetDiamonds());
+        Assert.Contains("text: Shots: 11/13", more);
+    }
+
+    [Fact]
     public void RefusingMoreShotsEndsTheTrainingWithoutStars()
     {
         Gameplay.Start(2, "GameplayDayTraining");
