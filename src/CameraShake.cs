@@ -61,8 +61,8 @@ public class CameraShake : MonoBehaviour
             }
             else
             {
-                // The current position becomes the new rest position when the shake ends.
-                originalPos = camTransform.localPosition;
+                // The camera goes back to its rest position when the shake ends.
+                camTransform.localPosition = originalPos;
                 _isActive = false;
                 shakeDuration = 0f;
             }

@@ -292,9 +292,8 @@ public class CanvasGeneralController : MonoBehaviour
         floatingOffer.SetActive(v);
         if(v)
         {
-            // Shows ads used against a fixed display total of 6. RewardedOffer stops accepting ads
-            // at 3 used.
-            floatingOffer.transform.GetChild(2).GetComponent<TMPro.TextMeshProUGUI>().text = GameManager.Instance.player.GetAdsUsed().ToString()+"/6";
+            // Shows ads used against the limit of 3, at which RewardedOffer stops accepting ads.
+            floatingOffer.transform.GetChild(2).GetComponent<TMPro.TextMeshProUGUI>().text = GameManager.Instance.player.GetAdsUsed().ToString()+"/3";
         }
     }
 

@@ -108,7 +108,7 @@ public class DebugHelper : MonoBehaviour
         _debugActivated = !_debugActivated;
 
         // The FPS counter stays hidden on the home scene even with debug on.
-        if (currentScene.name != "home")
+        if (currentScene.name != "Home")
         {
             fpsCounter.SetActive(_debugActivated);
         }

@@ -62,8 +62,7 @@ public class InputManager : MonoBehaviour
         RaycastHit hit;
         Ray ray = inputCamera.ScreenPointToRay(Input.mousePosition);
 
-        // The third argument here is a distance, so the layer mask value is read as a length.
-        if (Physics.Raycast(ray, out hit, (float)inputLayer))
+        if (Physics.Raycast(ray, out hit, 5f, inputLayer))
         {
             ActivateInputFeedback(hit.point);
         }

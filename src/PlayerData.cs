@@ -212,6 +212,7 @@ public PlayerData()
         energyManager = data.energyManager.ToEnergyManager();
         currentEquipation = data.currentEquipation.ToEquipation();
         lastDate = data.lastDate.ToDateTime();
+        lastRateDate = data.lastRateDate.ToDateTime();
         dailyMissions = data.dailyMissions.ToDailyMissions();
         gotDailyReward = data.gotDailyReward;
         noAds = data.noAds;

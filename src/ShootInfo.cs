@@ -479,7 +479,7 @@ public class TrainingShoot {
 	public GOAL_TARGET target;
 	/// <summary>
 	/// The int overload of Random.Range excludes its upper bound. FALTAS picks enum values 6 to 12,
-	/// FUERA_AREA picks 0 to 4, and WHATEVER picks 0 to 11. Any other training type leaves type at
+	/// FUERA_AREA picks 0 to 4, and WHATEVER picks 0 to 12. Any other training type leaves type at
 	/// the enum's zero value.
 	/// </summary>
 	public TrainingShoot(TRAINING_TYPE tipoEntrenamiento, float varianza, float fastest, float slowest) {
@@ -494,7 +494,7 @@ public class TrainingShoot {
 			this.type = TRAINING_SHOOT.PENALTI_PARADA;
 			break;
 		case TRAINING_TYPE.WHATEVER:
-			this.type = (TRAINING_SHOOT)UnityEngine.Random.Range (0, 12);
+			this.type = (TRAINING_SHOOT)UnityEngine.Random.Range (0, 13);
 			break;
 		default:
 			break;

@@ -63,7 +63,7 @@ public class AdsAndPurchaseTests : IDisposable
         PlayerData p = GameRun.StartInHome();
         string screen = GameRun.Do("click CanvasGeneralController.RewardedOffer", "wait 1", "show");
         Assert.Equal(1, (int)p.GetDiamonds());
-        Assert.Contains("text: AdsUsed: 1/6", screen);
+        Assert.Contains("text: AdsUsed: 1/3", screen);
         string third = GameRun.Do("click CanvasGeneralController.RewardedOffer", "wait 1", "click CanvasGeneralController.RewardedOffer", "wait 1");
         Assert.Contains("Firebase event: VideosDailyComplete {NumNivel=" + (int)p.GetFirstLockedLevel() + "}", third);
         int ads = MobileAds.ShownAds.Count;
