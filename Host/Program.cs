@@ -58,6 +58,14 @@ public static class HostProgram
                     Click(parts[1], parts.Length > 2 ? parts[2] : null);
                     Engine.Step();
                     break;
+                case "press":
+                    Press(parts[1], parts.Length > 2 ? int.Parse(parts[2]) : 0);
+                    Engine.Step();
+                    break;
+                case "pick":
+                    Pick(parts[1], parts[2]);
+                    Engine.Step();
+                    break;
                 default:
                     Console.WriteLine("unknown command: " + parts[0]);
                     break;
@@ -88,6 +96,36 @@ public static class HostProgram
         args = args ?? new object[0];
         Console.WriteLine("click " + target + (arg == null ? "" : " " + arg));
         method.Invoke(component, args);
+    }
+
+    /// <summary>Presses the visible, interactable Button of that GameObject name (the index-th of them in the hierarchy), as a finger does.</summary>
+    public static void Press(string name, int index)
+    {
+        Button[] buttons = UnityEngine.Object.FindObjectsOfType<Button>().Where(b => b.enabled && b.interactable && Visible(b.transform)).ToArray();
+        Button[] named = buttons.Where(b => b.name == name).ToArray();
+        if (index >= named.Length)
+            throw new InvalidOperationException("no visible button " + name + (index > 0 ? " " + index : "") + "; visible buttons: "
+                + string.Join(", ", buttons.Select(b => b.name).Distinct()));
+        Console.WriteLine("press " + name + (index > 0 ? " " + index : ""));
+        named[index].onClick.Invoke();
+    }
+
+    /// <summary>Picks an entry (its text, or its index) of the visible, interactable dropdown of that GameObject name, as a finger does.</summary>
+    public static void Pick(string name, string entry)
+    {
+        Selectable dropdown = UnityEngine.Object.FindObjectsOfType<Selectable>()
+            .FirstOrDefault(s => (s is Dropdown || s is TMP_Dropdown) && s.name == name && s.enabled && s.interactable && Visible(s.transform));
+        if (dropdown == null)
+            throw new InvalidOperationException("no visible dropdown " + name);
+        List<string> options = dropdown is Dropdown d ? d.options.Select(o => o.text).ToList() : ((TMP_Dropdown)dropdown).options.Select(o => o.text).ToList();
+        int i = options.FindIndex(o => string.Equals(o, entry, StringComparison.OrdinalIgnoreCase));
+        if (i < 0 && !int.TryParse(entry, out i) || i < 0 || i >= options.Count)
+            throw new InvalidOperationException("no entry " + entry + " in " + name + "; entries: " + string.Join(", ", options));
+        Console.WriteLine("pick " + name + " " + options[i]);
+        if (dropdown is Dropdown ui)
+            ui.value = i;
+        else
+            ((TMP_Dropdown)dropdown).value = i;
     }
 
     /// <summary>Active in the hierarchy and under no disabled Canvas.</summary>
