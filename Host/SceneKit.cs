@@ -5,6 +5,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 
 public static class SceneKit
 {
@@ -52,6 +53,14 @@ public static class SceneKit
         GameObject go = UIObject(name, parent, active);
         Panels.Add(go);
         return go;
+    }
+
+    /// <summary>A button whose onClick only shows or hides a panel, as a persistent SetActive listener of a scene file does.</summary>
+    public static Button SetActiveButton(string name, Transform parent, GameObject panel, bool active)
+    {
+        Button button = UI<Button>(name, parent);
+        button.onClick.AddListener(() => panel.SetActive(active));
+        return button;
     }
 
     public static T Asset<T>(string name) where T : UnityEngine.Object

@@ -44,6 +44,7 @@ public static class GameScenes
         loader.loadingCircle = Go("LoadingCircle", loader.loadingScreen.transform).transform;
         loader.notificationPanel = Panel("NotificationPanel", loader.transform);
         loader.notificationText = Make<TextMeshProUGUI>("NotificationText", loader.notificationPanel.transform);
+        SetActiveButton("NotificationClose", loader.notificationPanel.transform, loader.notificationPanel, false);
 
         Make<MacroAdsManager>("MacroAdsManager");
         Make<FacebookManager>("FacebookManager");

@@ -28,6 +28,7 @@ public static class HomeScene
         cgc.backMundos = UIPanel("BackMundos", g);
         cgc.rewardedForEnergy = UIPanel("RewardedForEnergy", g);
         cgc.facebookGiftPanel = UIPanel("FacebookGift", g);
+        SetActiveButton("FacebookGiftClose", cgc.facebookGiftPanel.transform, cgc.facebookGiftPanel, false);
 
         TopBarControl top = UI<TopBarControl>("TopBar", g);
         cgc.topBarAnimator = Bars(top.gameObject);
@@ -95,6 +96,10 @@ public static class HomeScene
         LevelSelectUIController lv = BuildLevels(g, cgc, worlds);
         worlds.lvSelector = lv;
         worlds.levels = cgc.levels = lv.gameObject;
+        // Back from the weeks: the seasons screen comes back up to date and hides the weeks and this button.
+        Button back = cgc.backMundos.AddComponent<Button>();
+        back.onClick.AddListener(() => worlds.gameObject.SetActive(true));
+        back.onClick.AddListener(worlds.ActualizarInfo);
 
         DailyManager daily = BuildDaily(g);
 
@@ -120,9 +125,22 @@ public static class HomeScene
         settings.dropdown.options.Add(new TMP_Dropdown.OptionData("English"));
         settings.playFabLogin = UI<PlayFabLoginHandler>("PlayFabLogin", settings.transform);
         settings.playFabLogin.titleId = "GK01";
+        // The widgets' events, joined in the scene; the panel opens by its button and closes by its own.
+        settings.musicSlider.onValueChanged.AddListener(settings.OnMusicSliderChanged);
+        settings.soundSlider.onValueChanged.AddListener(settings.OnSoundSliderChanged);
+        settings.muteMusicToggle.onValueChanged.AddListener(settings.OnMuteMusicToggleChanged);
+        settings.muteSoundToggle.onValueChanged.AddListener(settings.OnMuteSoundToggleChanged);
+        settings.dropdown.onValueChanged.AddListener(v => settings.OnLanguageChanged());
+        SetActiveButton("SettingsButton", g, settings.gameObject, true);
+        UI<Button>("SettingsClose", settings.transform).onClick.AddListener(settings.CloseSettingsWindow);
+        Caption("SettingsTitle", settings.transform, "Settings.Title");
+        Caption("MusicCaption", settings.transform, "Settings.Music");
+        Caption("SoundCaption", settings.transform, "Settings.Sound");
+        Caption("LanguageCaption", settings.transform, "Settings.Language");
 
         RateManager rate = cgc.rm = Make<RateManager>("RateManager", g);
         rate.rateUs = UIPanel("RateUs", g);
+        SetActiveButton("RateUsClose", rate.rateUs.transform, rate.rateUs, false);
         CrossPromotionPanel cross = Make<CrossPromotionPanel>("CrossPromotion", g);
         cross.crossPromoPanel = UIPanel("CrossPromo", g);
         cross.img = UI<Image>("CrossPromoImage", cross.crossPromoPanel.transform);
@@ -242,6 +260,7 @@ public static class HomeScene
         lv.materialEquipo = Mat("Team");
         lv.sinEstrellasPanel = UIPanel("NoStars", lv.transform);
         UI<Text>("NoStarsText", lv.sinEstrellasPanel.transform);
+        SetActiveButton("NoStarsClose", lv.sinEstrellasPanel.transform, lv.sinEstrellasPanel, false);
         return lv;
     }
 
@@ -290,9 +309,18 @@ public static class HomeScene
         }
         daily.missionWarning = UIPanel("MissionWarning", g);
         daily.irTienda = UIPanel("IrTienda", g);
+        SetActiveButton("IrTiendaClose", daily.irTienda.transform, daily.irTienda, false);
         daily.iconosMisiones = new[] { Asset<Sprite>("MissionSaves"), Asset<Sprite>("MissionStars"), Asset<Sprite>("MissionBags") };
         daily.recompensaSprites = new[] { Asset<Sprite>("RewardCoins"), Asset<Sprite>("RewardEnergy"), Asset<Sprite>("RewardPowerUp") };
         return daily;
+    }
+
+    // A fixed caption: its text is its localization key, which AutoLocalizingText swaps for the language's string.
+    private static void Caption(string name, Transform parent, string key)
+    {
+        Text text = UI<Text>(name, parent);
+        text.text = key;
+        text.gameObject.AddComponent<AutoLocalizingText>();
     }
 
     private static Animation Anim(GameObject go, string clip, float length, bool auto = false)

@@ -180,7 +180,8 @@ public class HomeTests
     [Fact]
     public void TopBarShowsEnergyAndItsRechargeAndFollowsTheCurrency()
     {
-        GameRun.StartInHome(p => p.GetEnergy().SetEnergy(3));
+        // A new day: the daily reward of day 2 (10 diamonds) is waiting.
+        GameRun.StartInHome(p => { p.GetEnergy().SetEnergy(3); p.SetLastDate(DateTime.UtcNow.AddHours(-30)); p.SetActualReward(0); });
         string screen = GameRun.Do("show");
         Assert.Contains("text: Energy: 3", screen);
         Assert.DoesNotContain("panel: FullEnergy", screen);
@@ -190,9 +191,7 @@ public class HomeTests
 
         Assert.Contains("text: Energy: 4", GameRun.Do("wait 1202", "show"));
         Assert.Contains("text: Coins: 500,000", GameRun.Do("click TopBarControl.DalnerixSoyRico", "show"));
-        DailyManager.onBillGain(10, Vector3.zero);
-        GameManager.Instance.player.AddDiamonds(10);
-        Assert.Contains("text: Diamonds: 500,010", GameRun.Do("wait 2", "show"));
+        Assert.Contains("text: Diamonds: 500,010", GameRun.Do("click DailyManager.GiveDailyReward 1", "wait 2", "show"));
     }
 
     [Fact]
@@ -287,11 +286,11 @@ public class HomeTests
     {
         GameRun.StartInHome();
         SettingsManager settings = Find<CanvasGeneralController>().generalCanvas.GetComponentInChildren<SettingsManager>(true);
-        settings.gameObject.SetActive(true);
         // After the music's fade in on entering Home.
-        string screen = GameRun.Do("wait 1", "show");
+        string screen = GameRun.Do("press SettingsButton", "wait 1", "show");
         Assert.Contains("text: Version: " + Application.version, screen);
         Assert.Contains("text: LanguageLabel: English", screen);
+        Assert.Contains("text: SettingsTitle: Settings", screen);
         Assert.Contains("panel: FacebookOff", screen);
 
         AudioSource music = MusicSource.Instance.GetComponent<AudioSource>();
@@ -302,10 +301,6 @@ public class HomeTests
         Assert.True(Find<SFX>().GetComponent<AudioSource>().mute);
         Assert.False(music.mute);
 
-        settings.dropdown.value = 0;
-        Assert.Contains("text: SeasonName: Temporada 1", GameRun.Do("click SettingsManager.OnLanguageChanged", "show"));
-        Assert.Equal("Spanish", GameManager.Instance.GameLanguage);
-
         screen = GameRun.Do("click SettingsManager.FacebookButton", "show");
         Assert.Contains("panel: FacebookLoginPanel", screen);
         screen = GameRun.Do("click SettingsManager.FacebookLogin", "wait 2", "show");
@@ -314,11 +309,19 @@ public class HomeTests
         Assert.Contains("panel: LogOutWarning", GameRun.Do("click SettingsManager.FacebookButton", "show"));
         Assert.Contains("panel: FacebookOff", GameRun.Do("click SettingsManager.LogOutConfirmed", "show"));
 
-        Assert.Contains("OpenURL: mailto:support@studio.example?subject=Soporte:", GameRun.Do("click SettingsManager.SendEmail"));
+        Assert.Contains("OpenURL: mailto:support@studio.example?subject=Support:", GameRun.Do("click SettingsManager.SendEmail"));
         Assert.Contains("OpenURL: market://details?id=com.example.goalkeeper", GameRun.Do("click SettingsManager.RateUs"));
-        GameRun.Do("click SettingsManager.CloseSettingsWindow", "wait 1");
+
+        // Español translates the panel's captions and the scene's texts at once, and is kept.
+        screen = GameRun.Do("pick Language Español", "show");
+        Assert.Contains("text: SettingsTitle: Ajustes", screen);
+        Assert.Contains("text: SeasonName: Temporada 1", screen);
+        GameRun.Do("press SettingsClose", "wait 1");
         Assert.False(settings.gameObject.activeSelf);
         Assert.Empty(Engine.Exceptions);
+        GameManager.Instance.SaveData();
+        GameRun.StartInHome(dataPath: GameRun.DataPath);
+        Assert.Contains("text: SettingsTitle: Ajustes", GameRun.Do("press SettingsButton", "show"));
     }
 
     [Theory]

@@ -1,19 +1,8 @@
 using System.Linq;
-using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class LocalizationTests
 {
-    private static Text Probe(string key)
-    {
-        Text text = SceneKit.Make<Text>("Probe");
-        text.text = key;
-        text.gameObject.AddComponent<AutoLocalizingText>();
-        Engine.Step();
-        return text;
-    }
-
     [Fact]
     public void TheLoadingScreenShowsATranslatedTip()
     {
@@ -24,29 +13,10 @@ public class LocalizationTests
     }
 
     [Fact]
-    public void ChangingTheLanguageInSettingsTranslatesAtOnceAndIsKept()
-    {
-        GameRun.StartIn("Home");
-        Text probe = Probe("Label.Season");
-        Assert.Equal("Season", probe.text);
-
-        SettingsManager settings = Object.FindObjectOfType<CanvasGeneralController>().generalCanvas.GetComponentInChildren<SettingsManager>(true);
-        settings.gameObject.SetActive(true);
-        GameRun.Do("frames 1");
-        settings.dropdown.value = 0;
-        GameRun.Do("click SettingsManager.OnLanguageChanged");
-        Assert.Equal("Temporada", probe.text);
-
-        GameManager.Instance.SaveData();
-        GameRun.StartIn("Home", GameRun.DataPath);
-        Assert.Equal("Temporada", Probe("Label.Season").text);
-    }
-
-    [Fact]
     public void AKeyMissingFromTheFileShowsTheKey()
     {
         GameRun.Start();
-        Assert.Equal("No.Such.Key", Probe("No.Such.Key").text);
+        Assert.Equal("No.Such.Key", Localization.GetString("English", "No.Such.Key"));
         Assert.Equal("Season", Localization.GetString("Klingon", "Label.Season"));
     }
 }
