@@ -7,6 +7,9 @@ using static SceneKit;
 
 public static class HomeLocker
 {
+    /// <summary>The teams of the team dropdown, and so the kit textures and badges of the scenes that draw them.</summary>
+    public const int Teams = 8;
+
     /// <summary>Builds the locker room under the Home canvas and sets its fields on CanvasGeneralController.</summary>
     public static void Build(CanvasGeneralController cgc, Transform canvas)
     {
@@ -125,7 +128,7 @@ public static class HomeLocker
         rsv.equiposDropdown.captionText = Make<Text>("Equipo", rsv.equiposDropdown.transform);
         for (int i = 0; i < extraTeamEntries; i++)
             rsv.equiposDropdown.options.Add(new Dropdown.OptionData("-"));
-        for (int i = 0; i < 8; i++)
+        for (int i = 0; i < Teams; i++)
             rsv.equiposDropdown.options.Add(new Dropdown.OptionData("Team " + i));
         rsv.equiposDropdown.RefreshShownValue();
         rsv.equiposDropdown.onValueChanged.AddListener(rsv.ChangeEquipo);

@@ -189,7 +189,15 @@ public static class HomeScene
     {
         LevelSelectUIController lv = UI<LevelSelectUIController>("Levels", g, false);
         Panels.Add(lv.gameObject);
-        lv.gameObject.AddComponent<TeamIcons>();
+        // One kit texture and one badge per team of the locker room's dropdown.
+        TeamIcons icons = lv.gameObject.AddComponent<TeamIcons>();
+        icons.teamIcons = new Sprite[HomeLocker.Teams];
+        lv.equipaciones = new Texture[HomeLocker.Teams];
+        for (int i = 0; i < HomeLocker.Teams; i++)
+        {
+            icons.teamIcons[i] = Asset<Sprite>("TeamIcon" + i);
+            lv.equipaciones[i] = Asset<Texture>("Equipacion" + i);
+        }
         lv.gameObject.AddComponent<WeekSwipe>().levelSelect = lv;
         lv.canvasGeneralController = cgc;
         lv.panelMundos = worlds.gameObject;

@@ -255,26 +255,26 @@ public class EquipTests : System.IDisposable
     {
         GameRun.Online();
         GameRun.StartIn("CreacionPersonaje");
-        // The creation dropdown has one entry before the teams: entry 4 is team 3.
-        GameRun.Do("click RellenarScrollView.ChangeEquipo 4", "click Personalizacion.OnNextPielButton", "click Personalizacion.OnNextPielButton",
+        // The creation dropdown has one entry before the teams: entry 8 is team 7, the last.
+        GameRun.Do("click RellenarScrollView.ChangeEquipo 8", "click Personalizacion.OnNextPielButton", "click Personalizacion.OnNextPielButton",
             "click Personalizacion.OnExitbutton");
         ToHome();
-        Assert.Equal(3, (int)GameManager.Instance.player.GetEquipacionEquipo());
+        Assert.Equal(7, (int)GameManager.Instance.player.GetEquipacionEquipo());
         string dataPath = GameRun.DataPath;
 
         // Re-entering creation does not shift the stored team.
         GameRun.StartIn("CreacionPersonaje", dataPath);
-        Assert.Equal(4, Wardrobe.equiposDropdown.value);
-        Assert.Equal(3, (int)GameManager.Instance.player.GetEquipacionEquipo());
+        Assert.Equal(8, Wardrobe.equiposDropdown.value);
+        Assert.Equal(7, (int)GameManager.Instance.player.GetEquipacionEquipo());
 
         // Home past its tutorials: the match details draw the chosen team's icon.
         GameRun.StartInHome(dataPath: dataPath);
         GameRun.Do("click WorldUIController.OnWorldButton 0", "wait 1", "click LevelSelectUIController.LoadLevelInfo 5");
         LevelSelectUIController levels = Object.FindObjectOfType<LevelSelectUIController>();
-        Assert.Same(levels.GetComponent<TeamIcons>().teamIcons[3], levels.iconoMiEquipacion.sprite);
+        Assert.Same(levels.GetComponent<TeamIcons>().teamIcons[7], levels.iconoMiEquipacion.sprite);
 
         string screen = GameRun.Do(Open.Append("show").ToArray());
-        Assert.Contains("text: Equipo: Team 3", screen);
+        Assert.Contains("text: Equipo: Team 7", screen);
         Assert.Equal("Skin2", Worn(Keeper.Piel[0]));
         Assert.Equal(2, Saved.currentSkin);
         // In Home the skin buttons save at once, the skin list waits for Guardar.
