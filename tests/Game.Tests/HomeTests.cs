@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -263,7 +264,13 @@ public class HomeTests
         Missions first = p.GetDailyMissions().GetMissions()[0];
         Assert.Contains("text: MissionProgress: " + first.GetNumeroTotal() + " / " + first.GetNumeroTotal(), screen);
 
+        // What the mission pays, read where it lands.
+        Func<int> balance = first.GetTipoRecompensa() == REWARD_TYPE.COINS ? () => (int)p.GetCoins()
+            : first.GetTipoRecompensa() == REWARD_TYPE.ENERGY ? () => p.GetEnergy().GetEnergy()
+            : () => (int)p.GetInventory().GetPowerUp((int)typeof(Missions).GetField("_powerUp", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(first));
+        int before = balance();
         screen = GameRun.Do("click DailyManager.GiveMissionReward 0", "wait 1", "show");
+        Assert.Equal(before + first.GetCantidad(), balance());
         Assert.Single(p.GetDailyMissions().GetMissions());
         Assert.Matches("text: NextMission: New mission in \\d+ h", screen);
 

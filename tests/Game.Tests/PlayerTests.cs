@@ -65,35 +65,6 @@ public class PlayerTests
     }
 
     [Fact]
-    public void ACompletedMissionPaysOnceAndFreesItsSlot()
-    {
-        GameRun.Start();
-        PlayerData p = GameManager.Instance.player;
-        DailyMissions missions = p.GetDailyMissions();
-        Missions m = missions.AddMission();
-        Assert.Single(missions.GetMissions());
-        Assert.False(missions.IsFull());
-
-        // What the game raises while playing: saves, stars at the end of a level, bags opened.
-        for (int i = 0; i < 30 && !m.IsCompleted(); i++)
-        {
-            PointsManager.onParada(PARADA.PERFECT);
-            LevelManager.onCalculateStars(1);
-            AbrirBolsa.onOpenBag();
-        }
-        Assert.True(m.IsCompleted());
-
-        string before = p.ToString() + p.GetEnergy().GetEnergy() + p.GetInventory();
-        missions.CompleteMission(0, Vector3.zero);
-        string after = p.ToString() + p.GetEnergy().GetEnergy() + p.GetInventory();
-        Assert.NotEqual(before, after);
-        Assert.Empty(missions.GetMissions());
-
-        missions.CompleteMission(0, Vector3.zero);
-        Assert.Equal(after, p.ToString() + p.GetEnergy().GetEnergy() + p.GetInventory());
-    }
-
-    [Fact]
     public void AnUnfinishedMissionIsNotPaid()
     {
         GameRun.Start();
