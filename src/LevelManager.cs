@@ -111,10 +111,7 @@ public class LevelManager : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        if (simulate)
-        {
-            SetLevelData();
-        }
+        SetLevelData();
 
         BezierCurve curve = new BezierCurve();
 
@@ -170,7 +167,7 @@ public class LevelManager : MonoBehaviour
         gkAnimation.automaticJump = false;
         _isTutorial = currentLevelInfo.isTutorial;
         _userPassedLevel = false;
-        if (currentLevelInfo.isTutorial)
+        if (currentLevelInfo.isTutorial && simulate)
         {
             TutorialManager.Instance.SetTutorial(currentLevelInfo.tutorialData);
             TutorialManager.Instance.Activate();

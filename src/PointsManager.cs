@@ -257,8 +257,8 @@ public class PointsManager : MonoBehaviour
 
     void UpdateUI()
     {
-        // Maps the points onto 16 segments. A maxPoints of 0 would divide by zero, and points
-        // above the maximum give more than 16.
+        // Maps the points onto 16 segments of the level's maximum (SetLevelData sets it, also in
+        // the debug level); points above the maximum give more than 16.
         barraUI.SetNumBarritas(currentPoints * 16 / maxPoints);
     }
 

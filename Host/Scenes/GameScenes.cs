@@ -52,7 +52,8 @@ public static class GameScenes
         Make<MusicSource>("MusicSource");
         DebugHelper debug = Make<DebugHelper>("DebugHelper");
         debug.testMaterials = new[] { new Material(Shader.Find("Standard")), new Material(Shader.Find("Mobile/Diffuse")) };
-        debug.shaderName = Make<Text>("ShaderName", debug.transform);
+        debug.buttons = Panel("DebugButtons", debug.transform);
+        debug.shaderName = Make<Text>("ShaderName", debug.buttons.transform);
 
         PlayFabLoginHandler login = Make<PlayFabLoginHandler>("PlayFabHandler");
         login.titleId = "GK01";

@@ -282,7 +282,8 @@ public static class GameplayScenes
         players.oponenteAnimators = new[] { Make<Animator>("Delantero1", players.transform), Make<Animator>("Delantero2", players.transform) };
         dramatic.lm = lm;
 
-        if (training)
+        // The debug scene plays in the mode of the last level, so it holds the training simulation too.
+        if (training || extra != null)
         {
             TrainingSimulation ts = Make<TrainingSimulation>("TrainingSimulation");
             ts.levelManager = lm;
@@ -296,7 +297,9 @@ public static class GameplayScenes
             ts.currentBills = Make<TextMeshProUGUI>("AddTirosDiamonds", ts.AddTiros.transform);
             ts.noBills = Panel("NoBillsPanel", canvas.transform);
             lm.trainingSimulation = points.trainingSimulation = ts;
-
+        }
+        if (training)
+        {
             // The shooter: its "Shoot" clip kicks the ball (BeginShoot) at the moment of the kick.
             Transform shooterParent = Go("ShooterReference").transform;
             TrainingShooter shooter = Make<TrainingShooter>("Shooter", shooterParent);
@@ -327,10 +330,14 @@ public static class GameplayScenes
         Wire(UnityEngine.SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects());
     }
 
-    /// <summary>ULTIMATEDEBUG: LevelManager's debug canvas (shot type, effect, start, target, time) and its buttons.</summary>
+    /// <summary>
+    /// ULTIMATEDEBUG: LevelManager's debug canvas (shot type, effect, start, target, time) and its buttons.
+    /// The shots are kicked by hand: neither simulation runs.
+    /// </summary>
     private static void DebugCanvas(LevelManager lm)
     {
         lm.matchSimulation.enabled = false;
+        lm.trainingSimulation.enabled = false;
         lm.CanvasDebug = Go("CanvasDebug");
         lm.DropdownTipo = Options(Make<Dropdown>("DropdownTipo", lm.CanvasDebug.transform), 15, i => ((SHOOT_TYPE)(i > 8 ? i + 5 : i)).ToString());
         lm.DropdownEfecto = Options(Make<Dropdown>("DropdownEfecto", lm.CanvasDebug.transform), 7, i => ((EFFECT_TYPE)i).ToString());

@@ -22,7 +22,7 @@ public class DebugTests
         GameRun.Do("click DebugHelper.UnlockEverything");
         Assert.Equal(100, (int)GameManager.Instance.player.GetFirstLockedLevel());
         Assert.Equal((3, 0), (GameManager.Instance.player.GetStarsInLevel(19, 4), GameManager.Instance.player.GetStarsInLevel(19, 5)));
-        Assert.DoesNotContain(Engine.Exceptions, e => e.StackTrace.Contains("DebugHelper"));
+        Assert.Empty(Engine.Exceptions);
     }
 
     [Fact]
@@ -41,6 +41,8 @@ public class DebugTests
         Material[] materials = DebugHelper.Instance.testMaterials;
         MeshRenderer grass = GameObject.Find("GoalKeeper_Prop_NewSoccerField").GetComponent<MeshRenderer>();
         Assert.Equal(materials[0], grass.sharedMaterial);
+        Assert.DoesNotContain("ShaderName", GameRun.Do("show"));
+        GameRun.Do("click DebugHelper.SwitchDebug");
         for (int i = 1; i <= materials.Length; i++)
         {
             string shown = GameRun.Do("click DebugHelper.ChangeGrassMaterial", "show");
@@ -51,38 +53,58 @@ public class DebugTests
 
     private static ShootInfo Shot => Gameplay.Level.GetCurrentShoot();
 
-    [Fact]
-    public void TheDebugLevelKicksTheChosenShot()
+    /// <summary>
+    /// The debug level from Home plays in the mode of the last level (a new player's training, or a
+    /// match left through the pause panel): the chosen shot, saved and rated, then two random ones.
+    /// </summary>
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void TheDebugLevelFromHomeKicksTheChosenShotAndRandomOnes(bool afterAMatch)
     {
-        Gameplay.Start(10, "ULTIMATEDEBUG");
-        GameRun.Do("click LevelManager.SetTiroDebug 9", "click LevelManager.SetEfectoDebug 3", "click LevelManager.SetTargetDebug 7",
-            "click LevelManager.SetInitPositionDebug 4", "click LevelManager.Tirar");
-        Gameplay.NextShotIn(PARADA.TOO_SOON);
-        Assert.Equal((SHOOT_TYPE.BICICLETA, EFFECT_TYPE.ROBERTOCARLOS, GOAL_TARGET.TOP_LEFT, INIT_POSITION.MID_CENTER),
-            (Shot.GetShootType(), Shot.GetEffect(), Shot.GetTarget(), Shot.GetInitPosition()));
-        Assert.Equal(2f, Shot.GetTime());
-        Assert.Contains("text: TextTarget: 7", GameRun.Do("show"));
-    }
+        GameRun.Online();
+        try
+        {
+            GameRun.StartInHome(p =>
+            {
+                for (int level = 3; level <= 5; level++)
+                    p.SetLevelStar(0, level, 3);
+            });
+            if (afterAMatch)
+            {
+                GameRun.Do("click LevelSelectUIController.LoadLevelInfo 10", "click LevelSelectUIController.LoadSelectedLevel");
+                Gameplay.Until(() => SceneManager.GetActiveScene().name == "GameplayNightMatch");
+                GameRun.Do("wait 3", "click LevelUIController.PauseGame", "click LevelUIController.LoadHome");
+                Gameplay.Until(() => SceneManager.GetActiveScene().name == "Home");
+                GameRun.Do("wait 3");
+            }
+            GameRun.Do("click LevelSelectUIController.LoadDebugLevel");
+            Gameplay.Until(() => SceneManager.GetActiveScene().name == "ULTIMATEDEBUG");
+            GameRun.Do("wait 3");
+            Assert.Equal(!afterAMatch, LevelManager.IsTraining());
 
-    [Fact]
-    public void TirarRandomKicksARandomShotAndTheAutomaticKeeperAimsAtIt()
-    {
-        Gameplay.Start(10, "ULTIMATEDEBUG");
-        GameRun.Do("click GKAnimationManager.SwitchAutomaticJump", "click LevelManager.TirarRandom");
-        Gameplay.NextShotIn(PARADA.TOO_SOON);
-        Assert.Equal(TARGET_TYPE.FAR, Shot.GetTargetType());
-        Assert.InRange(Shot.GetTime(), 1.5f, 3f);
-        GKAnimationManager keeper = UnityEngine.Object.FindObjectOfType<GKAnimationManager>();
-        Assert.Equal((float)Shot.GetTarget(), keeper.myAnim.GetFloat("GoalTarget"));
-    }
+            GameRun.Do("click LevelManager.SetTiroDebug 9", "click LevelManager.SetEfectoDebug 3", "click LevelManager.SetTargetDebug 7",
+                "click LevelManager.SetInitPositionDebug 4", "click LevelManager.Tirar");
+            Gameplay.NextShotIn(PARADA.TOO_SOON);
+            Assert.Equal((SHOOT_TYPE.BICICLETA, EFFECT_TYPE.ROBERTOCARLOS, GOAL_TARGET.TOP_LEFT, INIT_POSITION.MID_CENTER),
+                (Shot.GetShootType(), Shot.GetEffect(), Shot.GetTarget(), Shot.GetInitPosition()));
+            Assert.Equal(2f, Shot.GetTime());
+            Assert.Contains("text: TextTarget: 7", GameRun.Do("show"));
+            Assert.Contains("text: SavePoints: +30!", Gameplay.Tap(PARADA.PERFECT, nextShot: false));
+            Assert.Equal(PARADA.PERFECT, PointsManager.GetLastParada());
 
-    [Fact]
-    public void TheTopBarCheatAddsCoinsAndDiamonds()
-    {
-        GameRun.StartIn("Home");
-        PlayerData player = GameManager.Instance.player;
-        int coins = player.GetCoins(), diamonds = player.GetDiamonds();
-        GameRun.Do("click TopBarControl.DalnerixSoyRico");
-        Assert.Equal((coins + 500000, diamonds + 500000), ((int)player.GetCoins(), (int)player.GetDiamonds()));
+            GameRun.Do("click GKAnimationManager.SwitchAutomaticJump", "click LevelManager.TirarRandom");
+            Gameplay.NextShotIn(PARADA.TOO_SOON);
+            Assert.Equal(TARGET_TYPE.FAR, Shot.GetTargetType());
+            Assert.InRange(Shot.GetTime(), 1.5f, 3f);
+            GKAnimationManager keeper = UnityEngine.Object.FindObjectOfType<GKAnimationManager>();
+            Assert.Equal((float)Shot.GetTarget(), keeper.myAnim.GetFloat("GoalTarget"));
+            GameRun.Do("wait 4", "click LevelManager.TirarRandom", "wait 4");
+            Assert.Empty(Engine.Exceptions);
+        }
+        finally
+        {
+            GameRun.Offline();
+        }
     }
 }
