@@ -132,6 +132,9 @@ public class CinematicManager : MonoBehaviour
         MusicSource.Instance.FadeToVolume(GameManager.Instance.settings.GetMusicVolume() / 100f);
         // The player camera stays off while the cinematic prefab renders through its own camera.
         _playerCam.enabled = false;
+        // A passed level's end scene stays behind its end window; a repeated level's first scene replaces it.
+        if (_currentCinematica != null)
+            Destroy(_currentCinematica);
         switch (currentMode)
         {
             case SCENE_MODE.OPPONENT_EVENT:

@@ -167,6 +167,7 @@ public class LevelManager : MonoBehaviour
         gkAnimation.automaticJump = false;
         _isTutorial = currentLevelInfo.isTutorial;
         _userPassedLevel = false;
+        coinsGuante1 = coinsGuante2 = coinsGuante3 = 0;
         if (currentLevelInfo.isTutorial && simulate)
         {
             TutorialManager.Instance.SetTutorial(currentLevelInfo.tutorialData);

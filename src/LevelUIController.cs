@@ -615,6 +615,14 @@ public class LevelUIController : MonoBehaviour
     {
         Time.timeScale = 1;
         levelManager.shootManager.ShowBall();
+        // What DeactivateGlobalUI hid comes back; Start and SetLevelData hide again what this level hides.
+        trainingProgress.SetActive(true);
+        minuteText.gameObject.SetActive(true);
+        scoreText.gameObject.SetActive(true);
+        imageLocal.SetActive(true);
+        imageOpponent.SetActive(true);
+        pauseButton.SetActive(true);
+        Start();
         levelManager.RepeatLevel();
         endLevelPanel.SetActive(false);
     }

@@ -42,6 +42,7 @@ public class TrainingSimulation : MonoBehaviour {
         _cinematicPlaying = false;
         currentTrainingData = data;
         _shopShown = false;
+        offset = 1;
 
         if (currentTrainingData.randomizeShoots)
         {

@@ -205,17 +205,18 @@ public static class GameplayScenes
         ui.billetes_2_price = Make<TextMeshProUGUI>("Price2", ui.miniShop.transform);
         ui.billetes_3_price = Make<TextMeshProUGUI>("Price3", ui.miniShop.transform);
         ui.billetes_4_price = Make<TextMeshProUGUI>("Price4", ui.miniShop.transform);
-        ui.matchResult = Panel("MatchResult", canvas.transform);
-        ui.endResult = Make<Text>("EndResult", ui.matchResult.transform);
-        ui.pointsTraining = Panel("PointsTraining", canvas.transform);
-        ui.trainingPointsBar = Make<Image>("EndPointsBar", ui.pointsTraining.transform);
-        ui.stars1Points = Make<Text>("Star1Points", ui.pointsTraining.transform);
-        ui.stars2Points = Make<Text>("Star2Points", ui.pointsTraining.transform);
-        ui.stars3Points = Make<Text>("Star3Points", ui.pointsTraining.transform);
         ui.failedLevel = Panel("FailedLevel", canvas.transform);
         ui.failedLevelText = Make<TextMeshProUGUI>("FailedLevelText", ui.failedLevel.transform);
         ui.endLevelPanel = Panel("EndLevelPanel", canvas.transform);
         ui.titleText = Make<TextMeshProUGUI>("Title", ui.endLevelPanel.transform);
+        // The end window shows the match result or the training's points (RepeatLevel hides them with it).
+        ui.matchResult = Panel("MatchResult", ui.endLevelPanel.transform);
+        ui.endResult = Make<Text>("EndResult", ui.matchResult.transform);
+        ui.pointsTraining = Panel("PointsTraining", ui.endLevelPanel.transform);
+        ui.trainingPointsBar = Make<Image>("EndPointsBar", ui.pointsTraining.transform);
+        ui.stars1Points = Make<Text>("Star1Points", ui.pointsTraining.transform);
+        ui.stars2Points = Make<Text>("Star2Points", ui.pointsTraining.transform);
+        ui.stars3Points = Make<Text>("Star3Points", ui.pointsTraining.transform);
         ui.rewards = Make<Text>("Rewards", ui.endLevelPanel.transform);
         ui.stars = Make<Image>("Stars", ui.endLevelPanel.transform, false);
         ui.rewardImage = Make<Image>("RewardImage", ui.endLevelPanel.transform, false);

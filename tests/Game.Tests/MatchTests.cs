@@ -217,6 +217,34 @@ public class MatchTests
     }
 
     [Fact]
+    public void RepeatingAWonMatchPlaysItAfreshAndItsEndShowsWhatThisPlayPaid()
+    {
+        GameRun.Online();
+        Gameplay.Start(10, "GameplayNightMatch");
+        PlayerData player = GameManager.Instance.player;
+        player.SetLevelStar(1, 5, 0);
+        for (int shot = 0; shot < 3; shot++)
+            Gameplay.Tap(PARADA.GOOD);
+        Gameplay.Until(() => GameRun.Do("show").Contains("panel: EndLevelPanel"));
+        string again = GameRun.Do("wait 2", "click LevelUIController.RepeatLevel", "wait 1", "show");
+        Assert.Contains("text: Score: 0 - 0", again);
+        Assert.Contains("text: Minute: 0'", again);
+        Assert.DoesNotContain("EndResult", again);
+        Assert.DoesNotContain("cinematic End_", again);
+        Assert.True(UnityEngine.Object.FindObjectOfType<LevelUIController>().pauseButton.activeSelf);
+
+        int coins = player.GetCoins();
+        for (int shot = 0; shot < 3; shot++)
+            Gameplay.Tap(PARADA.GOOD);
+        Gameplay.Until(() => GameRun.Do("show").Contains("panel: EndLevelPanel"));
+        string end = GameRun.Do("show");
+        Assert.Contains("text: Rewards: +0", end);
+        Assert.Contains("text: TotalGold: +6", end);
+        Assert.Equal(coins + 6, (int)player.GetCoins());
+        GameRun.Offline();
+    }
+
+    [Fact]
     public void TheEndScreenButtonsRepeatReloadAndPause()
     {
         GameRun.Online();

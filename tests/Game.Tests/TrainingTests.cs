@@ -59,6 +59,25 @@ public class TrainingTests
     }
 
     [Fact]
+    public void ARepeatedTrainingCountsItsShotsAndPricesMoreShotsFromTheStart()
+    {
+        Gameplay.Start(2, "GameplayDayTraining");
+        GameManager.Instance.player.AddDiamonds(20);
+        MissAllShots();
+        GameRun.Do("click TrainingSimulation.OnSiAddClientesButton");
+        for (int shot = 0; shot < 3; shot++)
+            Gameplay.Tap(PARADA.PERFECT);
+        MissAllShots();
+        Assert.Contains("panel: EndLevelPanel", GameRun.Do("click TrainingSimulation.OnNoAddClientesButton", "wait 1", "show"));
+
+        string again = GameRun.Do("click LevelUIController.RepeatLevel", "show");
+        Assert.Contains("text: Shots: 0/10", again);
+        Assert.Contains("panel: TrainingProgress", again);
+        MissAllShots();
+        Assert.Contains("text: AddTirosCost: -8", GameRun.Do("show"));
+    }
+
+    [Fact]
     public void RefusingMoreShotsEndsTheTrainingWithoutStars()
     {
         Gameplay.Start(2, "GameplayDayTraining");
