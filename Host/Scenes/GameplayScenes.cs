@@ -205,17 +205,18 @@ public static class GameplayScenes
         ui.billetes_2_price = Make<TextMeshProUGUI>("Price2", ui.miniShop.transform);
         ui.billetes_3_price = Make<TextMeshProUGUI>("Price3", ui.miniShop.transform);
         ui.billetes_4_price = Make<TextMeshProUGUI>("Price4", ui.miniShop.transform);
-        ui.matchResult = Panel("MatchResult", canvas.transform);
-        ui.endResult = Make<Text>("EndResult", ui.matchResult.transform);
-        ui.pointsTraining = Panel("PointsTraining", canvas.transform);
-        ui.trainingPointsBar = Make<Image>("EndPointsBar", ui.pointsTraining.transform);
-        ui.stars1Points = Make<Text>("Star1Points", ui.pointsTraining.transform);
-        ui.stars2Points = Make<Text>("Star2Points", ui.pointsTraining.transform);
-        ui.stars3Points = Make<Text>("Star3Points", ui.pointsTraining.transform);
         ui.failedLevel = Panel("FailedLevel", canvas.transform);
         ui.failedLevelText = Make<TextMeshProUGUI>("FailedLevelText", ui.failedLevel.transform);
         ui.endLevelPanel = Panel("EndLevelPanel", canvas.transform);
         ui.titleText = Make<TextMeshProUGUI>("Title", ui.endLevelPanel.transform);
+        // The end window shows the match result or the training's points (RepeatLevel hides them with it).
+        ui.matchResult = Panel("MatchResult", ui.endLevelPanel.transform);
+        ui.endResult = Make<Text>("EndResult", ui.matchResult.transform);
+        ui.pointsTraining = Panel("PointsTraining", ui.endLevelPanel.transform);
+        ui.trainingPointsBar = Make<Image>("EndPointsBar", ui.pointsTraining.transform);
+        ui.stars1Points = Make<Text>("Star1Points", ui.pointsTraining.transform);
+        ui.stars2Points = Make<Text>("Star2Points", ui.pointsTraining.transform);
+        ui.stars3Points = Make<Text>("Star3Points", ui.pointsTraining.transform);
         ui.rewards = Make<Text>("Rewards", ui.endLevelPanel.transform);
         ui.stars = Make<Image>("Stars", ui.endLevelPanel.transform, false);
         ui.rewardImage = Make<Image>("RewardImage", ui.endLevelPanel.transform, false);
@@ -282,7 +283,8 @@ public static class GameplayScenes
         players.oponenteAnimators = new[] { Make<Animator>("Delantero1", players.transform), Make<Animator>("Delantero2", players.transform) };
         dramatic.lm = lm;
 
-        if (training)
+        // The debug scene plays in the mode of the last level, so it holds the training simulation too.
+        if (training || extra != null)
         {
             TrainingSimulation ts = Make<TrainingSimulation>("TrainingSimulation");
             ts.levelManager = lm;
@@ -296,7 +298,9 @@ public static class GameplayScenes
             ts.currentBills = Make<TextMeshProUGUI>("AddTirosDiamonds", ts.AddTiros.transform);
             ts.noBills = Panel("NoBillsPanel", canvas.transform);
             lm.trainingSimulation = points.trainingSimulation = ts;
-
+        }
+        if (training)
+        {
             // The shooter: its "Shoot" clip kicks the ball (BeginShoot) at the moment of the kick.
             Transform shooterParent = Go("ShooterReference").transform;
             TrainingShooter shooter = Make<TrainingShooter>("Shooter", shooterParent);
@@ -327,10 +331,14 @@ public static class GameplayScenes
         Wire(UnityEngine.SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects());
     }
 
-    /// <summary>ULTIMATEDEBUG: LevelManager's debug canvas (shot type, effect, start, target, time) and its buttons.</summary>
+    /// <summary>
+    /// ULTIMATEDEBUG: LevelManager's debug canvas (shot type, effect, start, target, time) and its buttons.
+    /// The shots are kicked by hand: neither simulation runs.
+    /// </summary>
     private static void DebugCanvas(LevelManager lm)
     {
         lm.matchSimulation.enabled = false;
+        lm.trainingSimulation.enabled = false;
         lm.CanvasDebug = Go("CanvasDebug");
         lm.DropdownTipo = Options(Make<Dropdown>("DropdownTipo", lm.CanvasDebug.transform), 15, i => ((SHOOT_TYPE)(i > 8 ? i + 5 : i)).ToString());
         lm.DropdownEfecto = Options(Make<Dropdown>("DropdownEfecto", lm.CanvasDebug.transform), 7, i => ((EFFECT_TYPE)i).ToString());
