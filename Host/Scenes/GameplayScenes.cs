@@ -322,8 +322,8 @@ public static class GameplayScenes
         else
         {
             TeamIcons icons = Make<TeamIcons>("TeamIcons", canvas.transform);
-            icons.teamIcons = new Sprite[10];
-            for (int i = 0; i < 10; i++)
+            icons.teamIcons = new Sprite[HomeLocker.Teams];
+            for (int i = 0; i < HomeLocker.Teams; i++)
                 icons.teamIcons[i] = Asset<Sprite>("TeamIcon" + i);
         }
 

@@ -83,8 +83,8 @@ public class DebugTests
             GameRun.Do("wait 3");
             Assert.Equal(!afterAMatch, LevelManager.IsTraining());
 
-            GameRun.Do("click LevelManager.SetTiroDebug 9", "click LevelManager.SetEfectoDebug 3", "click LevelManager.SetTargetDebug 7",
-                "click LevelManager.SetInitPositionDebug 4", "click LevelManager.Tirar");
+            GameRun.Do("pick DropdownTipo BICICLETA", "pick DropdownEfecto ROBERTOCARLOS", "click LevelManager.SetTargetDebug 7",
+                "pick DropdownPosicion MID_CENTER", "click LevelManager.Tirar");
             Gameplay.NextShotIn(PARADA.TOO_SOON);
             Assert.Equal((SHOOT_TYPE.BICICLETA, EFFECT_TYPE.ROBERTOCARLOS, GOAL_TARGET.TOP_LEFT, INIT_POSITION.MID_CENTER),
                 (Shot.GetShootType(), Shot.GetEffect(), Shot.GetTarget(), Shot.GetInitPosition()));
