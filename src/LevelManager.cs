@@ -191,6 +191,7 @@ public class LevelManager : MonoBehaviour
         }
         else
         {
+            ShootManager.eventShootBegin -= PlayShootSound;
             ShootManager.eventShootBegin += PlayShootSound;
             _repeatEventCost = 8;
             matchSimulation.SetEntryScene(ENTRY_SCENE.TRAINING);

@@ -49,9 +49,9 @@ public class TrainingTests
         Assert.Contains("panel: MiniShop", shop);
         Assert.Contains("panel: AddTirosPanel", shop);
 
-        GameManager.Instance.player.AddDiamonds(20);
+        GameManager.Instance.player.AddDiamonds(8);
         string more = GameRun.Do("click TrainingSimulation.OnSiAddClientesButton", "wait 2", "show");
-        Assert.Equal(12, (int)GameManager.Instance.player.GetDiamonds());
+        Assert.Equal(0, (int)GameManager.Instance.player.GetDiamonds());
         Assert.DoesNotContain("MiniShop", more);
         Assert.Contains("text: Shots: 11/13", more);
         MissAllShots();
@@ -59,19 +59,9 @@ public class TrainingTests
     }
 
     [Fact]
-    public void ABalanceEqualToThePriceBuysThreeMoreShots()
-    {
-        Gameplay.Start(2, "GameplayDayTraining");
-        MissAllShots();
-        GameManager.Instance.player.AddDiamonds(8);
-        string more = GameRun.Do("click TrainingSimulation.OnSiAddClientesButton", "wait 2", "show");
-        Assert.Equal(0, (int)GameManager.Instance.player.GetDiamonds());
-        Assert.Contains("text: Shots: 11/13", more);
-    }
-
-    [Fact]
     public void ARepeatedTrainingCountsItsShotsAndPricesMoreShotsFromTheStart()
     {
+        GameRun.Online();
         Gameplay.Start(2, "GameplayDayTraining");
         GameManager.Instance.player.AddDiamonds(20);
         MissAllShots();
@@ -86,6 +76,11 @@ public class TrainingTests
         Assert.Contains("panel: TrainingProgress", again);
         MissAllShots();
         Assert.Contains("text: AddTirosCost: -8", GameRun.Do("show"));
+
+        GameRun.Do("click TrainingSimulation.OnNoAddClientesButton", "wait 3", "click LevelUIController.LoadHome", "wait 10",
+            "click LevelSelectUIController.LoadLevelInfo 2", "click LevelSelectUIController.LoadSelectedLevel", "wait 10");
+        Assert.Contains("text: SavePoints: +30!", Gameplay.Tap(PARADA.PERFECT));
+        GameRun.Offline();
     }
 
     [Fact]
