@@ -130,13 +130,14 @@ public class CartaItemTienda : MonoBehaviour
         _myTransform.SetParent(_nextParent);
         // A nonzero index is doubled to find the placeholder child to hide, then halved again for
         // the sibling index. Index 3 hides child 6 and places the card at sibling 3.
-        if (_index != 0)
-            _index *= 2;
-        _nextParent.GetChild(_index).gameObject.SetActive(false);
-        if (_index != 0)
-            _myTransform.SetSiblingIndex(_index / 2);
+        int index = _index;
+        if (index != 0)
+            index *= 2;
+        _nextParent.GetChild(index).gameObject.SetActive(false);
+        if (index != 0)
+            _myTransform.SetSiblingIndex(index / 2);
         else
-            _myTransform.SetSiblingIndex(_index);
+            _myTransform.SetSiblingIndex(index);
         CanvasGroup c = GetComponent<CanvasGroup>();
         float lerp = 0;
         do

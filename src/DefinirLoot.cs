@@ -173,7 +173,7 @@ public class DefinirLoot
         {
             float n = UnityEngine.Random.value * 100;
             // Legendary weights 20+30+40+10 sum to 100 and there is no else branch, so each range
-            // must keep ending at the total.
+            // must keep ending at the total; the last one takes n = 100 too.
             if (n < l_monedas)
             {
                 bag[i] = TipoItem.MONEDAS_LEGENDARIO;
@@ -186,7 +186,7 @@ public class DefinirLoot
             {
                 bag[i] = TipoItem.POWERUP;
             }
-            else if ((n < (l_monedas + l_billetes + l_powerup + l_equipacion)))
+            else if ((n <= (l_monedas + l_billetes + l_powerup + l_equipacion)))
             {
                 bag[i] = TipoItem.EQUIPACION_LEGENDARIO;
             }

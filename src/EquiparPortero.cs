@@ -218,7 +218,7 @@ public class EquiparPortero : MonoBehaviour
             Piel[0].material = currentEquipationMaterials[5];
 
             VestirEquipation();
-            ChangeSkin(GameManager.Instance.player.GetCurrentEquipation().GetSkin());
+            ChangeSkin(player.GetCurrentEquipation().GetSkin());
             necesitaRestaurar = false;
         }
     }
@@ -456,12 +456,12 @@ public class EquiparPortero : MonoBehaviour
     {
         player = GameManager.Instance.player;
 
-        // Only numbers from 1 to 99 are accepted. int.Parse throws on empty or non-numeric input,
-        // so the caller must pass digits.
-        if (int.Parse(n) <= 99 && int.Parse(n) >= 1)
+        // Only numbers from 1 to 99 are accepted; empty or non-numeric input is ignored.
+        int numero;
+        if (int.TryParse(n, out numero) && numero <= 99 && numero >= 1)
         {
             cambiadoNombre = true;
-            player.SetNumber(int.Parse(n));
+            player.SetNumber(numero);
             if (numeroText != null)
             {
                 numeroText.text = n;

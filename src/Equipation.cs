@@ -45,12 +45,13 @@ public class Equipation
     }
 
     /// <summary>
-    /// Copies every piece except Calcetines and currentSkin, which keep their default values.
+    /// Copies every piece, the skin and each tier and bonus.
     /// </summary>
     public Equipation(Equipation other)
     {
         Camiseta = other.Camiseta;
         Pantalon = other.Pantalon;
+        Calcetines = other.Calcetines;
         Botas = other.Botas;
         Guantes = other.Guantes;
 
@@ -63,6 +64,7 @@ public class Equipation
         bonifPantalon = other.bonifPantalon;
         bonifBotas = other.bonifBotas;
         bonifGuantes = other.bonifGuantes;
+        currentSkin = other.currentSkin;
         CalculateBonus();
 
     }

@@ -73,10 +73,14 @@ public class Inventory {
     
     
     /// <summary>
-    /// x and y are read without null checks, so comparing with null throws.
+    /// Compares the power-up and bag counts; null only equals null.
     /// </summary>
     public static bool operator ==(Inventory x, Inventory y)
     {
+        if (ReferenceEquals(x, y))
+            return true;
+        if (ReferenceEquals(x, null) || ReferenceEquals(y, null))
+            return false;
         for(int i = 0; i < x.powerUps.Length; i++)
         {
             if(x.GetPowerUp(i) != y.GetPowerUp(i))
@@ -98,6 +102,10 @@ public class Inventory {
     /// Checks the same counts as ==, but with a fixed count of 4.
     /// </summary>
     public static bool operator !=(Inventory x, Inventory y) {
+        if (ReferenceEquals(x, y))
+            return false;
+        if (ReferenceEquals(x, null) || ReferenceEquals(y, null))
+            return true;
         for(int i = 0; i < 4; i++) {
             if(x.GetPowerUp(i) != y.GetPowerUp(i)) {
                 return true;

@@ -171,8 +171,8 @@ public class PackTimeManager
         nextDaily = nextDaily.AddMinutes(minute - currentTime.Minute);
         nextDaily = nextDaily.AddSeconds(second - currentTime.Second);
 
-        // Days until the next Sunday. On Sunday itself this is 7, so a full week ahead.
-        nextWeekly = currentTime.AddDays(Mathf.Abs(7 - (int)currentTime.DayOfWeek));
+        // Days until the next Sunday. On Sunday itself this is 0 before 17:00 and 7 after it.
+        nextWeekly = currentTime.AddDays(currentTime.DayOfWeek == DayOfWeek.Sunday && currentTime.Hour < hour ? 0 : Mathf.Abs(7 - (int)currentTime.DayOfWeek));
         nextWeekly = nextWeekly.AddHours(hour - currentTime.Hour);
         nextWeekly = nextWeekly.AddMinutes(minute - currentTime.Minute);
         nextWeekly = nextWeekly.AddSeconds(second - currentTime.Second);
@@ -188,14 +188,14 @@ public class PackTimeManager
         // The month alternates offers: odd months give 0, even months give 1.
         _currentMonthlyOffer = (currentTime.Month + 1) % TotalMonthlyOffers;
 
-        // Two daily offers per week, plus one for each offer day already passed this week. The
-        // total is taken modulo 3.
+        // Two daily offers per week, plus one for each offer day already reached this week (the
+        // week starts on Monday, so Sunday is its last day). The total is taken modulo 3.
         int currOfferDailyIndx = ((actualDay / 7) * 2);
-        if (currentTime.DayOfWeek > dailyOfferDay1)
+        if (currentTime.DayOfWeek >= dailyOfferDay1 || currentTime.DayOfWeek == dailyOfferDay2)
         {
             currOfferDailyIndx += 1;
         }
-        if (currentTime.DayOfWeek > dailyOfferDay2)
+        if (currentTime.DayOfWeek == dailyOfferDay2)
         {
             currOfferDailyIndx += 1;
         }

@@ -110,8 +110,8 @@ public class PanelAbrirBolsas : MonoBehaviour {
 
         do
         {
-            // The speed is fixed at 8, so the panel pops out of the button in about 1/8 s.
-            lerp+=Time.deltaTime*8;
+            // At the default openWindowSpeed of 8 the panel pops out of the button in about 1/8 s.
+            lerp+=Time.deltaTime*openWindowSpeed;
 
             transform.position=Vector3.Lerp(botonAbrirPanel.position,destination,lerp);
             transform.localScale=Vector3.Lerp(Vector3.zero,Vector3.one,lerp);

@@ -20,8 +20,8 @@ public class RenderToTexture : MonoBehaviour
     }
 
     /// <summary>
-    /// Copies the RenderTexture's pixels into a PNG under persistentDataPath. RenderTexture.active
-    /// is left pointing at rt.
+    /// Copies the RenderTexture's pixels into a PNG under persistentDataPath, then destroys the copy.
+    /// RenderTexture.active is left pointing at rt.
     /// </summary>
     public void WriteTexture()
     {
@@ -34,6 +34,7 @@ public class RenderToTexture : MonoBehaviour
         FileStream fs = File.Open(Application.persistentDataPath + filePath, FileMode.OpenOrCreate);
         fs.Close();
         File.WriteAllBytes(Application.persistentDataPath + filePath, tex2D.EncodeToPNG());
+        Destroy(tex2D);
     }
 
     /// <summary>

@@ -6,6 +6,7 @@ public class RotateTouching : MonoBehaviour
     public Transform thingToRotate;
     private Vector3 mousePos;
     private bool touching;
+    private bool _movedBack;
     private const float speed = 0.3f;
 
     public Camera MyCamera;
@@ -29,12 +30,13 @@ public class RotateTouching : MonoBehaviour
             {
                 if (hit.collider.tag == "TouchCollider")
                 {
-                    // The model moves 5 units back in z on press and returns on release. Both
-                    // moves are skipped while the tutorial info is showing, so a state change
-                    // between press and release leaves the model offset.
+                    // The model moves 5 units back in z on press and returns on release. The press
+                    // move is skipped while the tutorial info is showing, and the release move
+                    // follows the press, so a state change between them leaves no offset.
                     if (!touching)
                     {
-                        if(!HomeTutorialManager.GetShowingVestuarioInfo())
+                        _movedBack = !HomeTutorialManager.GetShowingVestuarioInfo();
+                        if(_movedBack)
                             thingToRotate.position -= new Vector3(0, 0, 5);
                     }
                     touching = true;
@@ -46,7 +48,7 @@ public class RotateTouching : MonoBehaviour
         {
             if (touching)
             {
-                if(!HomeTutorialManager.GetShowingVestuarioInfo())
+                if(_movedBack)
                     thingToRotate.position += new Vector3(0, 0, 5);
             }
             touching = false;

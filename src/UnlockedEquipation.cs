@@ -313,12 +313,12 @@ public class UnlockedEquipation
     }
 
     /// <summary>
-    /// Loops up to the shared static sizes, not the list counts, so those sizes must not exceed the
-    /// lists or the call throws.
+    /// Loops up to this instance's list counts, not the shared static sizes, which another instance
+    /// may have changed.
     /// </summary>
     public void UnlockEverything()
     {
-        int[] numTiers = new int[4] { sizeEquipacionesBronce, sizeEquipacionesPlata, sizeEquipacionesOro, sizeEquipacionesLegendario };
+        int[] numTiers = new int[4] { equipacionesBronce.Count, equipacionesPlata.Count, equipacionesOro.Count, equipacionesLegendario.Count };
         for (int tier = 0; tier < 4; tier++)
         {
             for (int i = 0; i < numTiers[tier]; i++)
@@ -709,11 +709,18 @@ public class UnlockedEquipation
 
 
     /// <summary>
-    /// Compares flags position by position, using x's shape to drive the loop. y needs at least as
-    /// many outfits and parts in each tier, otherwise indexing throws.
+    /// Compares flags position by position, using x's shape to drive the loop. Null only equals
+    /// null, and a tier with a different number of outfits makes the two different.
     /// </summary>
     public static bool operator == (UnlockedEquipation x, UnlockedEquipation y)
     {
+        if (ReferenceEquals(x, y))
+            return true;
+        if (ReferenceEquals(x, null) || ReferenceEquals(y, null))
+            return false;
+        if (x.equipacionesBronce.Count != y.equipacionesBronce.Count || x.equipacionesPlata.Count != y.equipacionesPlata.Count
+            || x.equipacionesOro.Count != y.equipacionesOro.Count || x.equipacionesLegendario.Count != y.equipacionesLegendario.Count)
+            return false;
         for (int i = 0; i < x.equipacionesBronce.Count; i++)
         {
             for (int j = 0; j < x.equipacionesBronce[i].Count; j++)
@@ -753,6 +760,13 @@ public class UnlockedEquipation
     /// </summary>
     public static bool operator != (UnlockedEquipation x, UnlockedEquipation y)
     {
+        if (ReferenceEquals(x, y))
+            return false;
+        if (ReferenceEquals(x, null) || ReferenceEquals(y, null))
+            return true;
+        if (x.equipacionesBronce.Count != y.equipacionesBronce.Count || x.equipacionesPlata.Count != y.equipacionesPlata.Count
+            || x.equipacionesOro.Count != y.equipacionesOro.Count || x.equipacionesLegendario.Count != y.equipacionesLegendario.Count)
+            return true;
         for (int i = 0; i < x.equipacionesBronce.Count; i++)
         {
             for (int j = 0; j < x.equipacionesBronce[i].Count; j++)

@@ -251,6 +251,27 @@ public class EquipTests : System.IDisposable
     }
 
     [Fact]
+    public void AKitWithMoreOutfitsDiffersAndUnlockEverythingCoversItsOwnOutfits()
+    {
+        UnlockedEquipation mine = new UnlockedEquipation(), grown = new UnlockedEquipation();
+        int size = UnlockedEquipation.GetSizeEquipacionesBronce();
+        try
+        {
+            // Growing one instance changes the bronze size that all instances share.
+            grown.UpdateBronce(size + 1);
+            grown.UnlockEquipacion(0, size, 0);
+            Assert.False(mine == grown);
+            Assert.True(mine != grown);
+            mine.UnlockEverything();
+            Assert.Equal(size * 4, mine.GetUnlockedBronce());
+        }
+        finally
+        {
+            grown.UpdateBronce(size);
+        }
+    }
+
+    [Fact]
     public void SkinAndTeamChosenAtCreationAreSavedAndReadBackInHome()
     {
         GameRun.Online();

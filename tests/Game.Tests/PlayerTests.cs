@@ -65,6 +65,17 @@ public class PlayerTests
     }
 
     [Fact]
+    public void InventoryAndUnlockedKitCompareWithNull()
+    {
+        Inventory inventory = new Inventory();
+        UnlockedEquipation unlocked = new UnlockedEquipation();
+        Assert.False(inventory == null);
+        Assert.True(inventory != null);
+        Assert.False(unlocked == null);
+        Assert.True(unlocked != null);
+    }
+
+    [Fact]
     public void AnUnfinishedMissionIsNotPaid()
     {
         GameRun.Start();

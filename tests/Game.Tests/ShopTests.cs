@@ -195,6 +195,22 @@ public class ShopTests
         }
     }
 
+    [Fact]
+    public void EachDailyOfferKeepsItsIndexThroughItsDayAndTheNextOneFollows()
+    {
+        PackTimeManager ptm = new PackTimeManager();
+        FieldInfo now = typeof(PackTimeManager).GetField("currentTime", BindingFlags.Instance | BindingFlags.NonPublic);
+        Func<DateTime, int> offer = t => { now.SetValue(ptm, t); Call<object>(ptm, "SetCurrentOffers"); return Call<int>(ptm, "GetCurrentDailyOffer"); };
+        // Two weeks of openings: Wednesday 17:00, Sunday 17:00, ...
+        DateTime[] openings = Enumerable.Range(0, 4).Select(i => new DateTime(2026, 12, 16, 17, 0, 0).AddDays(i / 2 * 7 + i % 2 * 4)).ToArray();
+        for (int i = 0; i < openings.Length; i++)
+        {
+            Assert.Equal(offer(openings[i]), offer(openings[i].AddHours(23)));
+            if (i > 0)
+                Assert.Equal((offer(openings[i - 1]) + 1) % 3, offer(openings[i]));
+        }
+    }
+
     [Theory]
     [InlineData(0, 4)]
     [InlineData(1, 5)]
@@ -250,6 +266,23 @@ public class ShopTests
         Assert.All(Loot.Take(2), l => Assert.Equal((true, loot.GetMonedas(0)), (l.IsRepeated(), l.GetCantidad())));
         Assert.Equal(coins + Paid(Loot).coins, (int)p.GetCoins());
         Assert.All(UnityEngine.Object.FindObjectsOfType<CartaItemTienda>(), c => Assert.False(c.newLabel.activeSelf));
+    }
+
+    [Fact]
+    public void ALootCardTappedTwiceTakesItsOwnSlot()
+    {
+        GameRun.StartIn("Home");
+        GameManager.Instance.player.GetInventory().AddBag(0, 1);
+        OpenBagPanel();
+        GameRun.Do("frames 2", "click PanelAbrirBolsas.OpenBag 0", "wait 2", "click OpenBagsController.NextCard", "click OpenBagsController.NextCard");
+        var cards = (System.Collections.Generic.List<CartaItemTienda>)typeof(OpenBagsController).GetField("_cartas", BindingFlags.Instance | BindingFlags.NonPublic)
+            .GetValue(UnityEngine.Object.FindObjectOfType<OpenBagsController>());
+        // The second card, on its way to its slot, is tapped again.
+        cards[1].OnClick();
+        GameRun.Do("wait 0.5");
+        Assert.Equal(1, cards[1].transform.GetSiblingIndex());
+        Assert.True(cards[1].transform.parent.Find("Hueco2").gameObject.activeSelf);
+        Assert.Empty(Engine.Exceptions);
     }
 
     [Fact]
