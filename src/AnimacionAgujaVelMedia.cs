@@ -24,8 +24,9 @@ public class AnimacionAgujaVelMedia : MonoBehaviour
 
     private void OnDisable()
     {
-        // The loop keeps running while disabled objects pause coroutines; clearing start means the
-        // needle stays still until SetParameters is called again.
+        // The loop stops here (a disabled component keeps its coroutines) and OnEnable starts it
+        // again; clearing start means the needle stays still until SetParameters is called again.
+        StopAllCoroutines();
         start = false;
     }
 

@@ -237,8 +237,8 @@ public class LevelSelectorUI : MonoBehaviour
         this.GetComponent<Image>().material = this.greyMaterial;
         if (levelIndex % 5 == 0)
         {
-            // Unlike the bag lookup above, this indexes levelData without a range check.
-            this.starsReqMatch.text = GameManager.Instance.player.GetTotalStars() - GameManager.Instance.GetStarsAchieved() + "/" + GameManager.Instance.levelData[levelIndex].minStars;
+            // GetLevelInfo gives a default LevelInfo past the end of levelData, as the bag lookup above allows for.
+            this.starsReqMatch.text = GameManager.Instance.player.GetTotalStars() - GameManager.Instance.GetStarsAchieved() + "/" + GameManager.Instance.GetLevelInfo(levelIndex).minStars;
             this.referenciaSeleccion.gameObject.SetActive(false);
         }
 

@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -206,7 +207,7 @@ public class TopBarControl : MonoBehaviour
         }
         else
         {
-            nActualMonedas = int.Parse(Monedas.text.Replace(",", System.String.Empty));
+            nActualMonedas = int.Parse(Monedas.text, NumberStyles.Number);
             nObjetivoMonedas = nActualMonedas + amount;
             lerpMonedas = 0f;
 
@@ -229,7 +230,7 @@ public class TopBarControl : MonoBehaviour
         }
         else
         {
-            nActualMonedas = int.Parse(Monedas.text.Replace(",", System.String.Empty));
+            nActualMonedas = int.Parse(Monedas.text, NumberStyles.Number);
             nObjetivoMonedas = nActualMonedas - amount;
             lerpMonedas = 0f;
 
@@ -255,7 +256,7 @@ public class TopBarControl : MonoBehaviour
         }
         else
         {
-            nActualBilletes = int.Parse(Billetes.text.Replace(",", System.String.Empty));
+            nActualBilletes = int.Parse(Billetes.text, NumberStyles.Number);
             nObjetivoBilletes = nActualBilletes + amount;
             lerpBilletes = 0f;
 
@@ -278,7 +279,7 @@ public class TopBarControl : MonoBehaviour
         }
         else
         {
-            nActualBilletes = int.Parse(Billetes.text.Replace(",", System.String.Empty));
+            nActualBilletes = int.Parse(Billetes.text, NumberStyles.Number);
             nObjetivoBilletes = nActualBilletes - amount;
             lerpBilletes = 0f;
 
@@ -296,7 +297,7 @@ public class TopBarControl : MonoBehaviour
         animandoMonedas = true;
 
         nObjetivoMonedas = objetivo;
-        nActualMonedas = int.Parse(Monedas.text.Replace(",", System.String.Empty));
+        nActualMonedas = int.Parse(Monedas.text, NumberStyles.Number);
 
         lerpMonedas = 0;
 
@@ -318,7 +319,7 @@ public class TopBarControl : MonoBehaviour
         animandoBilletes = true;
 
         nObjetivoBilletes = objetivo;
-        nActualBilletes = int.Parse(Billetes.text.Replace(",", System.String.Empty));
+        nActualBilletes = int.Parse(Billetes.text, NumberStyles.Number);
 
         // Mended: this reset lerpMonedas, restarting the coin count instead of this one.
         lerpBilletes = 0;

@@ -9,6 +9,9 @@ public class TutorialHomeStepSubscriber : MonoBehaviour
 {
     public TutorialHomeStep tutorialStep;
     public Animation[] fadeOutAnims;
+    // Set while the fade-out plays, so a second event or tap does not advance the tutorial again;
+    // cleared on enable, since deactivating the object stops the fade.
+    private bool _fading;
 
     /// <summary>
     /// Each subscription here must be mirrored in OnDisable; otherwise a destroyed object stays on
@@ -16,6 +19,7 @@ public class TutorialHomeStepSubscriber : MonoBehaviour
     /// </summary>
     private void OnEnable()
     {
+        _fading = false;
         switch (tutorialStep)
         {
             case TutorialHomeStep.DAILY_REWARD:
@@ -101,8 +105,11 @@ public class TutorialHomeStepSubscriber : MonoBehaviour
     /// </summary>
     void DestroyObject()
     {
+        if (_fading)
+            return;
         if(fadeOutAnims.Length > 0)
         {
+            _fading = true;
             StartCoroutine(DestroyObjectCR());
         }
         else

@@ -25,14 +25,20 @@ public class TutorialManager : MonoBehaviour
 
     public void SetTutorial(TutorialData data)
     {
+        if (steps != null && data != this.data)
+        {
+            // The steps of the other data drop their events and are built again from this data.
+            onTutorialDisabled?.Invoke();
+            steps = null;
+        }
         this.data = data;
         isTutorial = true;
         CreateTutorialSteps();
     }
 
     /// <summary>
-    /// Steps are built only on the first call. Later calls reset activations on the existing steps,
-    /// so a later SetTutorial with a different step count or types does not rebuild them.
+    /// Steps are built on the first call and when SetTutorial is given other data. Later calls with
+    /// the same data reset activations on the existing steps.
     /// </summary>
     private void CreateTutorialSteps()
     {

@@ -92,6 +92,17 @@ public class TutorialTests
         Assert.Empty(Engine.Exceptions);
     }
 
+    [Fact]
+    public void ATutorialSetAgainWithOtherDataBuildsThatDatasSteps()
+    {
+        Gameplay.Start(1, "GameplayDayTraining");
+        TutorialData match = GameManager.Instance.GetLevelInfo(5).tutorialData;
+        TutorialManager.Instance.SetTutorial(match);
+        ITutorialStep[] steps = (ITutorialStep[])typeof(TutorialManager).GetField("steps", BindingFlags.NonPublic | BindingFlags.Instance)
+            .GetValue(TutorialManager.Instance);
+        Assert.Equal(match.steps.Select(s => s.type), steps.Select(s => s.GetStepType()));
+    }
+
     /// <summary>Home for a player at the start of the campaign, as GameRun starts it and setup changes it.</summary>
     private static PlayerData Home(Action<PlayerData> setup)
     {
