@@ -56,9 +56,9 @@ public class VestuarioResizer : MonoBehaviour
 
     void ResizeCellSize()
     {
-        // The game is landscape: screens less wide than the reference get taller cells, wider ones
-        // shorter cells: 200 at aspect 1.7066667 becomes about 256 at 4:3 and 157 at 2.1666667.
-        int cellSize = (int)(gridLayout.cellSize.y * (_referenceAspectRatio / aspectRatio));
+        // Taller screens than the reference get taller cells: 200 at aspect 1.7066667 becomes 253
+        // at 2.1666667 after truncation.
+        int cellSize = (int)(gridLayout.cellSize.y * (aspectRatio / _referenceAspectRatio));
         // Rounds up to the next multiple of 5, and an exact multiple still gains 5, so 256 becomes
         // 260 and 255 becomes 260.
         cellSize += 5 - cellSize % 5;

@@ -251,6 +251,23 @@ public class EquipTests : System.IDisposable
     }
 
     [Fact]
+    public void LockerCardsGrowTallerOnAScreenLongerThanTheReference()
+    {
+        Screen.width = 2340;
+        Screen.height = 1080;
+        try
+        {
+            OpenLocker();
+            Assert.Equal(255, Object.FindObjectOfType<VestuarioResizer>().gridLayout.cellSize.y);
+        }
+        finally
+        {
+            Screen.width = 1080;
+            Screen.height = 1920;
+        }
+    }
+
+    [Fact]
     public void AKitWithMoreOutfitsDiffersAndUnlockEverythingCoversItsOwnOutfits()
     {
         UnlockedEquipation mine = new UnlockedEquipation(), grown = new UnlockedEquipation();
