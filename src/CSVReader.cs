@@ -27,14 +27,14 @@ public class CsvRow : IEnumerable<String>
             concat += item;
 
             // For example, a,"b,c",d gives a | b,c | d. A piece like "x" opens and closes in the
-            // same pass and gives x.
+            // same pass and gives x; a lone " only opens, so a,",",d gives a | , | d.
             if (!separatorBeingUsed && item.StartsWith("\""))
             {
                 separatorBeingUsed = true;
                 concat = concat.Substring(1);
             }
 
-            if (separatorBeingUsed && item.EndsWith("\""))
+            if (separatorBeingUsed && item.EndsWith("\"") && concat.Length > 0)
             {
                 separatorBeingUsed = false;
                 concat = concat.Substring(0, concat.Length - 1);
@@ -78,7 +78,7 @@ public class CsvRow : IEnumerable<String>
                 concat = concat.Substring(1);
             }
 
-            if (separatorBeingUsed && item.EndsWith("\""))
+            if (separatorBeingUsed && item.EndsWith("\"") && concat.Length > 0)
             {
                 separatorBeingUsed = false;
                 concat = concat.Substring(0, concat.Length - 1);

@@ -265,6 +265,8 @@ public class GameInitializer : MonoBehaviour
     /// </summary>
     private void UserDisconnected()
     {
+        // Also the PlayFab login error handler, so the connection wait ends here too.
+        _checkingConnection = false;
         //Load Arcade
         GameManager.Instance.player = new PlayerData();
         GameManager.Instance.SetArcadeMode(true);

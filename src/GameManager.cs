@@ -282,7 +282,7 @@ public class GameManager : MonoBehaviour
 
     /// <summary>
     /// A missing file or a load that returns null both count as a first session with fresh
-    /// PlayerData.
+    /// PlayerData; for the settings file they give fresh Settings.
     /// </summary>
     public void LoadData()
     {
@@ -310,9 +310,9 @@ public class GameManager : MonoBehaviour
         }
         if (SaveGame.Exists("Settings"))
         {
-            // Unlike PlayerData, a null result here is not checked, so ToSettings would be called
-            // on null.
-            settings = SaveGame.Load<SerializableSettings>("Settings").ToSettings();
+            // As with PlayerData, a load that returns null gives fresh Settings.
+            var savedSettings = SaveGame.Load<SerializableSettings>("Settings");
+            settings = savedSettings != null ? savedSettings.ToSettings() : new Settings();
         }
         else
         {

@@ -53,16 +53,18 @@ public static class GlobalDateTime
             var addresses = Dns.GetHostEntry("pool.ntp.org").AddressList;
             // Port 123 is the NTP port; only the first DNS address is tried.
             var ipEndPoint = new IPEndPoint(addresses[0], 123);
-            var socket = new Socket(AddressFamily.InterNetwork,
-            SocketType.Dgram, ProtocolType.Udp);
-            socket.Connect(ipEndPoint);
+            // Closed by the using block also when a send or receive throws.
+            using (var socket = new Socket(AddressFamily.InterNetwork,
+            SocketType.Dgram, ProtocolType.Udp))
+            {
+                socket.Connect(ipEndPoint);
 
-            //Stops code hang if NTP is blocked 
-            socket.ReceiveTimeout = 1000;
+                //Stops code hang if NTP is blocked 
+                socket.ReceiveTimeout = 1000;
 
-            socket.Send(ntpData);
-            socket.Receive(ntpData);
-            socket.Close();
+                socket.Send(ntpData);
+                socket.Receive(ntpData);
+            }
 
             // Bytes 40-43 hold the big-endian whole seconds since 1 Jan 1900; bytes 44-47 the
             // fraction of a second in units of 2^-32.

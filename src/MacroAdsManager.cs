@@ -20,6 +20,7 @@ public class MacroAdsManager : MonoBehaviour
     private bool RewardedCompleted;
     private bool InterstitialCallbackReceived;
     private bool loadingRewarded;
+    private Coroutine rewardedCoroutine;
 
     [HideInInspector]
     public bool noAdAfterOnPause;
@@ -81,11 +82,12 @@ public class MacroAdsManager : MonoBehaviour
 
     /// <summary>
     /// Clears the rewarded guard on every scene load, so a show abandoned by a scene change does
-    /// not block later calls.
+    /// not block later calls; the abandoned show is stopped, so its callbacks never run.
     /// </summary>
     private void OnLevelWasLoaded(int level)
     {
         loadingRewarded = false;
+        if (rewardedCoroutine != null) StopCoroutine(rewardedCoroutine);
     }
 
     /// <summary>
@@ -193,7 +195,7 @@ public class MacroAdsManager : MonoBehaviour
         if (loadingRewarded) return;
         noAdAfterOnPause = true;
         loadingRewarded = true;
-        StartCoroutine(ShowAdmobRewarded(OnAdComplete, OnAdIncomplete));
+        rewardedCoroutine = StartCoroutine(ShowAdmobRewarded(OnAdComplete, OnAdIncomplete));
     }
 
     #region INTERSTITIAL EVENTS
@@ -250,6 +252,8 @@ public class MacroAdsManager : MonoBehaviour
     void HandleRewardedFailedToLoad(object sender, AdFailedToLoadEventArgs args)
     {
         Debug.LogError(args.Message);
+        // A reload that fails once a show has closed leaves that show's reward alone.
+        if (RewardedHidden) return;
         RewardedCompleted = false;
         // Treated as hidden without reward, so ShowAdmobRewarded ends and calls the incomplete
         // callback.
@@ -282,8 +286,9 @@ public class MacroAdsManager : MonoBehaviour
         // read.
         RewardedHidden = false;
         RewardedCompleted = false;
-        yield return new WaitUntil(() => { return rewarded.IsLoaded(); });
-        rewarded.Show();
+        // A failed load ends the wait as well, and no ad is shown.
+        yield return new WaitUntil(() => { return rewarded.IsLoaded() || RewardedHidden; });
+        if (!RewardedHidden) rewarded.Show();
 
         yield return new WaitUntil(() => RewardedHidden);
         // Three frames give a late reward event time to arrive after the close, so a finished view

@@ -56,6 +56,7 @@ public class SFX : MonoBehaviour
     {
         audioLoopSource.clip = sfxList[index];
         audioLoopSource.volume = _defaultVolume * GameManager.Instance.settings.GetSoundVolume() / 100;
+        audioLoopSource.mute = GameManager.Instance.settings.GetMuteSound();
         audioLoopSource.loop = true;
 
         audioLoopSource.Play();

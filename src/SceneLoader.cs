@@ -111,8 +111,9 @@ public class SceneLoader : MonoBehaviour
         do
         {
             canvasGroup.alpha = Mathf.Lerp(0, 1, lerp);
-            // lerp grows by 2 per second, so the fade takes about half a second.
-            lerp += Time.deltaTime * 2;
+            // lerp grows by 2 per real second, so the fade takes about half a second, even while
+            // the game is paused with timeScale 0.
+            lerp += Time.unscaledDeltaTime * 2;
             yield return null;
         }
         while (lerp < 1);

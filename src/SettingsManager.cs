@@ -281,8 +281,8 @@ public class SettingsManager : MonoBehaviour
         body += "\nSent from: " + SystemInfo.deviceModel + ", " + SystemInfo.operatingSystem;
         body += "\n Game version: " + Application.version;
 
-        // Subject and body go into the mailto link without URL encoding.
-        UnityEngine.Application.OpenURL("mailto:" + email + "?subject=" + subject + "&body=" + body);
+        // Subject and body are URL-encoded, so their spaces, line breaks and ampersands stay in them.
+        UnityEngine.Application.OpenURL("mailto:" + email + "?subject=" + Uri.EscapeDataString(subject) + "&body=" + Uri.EscapeDataString(body));
     }
 
     public void CloseSettingsWindow()

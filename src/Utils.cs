@@ -55,6 +55,7 @@ public static class Utils
         {
             onConnection();
         }
+        www.Dispose();
     }
 
     public static IEnumerator MoveObjectTo(Transform t, Vector3 destiny, float movementDuration)

@@ -1,4 +1,4 @@
-// Stand-in for GoogleMobileAds.Api.RewardBasedVideoAd: loads on the next frame; Show plays, rewards and closes at once.
+// Stand-in for GoogleMobileAds.Api.RewardBasedVideoAd: loads (or fails to, when told) on the next frame; Show plays, rewards and closes at once.
 using System;
 using UnityEngine;
 
@@ -10,6 +10,9 @@ namespace GoogleMobileAds.Api
 
         /// Test switch: while true the viewer closes rewarded videos before the end, so no reward comes.
         public static bool SimulateIncomplete;
+
+        /// Test switch: while true loads fail with no fill, as when no ad is available or the device is offline.
+        public static bool SimulateNoFill;
 
         private bool _loaded;
 
@@ -33,6 +36,11 @@ namespace GoogleMobileAds.Api
             Engine.Post(() =>
             {
                 if (_loaded) return;
+                if (SimulateNoFill)
+                {
+                    if (OnAdFailedToLoad != null) OnAdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = "No fill" });
+                    return;
+                }
                 _loaded = true;
                 if (OnAdLoaded != null) OnAdLoaded(this, EventArgs.Empty);
             });

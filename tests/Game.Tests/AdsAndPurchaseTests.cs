@@ -16,6 +16,7 @@ public class AdsAndPurchaseTests : IDisposable
     public void Dispose()
     {
         RewardBasedVideoAd.SimulateIncomplete = false;
+        RewardBasedVideoAd.SimulateNoFill = false;
         Environment.SetEnvironmentVariable("GAME_NET_REDIRECT", _redirect);
     }
 
@@ -103,6 +104,33 @@ public class AdsAndPurchaseTests : IDisposable
         Assert.Contains("text: NotificationText: Watch the whole video to get the reward.", screen);
         Assert.Equal(0, (int)p.GetDiamonds());
         Assert.Equal(0, p.GetAdsUsed());
+    }
+
+    [Fact]
+    public void WithNoFillTheWatchedAdRewardsAndTheNextTapEndsWithTheNotice()
+    {
+        PlayerData p = GameRun.StartInHome();
+        RewardBasedVideoAd.SimulateNoFill = true;
+        // The loaded ad plays; loading the next one fails.
+        GameRun.Do("click CanvasGeneralController.RewardedOffer", "wait 1");
+        string screen = GameRun.Do("click CanvasGeneralController.RewardedOffer", "wait 1", "show");
+        Assert.Contains("text: NotificationText: Watch the whole video to get the reward.", screen);
+        Assert.DoesNotContain("panel: LoadingScreen", screen);
+        RewardBasedVideoAd.SimulateNoFill = false;
+        GameRun.Do("click CanvasGeneralController.RewardedOffer", "wait 1");
+        Assert.Equal(2, (int)p.GetDiamonds());
+    }
+
+    [Fact]
+    public void AShowLeftByASceneChangeRunsNoCallbacksBesideTheNextOnes()
+    {
+        PlayerData p = GameRun.StartInHome();
+        GameRun.Do("click CanvasGeneralController.RewardedOffer");
+        SceneManager.LoadScene("Home");
+        GameRun.Do("frames 1", "click CanvasGeneralController.RewardedOffer", "wait 1");
+        Assert.Equal(1, p.GetAdsUsed());
+        Assert.Equal(1, (int)p.GetDiamonds());
+        Assert.Empty(Engine.Exceptions);
     }
 
     [Fact]

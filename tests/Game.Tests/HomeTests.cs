@@ -316,7 +316,8 @@ public class HomeTests
         Assert.Contains("panel: LogOutWarning", GameRun.Do("click SettingsManager.FacebookButton", "show"));
         Assert.Contains("panel: FacebookOff", GameRun.Do("click SettingsManager.LogOutConfirmed", "show"));
 
-        Assert.Contains("OpenURL: mailto:support@studio.example?subject=Support:", GameRun.Do("click SettingsManager.SendEmail"));
+        Assert.Contains("OpenURL: mailto:support@studio.example?subject=Support%3A%20Hero%21%20Save%20Goalkeeper%202019&body=Tell%20us%20what%20happened%3A%0A%0A%0A___",
+            GameRun.Do("click SettingsManager.SendEmail"));
         Assert.Contains("OpenURL: market://details?id=com.example.goalkeeper", GameRun.Do("click SettingsManager.RateUs"));
 
         // Español translates the panel's captions and the scene's texts at once, and is kept.
@@ -400,5 +401,25 @@ public class HomeTests
         Assert.False(lv.cancelLevelDetails.interactable);
         Assert.False(lv.botonesPowerUps[0].interactable);
         Assert.NotNull(lv.levelDetailsPanel.GetComponentInChildren<TutorialHomeStepSubscriber>());
+    }
+
+    [Fact]
+    public void ASceneChangeAskedWhilePausedLeavesTheLevel()
+    {
+        Gameplay.Start(3, "GameplayDayTraining");
+        GameRun.Do("wait 1", "click LevelUIController.PauseGame", "click SceneLoader.LoadScene Home", "wait 10");
+        // Offline, the loader's network check ends in the arcade hall.
+        Assert.Equal("Intenneh", SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void MutedSoundKeepsTheDecisiveShotDrumMuted()
+    {
+        Gameplay.Start(10, "GameplayNightMatch");
+        GameManager.Instance.settings.SetMuteSound(true);
+        Gameplay.Until(() => GameRun.Do("show").Contains("panel: decisiveShootAnim"));
+        AudioSource drum = GameObject.Find("LoopSource").GetComponent<AudioSource>();
+        Assert.True(drum.isPlaying);
+        Assert.True(drum.mute);
     }
 }

@@ -19,4 +19,10 @@ public class LocalizationTests
         Assert.Equal("No.Such.Key", Localization.GetString("English", "No.Such.Key"));
         Assert.Equal("Season", Localization.GetString("Klingon", "Label.Season"));
     }
+
+    [Fact]
+    public void AQuotedCommaIsOneField()
+    {
+        Assert.Equal(new[] { "a", ",", "d" }, new CsvRow("a,\",\",d"));
+    }
 }

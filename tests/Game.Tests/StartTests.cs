@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -24,6 +25,17 @@ public class StartTests
         Assert.Equal("Intenneh", SceneManager.GetActiveScene().name);
         Assert.True(PlayerPrefs.HasKey("GDPR"));
         Assert.True(GameManager.Instance.IsArcadeMode());
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void AnEmptySettingsFileStartsWithDefaultSettings()
+    {
+        string data = Directory.CreateTempSubdirectory("gk-data").FullName;
+        File.WriteAllText(Path.Combine(data, "Settings"), "");
+        GameRun.Start(data);
+        Assert.Contains("panel: GDPR", GameRun.Do("show"));
+        Assert.Equal("English", GameManager.Instance.GameLanguage);
         Assert.Empty(Engine.Exceptions);
     }
 }
