@@ -72,6 +72,8 @@ public class BallPhysics : MonoBehaviour
             // quaternion would cause.
             _eulerRot += _rotationVect * Time.fixedDeltaTime * _rotationPower;
             _cachedTrans.rotation = Quaternion.Euler(_eulerRot);
+            _previousPos = _currentPos;
+            _currentPos = _cachedTrans.position;
         }
     }
 
@@ -79,8 +81,7 @@ public class BallPhysics : MonoBehaviour
     {
         if (bm.IsShooting())
         {
-            // _previousPos and _currentPos are never assigned here, so this returns zero unless
-            // they are set elsewhere.
+            // The last move of the ball along the curve, one physics step apart.
             return (_currentPos - _previousPos).normalized;
         }
         else
@@ -120,6 +121,7 @@ public class BallPhysics : MonoBehaviour
     {
         // Runs at the start of each shot, undoing the DisableCollider call from the previous one.
         _collider.enabled = true;
+        _previousPos = _currentPos = _cachedTrans.position;
 
         switch (bm.GetCurrentEffect())
         {

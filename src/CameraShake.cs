@@ -15,6 +15,11 @@ public class CameraShake : MonoBehaviour
     public float decreaseFactor = 1.0f;
 
     private static bool _isActive;
+    /// <summary>
+    /// This instance's camTransform is off its rest position. The instance that ends a shake clears
+    /// the shared flag, so each other instance puts its own camera back through this one.
+    /// </summary>
+    private bool _offset;
 
     void Awake()
     {
@@ -54,6 +59,7 @@ public class CameraShake : MonoBehaviour
             if (shakeDuration > 0)
             {
                 camTransform.localPosition = originalPos + Random.insideUnitSphere * shakeAmount;
+                _offset = true;
 
                 // This uses unscaled time, so the shake still runs down while the game is paused
                 // or time is scaled.
@@ -63,17 +69,24 @@ public class CameraShake : MonoBehaviour
             {
                 // The camera goes back to its rest position when the shake ends.
                 camTransform.localPosition = originalPos;
-                _isActive = false;
+                _offset = _isActive = false;
                 shakeDuration = 0f;
             }
+        }
+        else if (_offset)
+        {
+            camTransform.localPosition = originalPos;
+            _offset = false;
         }
     }
 
     public void ShakeCamera(float duration)
     {
         // Records the rest position before the offsets start, so that each frame's offset is
-        // measured from this point and does not build up over frames.
-        this.originalPos = camTransform.localPosition;
+        // measured from this point and does not build up over frames; a shake started during
+        // another keeps the rest position it had.
+        if (!_offset)
+            this.originalPos = camTransform.localPosition;
         _isActive = true;
         shakeDuration = duration;
     }

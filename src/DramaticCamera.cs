@@ -69,8 +69,10 @@ public class DramaticCamera : MonoBehaviour
         if (p == PARADA.PERFECT)
         {
             // Stops any camera move still running from an earlier perfect save before starting a
-            // new one.
+            // new one, and ends its slow motion, which the stopped coroutine would have ended.
             StopAllCoroutines();
+            Time.timeScale = 1f;
+            Time.fixedDeltaTime = 0.02f;
             float r = UnityEngine.Random.Range(0.0f, 1.0f);
             if (r < 0.5)
             {

@@ -607,7 +607,7 @@ public class LevelUIController : MonoBehaviour
     public void CancelRepeatEvent()
     {
         repeatEventPanel.SetActive(false);
-        miniShop.SetActive(false);
+        HideMiniShop();
         levelManager.RepeatEvent(false);
     }
 

@@ -135,9 +135,8 @@ public class ShotCurve
 
     internal void RenderShot()
     {
-        // The buffer is sized once from steps; calling SetSteps after the first render leaves the
-        // old length in use.
-        if (points == null)
+        // The buffer is sized from steps, and sized again when SetSteps changes them.
+        if (points == null || points.Length != steps + 1)
         {
             points = new Vector3[steps + 1];
         }

@@ -163,6 +163,7 @@ public class TrainingSimulation : MonoBehaviour {
             }
             else
             {
+                _cinematicPlaying = true;
                 cinematicManager.PlayEndCinematic((currentPoints >= currentTrainingData.points1Stars) ? END_SCENE.TRAINING_NORMAL : END_SCENE.TRAINING_FAIL);
                 FinishTraining();
             }

@@ -17,6 +17,8 @@ public class TrainingTests
     {
         Gameplay.Start(2, "GameplayDayTraining");
         GameManager.Instance.player.SetLevelStar(0, 2, 0);
+        Transform[] shaken = UnityEngine.Object.FindObjectsOfType<CameraShake>().Append(UnityEngine.Object.FindObjectOfType<LevelUIController>().afterGameShake)
+            .Select(s => s.camTransform).ToArray();
         int coins = GameManager.Instance.player.GetCoins();
         Assert.Contains("text: Shots: 1/10", Gameplay.Tap(PARADA.PERFECT));
         Assert.Equal(30 / 80f / 3, Bar.pointsBar.fillAmount, 3);
@@ -34,6 +36,30 @@ public class TrainingTests
         Assert.Contains("LevelComplete_002", printed);
         Assert.Equal(3, GameManager.Instance.player.GetStarsInLevel(0, 2));
         Assert.Equal(coins + 100 + 6 * 3, (int)GameManager.Instance.player.GetCoins());
+        // The end window's shakes are over: every shaken transform is back at rest.
+        Assert.All(shaken, t => Assert.Equal(Vector3.zero, t.localPosition));
+    }
+
+    [Fact]
+    public void TheBallInFlightGivesItsDirectionTowardTheGoal()
+    {
+        Gameplay.Start(2, "GameplayDayTraining");
+        Gameplay.NextShotIn(PARADA.GOOD);
+        Vector3 direction = UnityEngine.Object.FindObjectOfType<BallPhysics>().GetBallDirection();
+        Assert.Equal(1f, direction.magnitude, 3);
+        Assert.True(direction.z < 0);
+    }
+
+    [Fact]
+    public void MoreCurveStepsAfterAShotDrawTheNextShotWithThem()
+    {
+        Gameplay.Start(2, "GameplayDayTraining");
+        Gameplay.Tap(PARADA.PERFECT);
+        ShotCurve curve = (ShotCurve)typeof(ShootManager).GetField("shot", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+            .GetValue(Gameplay.Level.shootManager);
+        curve.SetSteps(40);
+        Assert.DoesNotContain("IndexOutOfRange", GameRun.Do("wait 5"));
+        Assert.Equal(41, Gameplay.Level.lineRenderer.positionCount);
     }
 
     [Fact]
@@ -134,6 +160,16 @@ public class TrainingTests
         Assert.Equal("Intenneh", SceneManager.GetActiveScene().name);
         string after = string.Join("|", saves.Select(f => f + File.GetLastWriteTimeUtc(f).Ticks));
         Assert.Equal(before, after);
+    }
+
+    [Fact]
+    public void ATapEndsTheArcadeEndSceneAndReturnsToTheHall()
+    {
+        ToHall();
+        GameRun.Do("click HallController.PlayArcadeMode 0", "wait 2");
+        Gameplay.Until(() => GameRun.Do("show").Contains("panel: FailedLevel"));
+        GameRun.Do("wait 3", "tap", "wait 5");
+        Assert.Equal("Intenneh", SceneManager.GetActiveScene().name);
     }
 
     [Fact]
