@@ -414,7 +414,7 @@ public class PointsManager : MonoBehaviour
         }
         else if (_currentState == PARADA.GOOD)
         {
-            wantedSaveTime = saveTime - goodTime;
+            wantedSaveTime = saveTime - (goodTime * 0.5f);
         }
         else
         {

@@ -16,12 +16,12 @@ public class Premonition : MonoBehaviour
         // target must be a valid index into children.
         premonition.transform.position = children[target].transform.position;
         premonition.SetActive(true);
+        StopAllCoroutines();
         StartCoroutine(WaitAndDissapear(target));
     }
     IEnumerator WaitAndDissapear(int target)//espera el timepo de muestra y la apaga
     {
-        // A new call during the wait does not cancel the old coroutine, so the earlier timer can
-        // hide the new marker too soon.
+        // A new call stops the old wait, so each marker shows for the full TimeShowing.
         yield return new WaitForSeconds(TimeShowing);
         premonition.SetActive(false);
     }

@@ -76,6 +76,8 @@ public class SlowMotionController : MonoBehaviour
         if (doSlowMotion)
         {
             time = 0;
+            // A ramp still speeding up from the last Acelerate gives way to this one.
+            acelerate = false;
 
             if (!LevelManager.IsTraining())
                 decelerate = true;
