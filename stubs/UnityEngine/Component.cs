@@ -60,7 +60,7 @@ namespace UnityEngine
 
         public void StopAllCoroutines()
         {
-            Engine.StopCoroutines(this, null);
+            Engine.StopCoroutines(this, null, true);
         }
     }
 }
