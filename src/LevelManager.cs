@@ -696,7 +696,7 @@ public class LevelManager : MonoBehaviour
                 inst = Instantiate(cañoAnim);
                 inst.transform.position = initPoint.position + new Vector3(0, 0, 10);
                 auxDirection = targets[(int)currentShoot.GetTargetType() + ((int)(currentShoot.GetTarget() - 1) * 3)].position - inst.transform.position;
-                inst.transform.eulerAngles += new Vector3(0, Quaternion.LookRotation(auxDirection).y - 180, 0);
+                inst.transform.eulerAngles += new Vector3(0, Quaternion.LookRotation(auxDirection).eulerAngles.y - 180, 0);
                 break;
             case SHOOT_TYPE.BICICLETA:
                 delay = bicicletaAnim.transform.GetChild(0).GetComponent<Animator>().runtimeAnimatorController.animationClips[0].length;

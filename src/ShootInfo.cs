@@ -9,6 +9,8 @@ public class ShootInfo {
     private TARGET_TYPE targetType;
     private SHOOT_TYPE shootType;
 	private TRAINING_SHOOT trainingShoot;
+    // One generator for every shot: unseeded ones made in the same millisecond share a seed.
+    private static readonly System.Random _random = new System.Random();
 
     /// <summary>
     /// The distance class is always FAR here. No random roll and no MID_CENTER remap take place.
@@ -30,7 +32,7 @@ public class ShootInfo {
 		public ShootInfo(float time, TRAINING_SHOOT trainingShoot)
 		{
 			this.timeToTarget = time;
-			System.Random rnd = new System.Random ();
+			System.Random rnd = _random;
 			float r = 0f;
 			this.trainingShoot = trainingShoot;
 			switch (trainingShoot) {
@@ -165,7 +167,7 @@ public class ShootInfo {
     /// for these shots. Next(a, b) excludes b throughout.
     /// </summary>
     public ShootInfo(float time, SHOOT_TYPE type) {
-        System.Random rnd = new System.Random();
+        System.Random rnd = _random;
         this.timeToTarget = time;
 
         switch(type) {

@@ -300,8 +300,8 @@ public class ShootManager : MonoBehaviour
             RaycastHit[] hits;
 
             float distance = .8f;
-            // Sweeps 0.8 units toward the next point; any goal frame, keeper or hands hit releases
-            // the ball to physics.
+            // Sweeps 0.8 units toward the next point; the first goal frame, keeper or hands hit
+            // releases the ball to physics.
             hits = rb.SweepTestAll(finalPosition - ball.position, distance);
 
             for (int i = 0; i < hits.Length; i++)
@@ -310,6 +310,7 @@ public class ShootManager : MonoBehaviour
                     hits[i].collider.CompareTag("GKHands"))
                 {
                     ActivatePhysics();
+                    break;
                 }
             }
 
@@ -320,7 +321,8 @@ public class ShootManager : MonoBehaviour
                 if (currentParada == PARADA.PERFECT)
                 {
                     particles.transform.position = ball.position;
-                    StartCoroutine(SimulateHandCatch(GetRemainingTime()));
+                    // WaitForSeconds counts scaled time, so the unscaled remainder is scaled back.
+                    StartCoroutine(SimulateHandCatch(GetRemainingTime() * Time.timeScale));
                 }
                 else if (currentParada == PARADA.GOOD)
                 {
@@ -489,15 +491,15 @@ public class ShootManager : MonoBehaviour
     }
 
     /// <summary>
-    /// At 1 or above this returns the full value; below 1 the value is divided, so 0 gives
-    /// infinity.
+    /// At 1 or above this returns the full value; below 1 it is that fraction of it, so 0.5 gives
+    /// half.
     /// </summary>
     public float GetDistanceToCurvePoint(float curvePoint)
     {
         if (curvePoint >= 1)
             return curveDistance;
         
-        return curveDistance / curvePoint;
+        return curveDistance * curvePoint;
     }
 
     public float GetTimeToCurvePoint(float curvePoint)
@@ -505,7 +507,7 @@ public class ShootManager : MonoBehaviour
         if (curvePoint >= 1)
             return curveTime;
         
-        return curveTime / curvePoint;
+        return curveTime * curvePoint;
     }
 
     private void ModifyCurveTime(float timeToAdd)
@@ -538,12 +540,13 @@ public class ShootManager : MonoBehaviour
             float timeToAdd;
             if (currentParada == PARADA.PERFECT)
             {
-                // E.g. 0.8 s left and a 0.5 s animation adds 0.3 s to the original curve time.
-                timeToAdd = GetRemainingTime() - gkAnimation.GetAnimationTime();
+                // E.g. 0.8 s left at step 0.6, time scale 1, and a 0.5 s animation takes
+                // 0.3 / 0.4 = 0.75 s off the original curve time.
+                timeToAdd = (gkAnimation.GetAnimationTime() - GetRemainingTime()) * Time.timeScale / (1 - currentStep);
             }
             else
             {
-                timeToAdd = GetRemainingTime() - gkAnimation.GetGoodAnimationTime();
+                timeToAdd = (gkAnimation.GetGoodAnimationTime() - GetRemainingTime()) * Time.timeScale / (1 - currentStep);
             }
 
             ModifyCurveTime(timeToAdd);

@@ -100,6 +100,46 @@ public class MatchTests
         Assert.Equal(8, Gameplay.Segments);
     }
 
+    [Fact]
+    public void APerfectSaveShortensTheFlightToTheKeepersShorterDive()
+    {
+        Gameplay.Start(10, "GameplayNightMatch");
+        float begin = 0, end = 0;
+        Action began = () => begin = Time.time, reached = () => end = Time.time;
+        ShootManager.eventShootBegin += began;
+        ShootManager.onSimulationEnd += reached;
+        Gameplay.Tap(PARADA.PERFECT);
+        ShootManager.eventShootBegin -= began;
+        ShootManager.onSimulationEnd -= reached;
+        Assert.InRange(end - begin, 1f, 0.98f * 1.95f);
+    }
+
+    [Fact]
+    public void APerfectSaveInSlowMotionCatchesTheBallAtTheEndOfItsCurve()
+    {
+        Gameplay.Start(10, "GameplayNightMatch");
+        ShootManager shoot = UnityEngine.Object.FindObjectOfType<ShootManager>();
+        float scale = 1;
+        Action reached = () => scale = Time.timeScale;
+        ShootManager.onSimulationEnd += reached;
+        Gameplay.NextShotIn(PARADA.PERFECT);
+        GameRun.Do("tap " + Gameplay.Level.GetCurrentShoot().GetTarget());
+        Gameplay.Until(() => shoot.particles.isPlaying);
+        ShootManager.onSimulationEnd -= reached;
+        Assert.Equal(0.4f, scale);
+        Assert.InRange((float)typeof(ShootManager).GetMethod("GetCurrentStep", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(shoot, null), 1f, 1.02f);
+    }
+
+    [Fact]
+    public void HalfwayAlongTheCurveIsHalfItsLengthAndFlightTime()
+    {
+        Gameplay.Start(10, "GameplayNightMatch");
+        Gameplay.NextShotIn(PARADA.TOO_SOON);
+        ShootManager shoot = UnityEngine.Object.FindObjectOfType<ShootManager>();
+        Assert.Equal(1.95f / 2, shoot.GetTimeToCurvePoint(0.5f), 3);
+        Assert.Equal(shoot.GetDistanceToCurvePoint(1) / 2, shoot.GetDistanceToCurvePoint(0.5f), 3);
+    }
+
     [Theory]
     [InlineData(PARADA.TOO_SOON, true, "Too soon!")]
     [InlineData(PARADA.GOOD, false, "Wrong side!")]
