@@ -16,7 +16,7 @@ public class Settings
 
     public Settings()
     {
-        logType = 0;
+        logType = Login.NoLog;
         musicVolume = 75;
         soundVolume = 75;
         muteMusic = false;

@@ -211,7 +211,7 @@ public class SettingsManager : MonoBehaviour
     /// </summary>
     private void OnFacebookLogin(bool v)
     {
-        GameManager.Instance.settings.SetLogType(v ? 2 : 1);
+        GameManager.Instance.settings.SetLogType(v ? Login.Facebook : Login.Guest);
         if (v)
         {
             fb_on.SetActive(true);
