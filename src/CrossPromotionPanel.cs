@@ -12,9 +12,9 @@ public class CrossPromotionPanel : MonoBehaviour
     private string currentId;
     private void Start()
     {
-        // Fetches only when the manager exists and its state value is 0 or 1.
+        // Fetches only when the manager exists and its state is FETCHING or FETCHED.
         if (PlayFabCrossPromotionManager.Instance != null &&
-            (int)PlayFabCrossPromotionManager.Instance.GetCurrentCrossPromoState() <= 1)
+            PlayFabCrossPromotionManager.Instance.GetCurrentCrossPromoState() <= CROSSPROMOSTATE.FETCHED)
         {
             StartCoroutine(FetchCrossPromo());
         }
