@@ -333,15 +333,15 @@ public class GameManager : MonoBehaviour
         SaveGame.Save("Settings", s);
         if (FacebookManager.Instance.IsUserLogged())
         {
-            Dictionary<string, string> temporal = new Dictionary<string, string>();
+            Dictionary<string, string> publicData = new Dictionary<string, string>();
             {
                 // The player is sent as three separate JSON entries under the keys Data, Progress
                 // and UnlockedEquip.
-                temporal.Add("Data", JsonUtility.ToJson(new PlayFabPlayerData(player)));
-                temporal.Add("Progress", JsonUtility.ToJson(new PlayFabProgressData(player)));
-                temporal.Add("UnlockedEquip", JsonUtility.ToJson(new PlayFabUnlockedData(player.GetUnlockedEquipations())));
+                publicData.Add("Data", JsonUtility.ToJson(new PlayFabPlayerData(player)));
+                publicData.Add("Progress", JsonUtility.ToJson(new PlayFabProgressData(player)));
+                publicData.Add("UnlockedEquip", JsonUtility.ToJson(new PlayFabUnlockedData(player.GetUnlockedEquipations())));
             }
-            PlayFabManager.UpdatePublicPlayerData(temporal);
+            PlayFabManager.UpdatePublicPlayerData(publicData);
         }
     }
 
