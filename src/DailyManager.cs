@@ -566,8 +566,8 @@ public class DailyManager : MonoBehaviour {
 
         GameManager.Instance.SaveData();
 
-        // Mended: this raised onDailyRewardGiven, so the mission sound (CanvasGeneralController)
-        // never played and a claimed mission counted as the daily gift.
+        // A claimed mission raises its own event, so CanvasGeneralController plays the mission
+        // sound and the daily gift's listeners are not told.
         if(onMissionRewardGiven!=null)
         {
             onMissionRewardGiven();

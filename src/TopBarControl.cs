@@ -321,7 +321,6 @@ public class TopBarControl : MonoBehaviour
         nObjetivoBilletes = objetivo;
         nActualBilletes = int.Parse(Billetes.text, NumberStyles.Number);
 
-        // Mended: this reset lerpMonedas, restarting the coin count instead of this one.
         lerpBilletes = 0;
 
         //Reproducimos sonido
