@@ -355,8 +355,7 @@ public class LevelSelectorUI : MonoBehaviour
         // Called once for each glove that arrives: one achieved star is removed and the counter is
         // rebuilt, so the shown number rises by one for each glove.
         GameManager.Instance.DecreaseStarsAchieved();
-        string auxText = GameManager.Instance.player.GetTotalStars() - GameManager.Instance.GetStarsAchieved() + "/" + GameManager.Instance.levelData[_levelNumber].minStars;
-        starsReqMatch.text = starsReqMatch.text = auxText; ;
+        starsReqMatch.text = GameManager.Instance.player.GetTotalStars() - GameManager.Instance.GetStarsAchieved() + "/" + GameManager.Instance.levelData[_levelNumber].minStars;
     }
 
     public GameObject GetReferenciaStarsReqMatch()
