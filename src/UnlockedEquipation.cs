@@ -75,14 +75,13 @@ public class UnlockedEquipation
             }
         }
 
-        // The first argument is the tier, so this loop actually unlocks all four parts of bronze
-        // outfits 0..4 as starting gear. It relies on the bronze list having at least five
-        // outfits.
-        for (int tier = 0; tier < 5; tier++)
+        // Unlocks all four parts of bronze outfits 0..4 as starting gear. It relies on the bronze
+        // list having at least five outfits.
+        for (int equip = 0; equip < 5; equip++)
         {
             for (int k = 0; k < 4; k++)
             {
-                UnlockEquipacion(0, tier, k);
+                UnlockEquipacion(0, equip, k);
             }
         }
     }
