@@ -208,7 +208,7 @@ public class RellenarScrollView : MonoBehaviour
     /// out. Returns false for a part outside 0 to 3, after the card has already been instantiated
     /// and registered.
     /// </summary>
-    public bool CrearBoton(int tier, int indice, int parte, Transform pae)
+    public bool CrearBoton(int tier, int indice, int parte, Transform padre)
     {
         //recibe todos los parámetros del init y del rellenar
         bool activar = equipations.HasEquipacion(tier, indice, parte);
@@ -216,19 +216,19 @@ public class RellenarScrollView : MonoBehaviour
 
         if (tier == 0)
         {
-            g = Instantiate(cartaBronce, pae);
+            g = Instantiate(cartaBronce, padre);
         }
         else if (tier == 1)
         {
-            g = Instantiate(cartaPlata, pae);
+            g = Instantiate(cartaPlata, padre);
         }
         else if (tier == 2)
         {
-            g = Instantiate(cartaOro, pae);
+            g = Instantiate(cartaOro, padre);
         }
         else
         {
-            g = Instantiate(cartaLegendario, pae);
+            g = Instantiate(cartaLegendario, padre);
         }
 
         // Registered before the card is configured, so EstaCreadoBoton already reports it as
@@ -361,7 +361,7 @@ public class RellenarScrollView : MonoBehaviour
     }
 
     //realiza la operación de la creación de botones
-    public void CrearBotonesEquipacion(int indice, int tier, Transform pae)
+    public void CrearBotonesEquipacion(int indice, int tier, Transform padre)
     {
         for (int i = 0; i < 4; i++)
         {
@@ -370,7 +370,7 @@ public class RellenarScrollView : MonoBehaviour
                 // Skips slots already filled, so repeated fills never duplicate cards.
                 if (!EstaCreadoBoton(tier, indice, i))
                 {
-                    CrearBoton(tier, indice, i, pae);
+                    CrearBoton(tier, indice, i, padre);
                 }
             }
         }
