@@ -200,8 +200,7 @@ public class PackTimeManager
             currOfferDailyIndx += 1;
         }
 
-        var remainderOfferIndx = currOfferDailyIndx % TotalDailyOffers;
-        _currentDailyOffer = remainderOfferIndx;
+        _currentDailyOffer = currOfferDailyIndx % TotalDailyOffers;
     }
 
     internal double GetSecondsToNextDailyOffer()
@@ -237,7 +236,7 @@ public class PackTimeManager
     }
     internal float GetPercentageLeftOfDailyOffer()
     {
-        return (float)GetSecondsLeftForDailyOffer() / (float)secondsOnDay;
+        return (float)GetSecondsLeftForDailyOffer() / secondsOnDay;
     }
 
     internal float GetPercentageToNextWeeklyOffer()
