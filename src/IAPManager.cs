@@ -274,8 +274,7 @@ public class IAPManager : IStoreListener
 
     internal string GetPermanentPackPrice(int i)
     {
-        // The literal 4 equals permanentPackOffset.
-        return controller.products.all[4+i].metadata.localizedPriceString;
+        return controller.products.all[permanentPackOffset+i].metadata.localizedPriceString;
     }
 
     internal string GetMonthlyPackPrice(int i)
