@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Random = UnityEngine.Random;
 
 /// <summary>
 /// Texture set for one kit preview, plus a text color for the name and number.
