@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection.Emit;
 using UnityEngine;
 
 /// <summary>
@@ -483,8 +482,7 @@ public class ShootManager : MonoBehaviour
     {
         if (currentStep < 1 && _shooting)
         {
-            Vector3 finalPos = shot.GetCurvePoint(.95f);
-            return finalPos;
+            return shot.GetCurvePoint(.95f);
         }
 
             return ball.position + rb.velocity;
