@@ -26,7 +26,7 @@ public class ShootManager : MonoBehaviour
     float curveDistance;
     float curveTime;
     float recordTime;
-    BallRendererController _brc;
+    BallRendererController _ballRenderer;
     Vector3 ballVelocity;
 
     public static Action eventShootBegin = () => { };
@@ -62,7 +62,7 @@ public class ShootManager : MonoBehaviour
             particles = GameObject.Find("ParadaParticles").GetComponent<ParticleSystem>();
         }
 
-        _brc = GameObject.Find("Pelota").GetComponent<BallRendererController>();
+        _ballRenderer = GameObject.Find("Pelota").GetComponent<BallRendererController>();
 
         _recording = false;
         trail = ball.GetComponent<TrailRenderer>();
@@ -234,7 +234,7 @@ public class ShootManager : MonoBehaviour
         rb.isKinematic = true;
         _shooting = true;
         previousPosition = ball.position;
-        _brc.ShowBall();
+        _ballRenderer.ShowBall();
     }
 
     internal Vector3 GetBallVelocityDir()
@@ -358,7 +358,7 @@ public class ShootManager : MonoBehaviour
         rb.useGravity = false;
         rb.velocity = Vector3.zero;
         rb.angularVelocity = Vector3.zero;
-        _brc.HideBall();
+        _ballRenderer.HideBall();
     }
 
     internal void ShowBall()
@@ -366,17 +366,17 @@ public class ShootManager : MonoBehaviour
         rb.useGravity = true;
         rb.velocity = Vector3.zero;
         rb.angularVelocity = Vector3.zero;
-        _brc.ShowBall();
+        _ballRenderer.ShowBall();
     }
 
     internal void HideTrail()
     {
-        _brc.HideTrail();
+        _ballRenderer.HideTrail();
     }
 
     internal void ShowTrail()
     {
-        _brc.ShowTrail();
+        _ballRenderer.ShowTrail();
     }
 
     internal void BounceTo(Vector3 dir)
@@ -563,16 +563,16 @@ public class ShootManager : MonoBehaviour
 
     public void ActivateTimingFeedback()
     {
-        _brc.ActivateTrailFeedback();
+        _ballRenderer.ActivateTrailFeedback();
     }
 
     public void ActivateEscarchaFeedback()
     {
-        _brc.ActivateEscarcha();
+        _ballRenderer.ActivateEscarcha();
     }
 
     public void DeactivateEscarchaFeedback()
     {
-        _brc.DeactivateEscarcha();
+        _ballRenderer.DeactivateEscarcha();
     }
 }
