@@ -1,5 +1,4 @@
 using UnityEngine;
-using Vector3 = UnityEngine.Vector3;
 
 /// <summary>
 /// Wraps a cubic Bezier whose points 0 and 3 follow the start and end transforms and whose points 1
@@ -198,7 +197,6 @@ public class ShotCurve
         Vector3 defaultP1 = initPos + (dir * distance * 0.33f);
         Vector3 defaultP2 = initPos + (dir * distance * 0.66f);
 
-        Vector3 pos;
         switch (effectType)
         {
             case EFFECT_TYPE.CURVE:
