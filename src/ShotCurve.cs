@@ -253,10 +253,10 @@ public class ShotCurve
         curve.points[2] = defaultP2;
     }
 
-    internal void SetEndCurvePoint(Vector3 vector3)
+    internal void SetEndCurvePoint(Vector3 point)
     {
-        curve.points[3] = vector3;
-        endPoint.position = vector3;
+        curve.points[3] = point;
+        endPoint.position = point;
     }
 
     internal void ModifyCurveByAccuracy(float deviation)
