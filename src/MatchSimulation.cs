@@ -96,24 +96,24 @@ public class MatchSimulation : MonoBehaviour
     {
         _matchEvents = new Queue<IEvent>();
 
-        int tno = team.Length;
-        int ono = opponent.Length;
-        int mno = match.Length;
-        IEvent[] result = new IEvent[tno + mno + ono];
+        int teamCount = team.Length;
+        int opponentCount = opponent.Length;
+        int matchCount = match.Length;
+        IEvent[] result = new IEvent[teamCount + matchCount + opponentCount];
 
         int i = 0;
-        for (int x = 0; x < tno; x++)
+        for (int x = 0; x < teamCount; x++)
         {
             result[i] = team[x];
             i++;
         }
-        for (int x = 0; x < ono; x++)
+        for (int x = 0; x < opponentCount; x++)
         {
             result[i] = opponent[x];
             i++;
         }
 
-        for (int x = 0; x < mno; x++)
+        for (int x = 0; x < matchCount; x++)
         {
             result[i] = match[x];
             i++;
