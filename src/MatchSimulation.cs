@@ -304,8 +304,7 @@ public class MatchSimulation : MonoBehaviour
 
         PlayEndScene();
 
-        SceneLoader sl = SceneLoader.Instance;
-        sl.AddLevelPlayed();
+        SceneLoader.Instance.AddLevelPlayed();
         levelUI.CalculateGoldPerformanceRecap();
 
         if (onMatchFinished != null)
