@@ -98,7 +98,7 @@ public class LevelUIController : MonoBehaviour
     /// <summary>
     /// Time scale saved when pausing, restored on unpause so a slow-motion scale survives a pause.
     /// </summary>
-    private float ts;
+    private float pausedTimeScale;
     /// <summary>
     /// Target fill for the training points bar, also read by FillReward and by LoadHome when
     /// skipping the animation.
@@ -668,14 +668,14 @@ public class LevelUIController : MonoBehaviour
             SlowMotionController.Instance.SetPause(false);
 
             // Restores the scale saved when paused rather than forcing 1.
-            Time.timeScale = ts;
+            Time.timeScale = pausedTimeScale;
             pausePanel.SetActive(false);
         }
         else
         {
             SlowMotionController.Instance.SetPause(true);
 
-            ts = Time.timeScale;
+            pausedTimeScale = Time.timeScale;
             Time.timeScale = 0;
             pausePanel.SetActive(true);
         }
