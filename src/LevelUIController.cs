@@ -307,7 +307,7 @@ public class LevelUIController : MonoBehaviour
         this.matchResult.SetActive(true);
         pointsTraining.SetActive(false);
         localTeam.sprite = FindObjectOfType<TeamIcons>().teamIcons[(int)GameManager.Instance.player.GetEquipacionEquipo()];
-        opponentTeam.sprite = FindObjectOfType<TeamIcons>().teamIcons[(int)GameManager.Instance.GetEquipacionOponente()];
+        opponentTeam.sprite = FindObjectOfType<TeamIcons>().teamIcons[GameManager.Instance.GetEquipacionOponente()];
         int localScore = levelManager.matchSimulation.GetTeamGoals();
         int opponentScore = levelManager.matchSimulation.GetOpponentGoals();
         endResult.gameObject.SetActive(true);
