@@ -29,7 +29,7 @@ public class GKAnimationManager : MonoBehaviour
     public bool automaticJump;
     private bool _ballMoving;
     private bool _targetSet;
-    int target;
+    int tappedTarget;
 
     private RuntimeAnimatorController runTimeAnim;
     private bool overriding;
@@ -107,7 +107,7 @@ public class GKAnimationManager : MonoBehaviour
             // Any other result plays at double speed toward the tapped target instead of the
             // shot's target.
             myAnim.speed = 2 * Time.timeScale;
-            myAnim.SetFloat("GoalTarget", target);
+            myAnim.SetFloat("GoalTarget", tappedTarget);
         }
         myAnim.SetFloat("Distance", (float)currentTargetType);
         myAnim.SetTrigger("Save");
@@ -125,7 +125,7 @@ public class GKAnimationManager : MonoBehaviour
 
     private void OnInputReceived(GOAL_TARGET target)
     {
-        this.target = (int)target;
+        tappedTarget = (int)target;
         _targetSet = true;
     }
 
