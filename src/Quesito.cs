@@ -10,7 +10,7 @@ public class Quesito : MonoBehaviour
     float ballTime;
     float totalTime;
     float time;
-    float timeaux;
+    float timeSinceActivate;
     bool running;
     Image myImage;
 
@@ -25,7 +25,7 @@ public class Quesito : MonoBehaviour
         {
             // The indicator waits until the ball is within saveTime plus the good interval of its
             // arrival.
-            if (timeaux >= ballTime - (saveTime + (ballTime * levelManager.pointsManager.goodInterval)))
+            if (timeSinceActivate >= ballTime - (saveTime + (ballTime * levelManager.pointsManager.goodInterval)))
             {
                 if (time <= totalTime)
                 {
@@ -39,7 +39,7 @@ public class Quesito : MonoBehaviour
                     running = false;
                 }
             }
-            timeaux += Time.fixedDeltaTime;
+            timeSinceActivate += Time.fixedDeltaTime;
         }
         else
         {
@@ -62,7 +62,7 @@ public class Quesito : MonoBehaviour
         running = true;
         // Only the wait counter resets here; time resets in SetTiming, so call that before each
         // Activate.
-        timeaux = 0;
+        timeSinceActivate = 0;
     }
 
 }
