@@ -72,8 +72,8 @@ public class PowerUpsManager : MonoBehaviour
 
     IEnumerator AbrirPanelPowerUps()
     {
-        Transform aux = powerUps.transform.GetChild(0);
-        Vector3 finalPosition = aux.position;
+        Transform panel = powerUps.transform.GetChild(0);
+        Vector3 finalPosition = panel.position;
         float lerp = 0;
         do
         {
@@ -81,12 +81,12 @@ public class PowerUpsManager : MonoBehaviour
             // Grows the panel out from this object's position to where the child started. The
             // position is read on each call, so opening twice while still moving could capture a
             // point partway along.
-            aux.position = Vector3.Lerp(transform.position, finalPosition, lerp);
-            aux.localScale = Vector3.Lerp(Vector3.zero, Vector3.one, lerp);
+            panel.position = Vector3.Lerp(transform.position, finalPosition, lerp);
+            panel.localScale = Vector3.Lerp(Vector3.zero, Vector3.one, lerp);
             yield return null;
         } while (lerp < 1);
 
-        aux.localScale = new Vector3(1, 1, 1);
+        panel.localScale = new Vector3(1, 1, 1);
     }
 
     public void CerrarPanelPowerUps()
@@ -101,9 +101,9 @@ public class PowerUpsManager : MonoBehaviour
 
     public IEnumerator CerrarPanelPowerUpsCoroutine()
     {
-        Animation auxAnimation = powerUps.transform.GetChild(0).GetComponent<Animation>();
-        auxAnimation.Play();
-        yield return new WaitWhile(() => auxAnimation.isPlaying);
+        Animation closeAnimation = powerUps.transform.GetChild(0).GetComponent<Animation>();
+        closeAnimation.Play();
+        yield return new WaitWhile(() => closeAnimation.isPlaying);
         powerUps.SetActive(false); //cerrarlo cuando acabe la animacion de cierre
     }
     
