@@ -43,11 +43,11 @@ public class CameraShake : MonoBehaviour
 
     void OnSimulationEnd()
     {
-        PARADA _p = PointsManager.GetLastParada();
+        PARADA parada = PointsManager.GetLastParada();
         // For results other than GOOD or PERFECT, shakeDuration is left as it was before the call.
-        if (_p == PARADA.GOOD)
+        if (parada == PARADA.GOOD)
             shakeDuration = 0.5f;
-        else if (_p == PARADA.PERFECT)
+        else if (parada == PARADA.PERFECT)
             shakeDuration = 0.75f;
         ShakeCamera(shakeDuration);
     }
