@@ -33,8 +33,8 @@ public class HallController : MonoBehaviour
         GameManager.Instance.currentLevel = 0;
         // Arcade mode always uses level slot 0; its training data is changed in place to carry the
         // chosen difficulty.
-        TrainingData p = GameManager.Instance.levelData[0].trainingData;
-        p.difficulty = (DIFFICULTY)diff;
+        TrainingData trainingData = GameManager.Instance.levelData[0].trainingData;
+        trainingData.difficulty = (DIFFICULTY)diff;
         SceneLoader.Instance.LoadScene("GameplayDayTraining");
     }
 }
