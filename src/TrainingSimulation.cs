@@ -262,7 +262,7 @@ public class TrainingSimulation : MonoBehaviour {
         // The slots drawn again are always the last three, whatever n is.
         for(int i = currentTrainingData.shoots.Length - 3; i < currentTrainingData.shoots.Length; i++)
         {
-            currentTrainingData.shoots[i] = currentTrainingData.shoots[i] = new TrainingShoot(
+            currentTrainingData.shoots[i] = new TrainingShoot(
                 currentTrainingData.trainingType,
                 currentTrainingData.variance,
                 currentTrainingData.fastestShoot,
