@@ -396,7 +396,6 @@ public class PointsManager : MonoBehaviour
 
     internal float GetCurrentSaveTimeLerp()
     {
-        float actualSaveTime = 0;
         float wantedSaveTime = 0;
         float remTime = shoot.GetRemainingTime();
 
@@ -423,8 +422,7 @@ public class PointsManager : MonoBehaviour
 
         // Reads 1 when remTime equals the target edge of the current window and falls by one for
         // each second before it. It is not limited to 0 to 1.
-        actualSaveTime = 1 - (remTime - wantedSaveTime);
-        return actualSaveTime;
+        return 1 - (remTime - wantedSaveTime);
     }
 
     internal bool HasPerfectPassed()
