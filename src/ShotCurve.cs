@@ -1,5 +1,4 @@
 using UnityEngine;
-using Vector3 = UnityEngine.Vector3;
 
 /// <summary>
 /// Wraps a cubic Bezier whose points 0 and 3 follow the start and end transforms and whose points 1
@@ -198,7 +197,6 @@ public class ShotCurve
         Vector3 defaultP1 = initPos + (dir * distance * 0.33f);
         Vector3 defaultP2 = initPos + (dir * distance * 0.66f);
 
-        Vector3 pos;
         switch (effectType)
         {
             case EFFECT_TYPE.CURVE:
@@ -255,10 +253,10 @@ public class ShotCurve
         curve.points[2] = defaultP2;
     }
 
-    internal void SetEndCurvePoint(Vector3 vector3)
+    internal void SetEndCurvePoint(Vector3 point)
     {
-        curve.points[3] = vector3;
-        endPoint.position = vector3;
+        curve.points[3] = point;
+        endPoint.position = point;
     }
 
     internal void ModifyCurveByAccuracy(float deviation)
