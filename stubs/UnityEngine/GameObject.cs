@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine.GameObject: a named, taggable node holding components, active or not.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {

@@ -1,5 +1,4 @@
 // Stand-in for UnityEngine.Object (the Unity engine is not here): the base of every engine object.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine

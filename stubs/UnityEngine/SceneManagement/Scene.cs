@@ -1,5 +1,4 @@
 // Stand-in for UnityEngine.SceneManagement.Scene and LoadSceneMode: a scene's name and build index.
-using System.Linq;
 
 namespace UnityEngine.SceneManagement
 {
