@@ -1,7 +1,6 @@
 // The Host's scene-building kit: what a Unity scene file does for the builders (objects, their
 // components and the serialized references between them).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
