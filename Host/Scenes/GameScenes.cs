@@ -1,5 +1,4 @@
 // The scenes of the game, built as their scene files would build them (the Host's part of Unity).
-using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
