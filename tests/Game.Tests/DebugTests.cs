@@ -9,7 +9,7 @@ public class DebugTests
     {
         GameRun.Start();
         GameRun.Do("click DebugHelper.AddEnergy");
-        Assert.Equal(30, (int)GameManager.Instance.player.GetEnergy().GetEnergy());
+        Assert.Equal(30, GameManager.Instance.player.GetEnergy().GetEnergy());
         Assert.Contains("panel: fpsCounter", GameRun.Do("click DebugHelper.SwitchDebug", "show"));
         Assert.DoesNotContain("panel: fpsCounter", GameRun.Do("click DebugHelper.SwitchDebug", "show"));
     }
