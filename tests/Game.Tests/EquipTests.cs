@@ -122,9 +122,8 @@ public class EquipTests : System.IDisposable
     public void TheKeeperInHomeWearsTheSavedKitAndTheNameTextureReadsBack()
     {
         CreateCharacter();
-        string dataPath = GameRun.DataPath;
         // A new run on the same device goes to the locker room.
-        GameRun.StartIn("Home", dataPath);
+        GameRun.StartIn("Home", GameRun.DataPath);
         string screen = GameRun.Do("click CanvasGeneralController.ShowVestuario", "wait 1", "show");
         Assert.Contains("text: NombreCamiseta: PEPE", screen);
         Assert.Contains("text: NumeroCamiseta: 7", screen);

@@ -76,7 +76,7 @@ public class MatchTests
     [Fact]
     public void TheMatchPlaysItsEventsByMinuteAndATapSkipsTheEntryCinematic()
     {
-        string start = Gameplay.Start(10, "GameplayNightMatch");
+        Gameplay.Start(10, "GameplayNightMatch");
         Assert.Contains("text: Cinematic: cinematic Entry_MATCH", GameRun.Do("wait 1", "show"));
         string skipped = GameRun.Do("tap", "wait 1.5", "show");
         Assert.Contains("cinematic Opponent_CORNER", skipped);
@@ -238,7 +238,7 @@ public class MatchTests
         int coins = player.GetCoins(), bags = player.GetInventory().GetBags(0);
         for (int shot = 0; shot < 3; shot++)
             Gameplay.Tap(PARADA.GOOD);
-        string output = Gameplay.Until(() => GameRun.Do("show").Contains("panel: EndLevelPanel"));
+        Gameplay.Until(() => GameRun.Do("show").Contains("panel: EndLevelPanel"));
         string end = GameRun.Do("show");
         Assert.Contains("text: EndResult: 3 - 0", end);
         Assert.Contains("text: Rewards: +240", end);
